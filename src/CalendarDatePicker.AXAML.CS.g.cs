@@ -1,0 +1,94 @@
+#pragma warning disable 1591
+
+using System;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Media.Immutable;
+using Avalonia.Styling;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        public static void PopulateStyles5(IServiceProvider serviceProvider, Styles styles)
+        {
+            styles.Add(CalendarDatePickerStyle(
+                CalendarDatePickerSelector(),
+                new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryBackgroundBrush")),
+                new Setter(TemplatedControl.BorderBrushProperty, new DynamicResourceExtension("PrimaryBorderBrush")),
+                new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(1.0, 1.0, 1.0, 1.0)),
+                new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6.0, 6.0, 6.0, 6.0)),
+                new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundBrush")),
+                new Setter(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Left),
+                new Setter(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center)));
+
+            styles.Add(CalendarDatePickerStyle(
+                Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(TextBox)), "PART_TextBox"),
+                new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)),
+                new Setter(TemplatedControl.BorderBrushProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)),
+                new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(0.0, 0.0, 0.0, 0.0)),
+                new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6.0, 0.0, 0.0, 6.0)),
+                new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundBrush"))));
+
+            styles.Add(CalendarDatePickerStyle(
+                Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Button)), "PART_FlyoutButton"),
+                new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)),
+                new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(0.0, 0.0, 0.0, 0.0)),
+                new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(0.0, 6.0, 6.0, 0.0)),
+                new Setter(TemplatedControl.PaddingProperty, new Thickness(8.0, 0.0, 8.0, 0.0)),
+                new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundSecondaryBrush"))));
+
+            styles.Add(CalendarDatePickerStyle(
+                Selectors.Class(Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Button)), "PART_FlyoutButton"), ":pointerover"),
+                new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("AccentBackgroundBrush"))));
+
+            styles.Add(CalendarDatePickerStyle(
+                Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(CalendarDatePickerSelector(), ":focus")), typeof(TextBox)), "PART_TextBox"),
+                new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundBrush"))));
+
+            styles.Add(CalendarDatePickerStyle(
+                Selectors.Class(CalendarDatePickerSelector(), ":disabled"),
+                new Setter(Visual.OpacityProperty, 0.55)));
+
+            styles.Add(CalendarDatePickerStyle(
+                Selectors.OfType(Selectors.Child(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Popup))), typeof(Border)),
+                new Setter(Border.BackgroundProperty, new DynamicResourceExtension("BackgroundSecondaryBrush")),
+                new Setter(Border.BorderBrushProperty, new DynamicResourceExtension("PrimaryBorderBrush")),
+                new Setter(Border.BorderThicknessProperty, new Thickness(1.0, 1.0, 1.0, 1.0)),
+                new Setter(Border.CornerRadiusProperty, new CornerRadius(6.0, 6.0, 6.0, 6.0)),
+                new Setter(Decorator.PaddingProperty, new Thickness(6.0, 6.0, 6.0, 6.0))));
+
+            styles.Add(CalendarDatePickerStyle(
+                Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Calendar)), "PART_Calendar"),
+                new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)),
+                new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(0.0, 0.0, 0.0, 0.0))));
+        }
+
+        public static Styles CreateStyles5(IServiceProvider serviceProvider)
+        {
+            Styles styles = new Styles();
+            PopulateStyles5(serviceProvider, styles);
+            return styles;
+        }
+
+        private static Selector CalendarDatePickerSelector()
+        {
+            return Selectors.OfType(null, typeof(CalendarDatePicker));
+        }
+
+        private static Style CalendarDatePickerStyle(Selector selector, params SetterBase[] setters)
+        {
+            Style style = new Style { Selector = selector };
+            foreach (SetterBase setter in setters)
+            {
+                style.Add(setter);
+            }
+
+            return style;
+        }
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,199 @@
+using System;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
+using Avalonia.Controls.Primitives;
+using Avalonia.Controls.Shapes;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Markup.Xaml.Templates;
+using Avalonia.Markup.Xaml.XamlIl.Runtime;
+using Avalonia.Media.Immutable;
+using Avalonia.Styling;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        /// <summary>
+        /// Fills the given Styles with every scroll bar rule in order. Later rules in the
+        /// collection override earlier ones on the same property, so the state rules must stay
+        /// after the base rules they refine.
+        /// </summary>
+        private static unsafe void PopulateScrollBarStyles(IServiceProvider e, Styles p)
+        {
+            // The context carries the resource URI and the runtime services that dynamic resource
+            // lookups and deferred templates resolve against.
+            var context = new XamlIlContext.Context<Styles>(e, new object[] { RuntimeServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ScrollBar.axaml");
+            context.RootObject = p;
+            context.IntermediateRoot = p;
+            // The root stays on the parent stack for the whole method and is popped only at the
+            // end.
+            context.PushParent(p);
+
+            var thumb = new Style(x => x.OfType<Thumb>().Class("scrollbar"));
+            // Dynamic resources are resolved against the current parent stack, so each style that
+            // uses one is pushed before its setters are built and popped before it is added.
+            context.PushParent(thumb);
+            thumb.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryBackgroundBrush").ProvideValue(context)));
+            thumb.Setters.Add(new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6, 6, 6, 6)));
+            // The template is built lazily each time a thumb is templated, so every thumb gets its
+            // own visual tree.
+            thumb.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
+            {
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_1, context)
+            }));
+            context.PopParent();
+            p.Add(thumb);
+
+            // Overrides the base thumb background only while the pointer is over it. The base rule
+            // above must keep coming first.
+            var thumbPointerOver = new Style(x => x.OfType<Thumb>().Class("scrollbar").Class(":pointerover"));
+            context.PushParent(thumbPointerOver);
+            thumbPointerOver.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryBackgroundOverBrush").ProvideValue(context)));
+            context.PopParent();
+            p.Add(thumbPointerOver);
+
+            var thumbPressed = new Style(x => x.OfType<Thumb>().Class("scrollbar").Class(":pressed"));
+            // This uses a fixed brush rather than a theme resource, so the pressed colour does not
+            // follow theme changes. No push is needed because no dynamic resource is resolved.
+            thumbPressed.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(4290822336u)));
+            p.Add(thumbPressed);
+
+            var thumbDisabled = new Style(x => x.OfType<Thumb>().Class("scrollbar").Class(":disabled"));
+            context.PushParent(thumbDisabled);
+            thumbDisabled.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryDisabledForegroundBrush").ProvideValue(context)));
+            context.PopParent();
+            p.Add(thumbDisabled);
+
+            // Page buttons stretch over the whole track but are fully transparent, so they take
+            // clicks without being seen.
+            var pageButton = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-page"));
+            pageButton.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215u)));
+            pageButton.Setters.Add(new Setter(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch));
+            pageButton.Setters.Add(new Setter(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch));
+            pageButton.Setters.Add(new Setter(Visual.OpacityProperty, 0d));
+            pageButton.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
+            {
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_2, context)
+            }));
+            p.Add(pageButton);
+
+            // Line buttons start invisible. They are shown only by the rule for a scroll bar under
+            // the pointer, near the end of this method.
+            var lineButton = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line"));
+            lineButton.Setters.Add(new Setter(Visual.OpacityProperty, 0d));
+            lineButton.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4284900966u)));
+            lineButton.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
+            {
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_3, context)
+            }));
+            p.Add(lineButton);
+
+            var linePointerOver = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":pointerover"));
+            linePointerOver.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4281545523u)));
+            p.Add(linePointerOver);
+
+            // This reaches into the button's template to colour its ContentPresenter. It only
+            // works if the line button template contains one.
+            var linePointerOverPresenter = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":pointerover").Template().OfType<ContentPresenter>());
+            linePointerOverPresenter.Setters.Add(new Setter(ContentPresenter.BackgroundProperty, new ImmutableSolidColorBrush(4293980400u)));
+            linePointerOverPresenter.Setters.Add(new Setter(ContentPresenter.BorderBrushProperty, new ImmutableSolidColorBrush(4290493371u)));
+            p.Add(linePointerOverPresenter);
+
+            var linePressed = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":pressed"));
+            linePressed.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4278190080u)));
+            p.Add(linePressed);
+
+            // Pressed and pointer-over can both match at once. This rule comes later, so its
+            // colours win while the button is held.
+            var linePressedPresenter = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":pressed").Template().OfType<ContentPresenter>());
+            linePressedPresenter.Setters.Add(new Setter(ContentPresenter.BackgroundProperty, new ImmutableSolidColorBrush(4293454056u)));
+            linePressedPresenter.Setters.Add(new Setter(ContentPresenter.BorderBrushProperty, new ImmutableSolidColorBrush(4289374890u)));
+            p.Add(linePressedPresenter);
+
+            var lineDisabled = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":disabled"));
+            lineDisabled.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4289374890u)));
+            p.Add(lineDisabled);
+
+            var lineDisabledPresenter = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":disabled").Template().OfType<ContentPresenter>());
+            lineDisabledPresenter.Setters.Add(new Setter(ContentPresenter.BackgroundProperty, new ImmutableSolidColorBrush(4294638330u)));
+            lineDisabledPresenter.Setters.Add(new Setter(ContentPresenter.BorderBrushProperty, new ImmutableSolidColorBrush(4293848814u)));
+            p.Add(lineDisabledPresenter);
+
+            // These are the base values for every scroll bar. The orientation and pointer-over
+            // rules below override them.
+            var scrollBar = new Style(x => x.OfType<ScrollBar>());
+            scrollBar.Setters.Add(new Setter(Layoutable.MinWidthProperty, 12d));
+            scrollBar.Setters.Add(new Setter(Layoutable.MinHeightProperty, 12d));
+            scrollBar.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215u)));
+            scrollBar.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4281545523u)));
+            scrollBar.Setters.Add(new Setter(TemplatedControl.BorderBrushProperty, new ImmutableSolidColorBrush(16777215u)));
+            p.Add(scrollBar);
+
+            // Each orientation swaps in its own template and fixes only its cross-axis size. The
+            // length along the axis comes from layout.
+            var vertical = new Style(x => x.OfType<ScrollBar>().Class(":vertical"));
+            vertical.Setters.Add(new Setter(Layoutable.WidthProperty, 6d));
+            vertical.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
+            {
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_4, context)
+            }));
+            p.Add(vertical);
+
+            // The height here is 12, while the vertical width is 6, so the two bars are not
+            // symmetric.
+            var horizontal = new Style(x => x.OfType<ScrollBar>().Class(":horizontal"));
+            horizontal.Setters.Add(new Setter(Layoutable.HeightProperty, 12d));
+            horizontal.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
+            {
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_5, context)
+            }));
+            p.Add(horizontal);
+
+            var scrollBarPointerOver = new Style(x => x.OfType<ScrollBar>().Class(":pointerover"));
+            context.PushParent(scrollBarPointerOver);
+            scrollBarPointerOver.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryBackgroundOverBrush").ProvideValue(context)));
+            context.PopParent();
+            p.Add(scrollBarPointerOver);
+
+            // This applies only to a Rectangle named TrackRect inside the scroll bar template.
+            // Renaming that element in the template silently disables the rule. Opacity is forced
+            // to 1 while the pointer is over the bar.
+            var trackRect = new Style(x => x.OfType<ScrollBar>().Class(":pointerover").Template().OfType<Rectangle>().Name("TrackRect"));
+            context.PushParent(trackRect);
+            trackRect.Setters.Add(new Setter(Shape.FillProperty, new DynamicResourceExtension("PrimaryBackgroundOverBrush").ProvideValue(context)));
+            trackRect.Setters.Add(new Setter(Shape.StrokeProperty, new DynamicResourceExtension("PrimaryBackgroundOverBrush").ProvideValue(context)));
+            trackRect.Setters.Add(new Setter(Visual.OpacityProperty, 1d));
+            context.PopParent();
+            p.Add(trackRect);
+
+            // This matches any Thumb in the template while the bar is under the pointer. It is
+            // more specific than the plain thumb rule, so it takes precedence over the thumb's own
+            // background.
+            var pointerOverThumb = new Style(x => x.OfType<ScrollBar>().Class(":pointerover").Template().OfType<Thumb>());
+            pointerOverThumb.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(4291875024u)));
+            p.Add(pointerOverThumb);
+
+            // Reveals the line buttons that the lineButton rule hides at opacity 0.
+            var pointerOverLine = new Style(x => x.OfType<ScrollBar>().Class(":pointerover").Template().OfType<RepeatButton>().Class("scrollbar-line"));
+            pointerOverLine.Setters.Add(new Setter(Visual.OpacityProperty, 1d));
+            p.Add(pointerOverLine);
+
+            // Pops the root pushed at the start, so the parent stack is left balanced.
+            context.PopParent();
+            // Seals the name scope once every style is in place.
+            context.AvaloniaNameScope.Complete();
+        }
+
+        /// <summary>
+        /// Returns a new Styles instance on each call, so callers never share one collection.
+        /// </summary>
+        internal static Styles CreateScrollBarStyles(IServiceProvider e)
+        {
+            Styles p = new Styles();
+            PopulateScrollBarStyles(e, p);
+            return p;
+        }
+    }
+}

@@ -1,0 +1,188 @@
+using System;
+using Avalonia;
+using Avalonia.Animation;
+using Avalonia.Animation.Easings;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Markup.Xaml.Templates;
+using Avalonia.Styling;
+
+namespace CompiledAvaloniaXaml
+{
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
+    public partial class ControlStyleLoader
+    {
+        /// <summary>
+        /// Fills the supplied Styles with one CheckBox style, nested under it the state styles for
+        /// hover, checked, pressed and disabled, then a separate style that animates the border.
+        /// The parts are found by name, so the template must contain Path_Background,
+        /// Path_BackgroundBorder and Path_Check.
+        /// </summary>
+        public static unsafe void PopulateStyles(global::System.IServiceProvider e, global::Avalonia.Styling.Styles p)
+        {
+            // The context carries the service provider and the resource URI. Its parent stack must
+            // be balanced, since every PushParent below is matched by a PopParent.
+            XamlIlContext.Context<global::Avalonia.Styling.Styles> q = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(e, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/CheckBox.axaml");
+            q.RootObject = p;
+            q.IntermediateRoot = p;
+            q.PushParent(p);
+
+            // Each setter is pushed as the current parent while its DynamicResourceExtension
+            // provides a value, so the resource lookup resolves against this setter. The value
+            // follows later changes to the theme resource under resourceKey.
+            void AddResourceSetter(Style style, AvaloniaProperty property, string resourceKey)
+            {
+                Setter setter = new Setter();
+                q.PushParent(setter);
+                setter.Property = property;
+                q.ProvideTargetProperty = XamlIlHelpers.gl();
+                setter.Value = new DynamicResourceExtension((object)resourceKey).ProvideValue(q);
+                // The target property is cleared so it does not leak into the next setter that
+                // provides a value.
+                q.ProvideTargetProperty = null;
+                q.PopParent();
+                style.Add(setter);
+            }
+
+            // Builds a nested selector of the form "^:pseudoClass /template/ Type#name". It
+            // matches the named part only while the CheckBox itself carries the pseudo-class.
+            Style NestedStyle(string pseudoClass, Type targetType, string name)
+            {
+                return new Style
+                {
+                    Selector = Selectors.Name(
+                        Selectors.OfType(
+                            Selectors.Descendant(
+                                Selectors.Class(Selectors.Nesting(null), pseudoClass)),
+                            targetType),
+                        name)
+                };
+            }
+
+            Style checkBoxStyle = new Style();
+            q.PushParent(checkBoxStyle);
+            checkBoxStyle.Selector = Selectors.OfType(null, typeof(CheckBox));
+
+            AddResourceSetter(checkBoxStyle, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush");
+            checkBoxStyle.Add(new Setter { Property = ContentControl.HorizontalContentAlignmentProperty, Value = HorizontalAlignment.Left });
+            checkBoxStyle.Add(new Setter { Property = ContentControl.VerticalContentAlignmentProperty, Value = VerticalAlignment.Center });
+            checkBoxStyle.Add(new Setter { Property = TemplatedControl.FontSizeProperty, Value = 13D });
+            checkBoxStyle.Add(new Setter { Property = Layoutable.MarginProperty, Value = new Thickness(5D, 5D, 5D, 5D) });
+            checkBoxStyle.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(6D, 6D, 6D, 6D) });
+
+            Setter templateSetter = new Setter();
+            q.PushParent(templateSetter);
+            templateSetter.Property = TemplatedControl.TemplateProperty;
+            ControlTemplate template = new ControlTemplate();
+            q.PushParent(template);
+            // The template body is built lazily by TemplateClosure3.Build_1 each time the template
+            // is applied, rather than once here.
+            template.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
+                (nint)(delegate*<global::System.IServiceProvider, object>)&TemplateClosure3.Build_1,
+                q);
+            q.PopParent();
+            templateSetter.Value = template;
+            q.PopParent();
+            checkBoxStyle.Add(templateSetter);
+
+            // The hover, checked, pressed and disabled styles are added in this order. When
+            // several states hold at once, the later style wins for the same property. For
+            // example, a checked box under the pointer has a background opacity of 0 rather than
+            // 0.3.
+            Style pointerOverBackground = NestedStyle(":pointerover", typeof(Border), "Path_Background");
+            pointerOverBackground.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.3 });
+            checkBoxStyle.Add(pointerOverBackground);
+
+            Style pointerOverBorder = NestedStyle(":pointerover", typeof(Border), "Path_BackgroundBorder");
+            // A bottom edge of 2 against 1 on the other sides gives the hover look. The pressed
+            // style resets all four sides to 1, and the transition below animates between these
+            // values.
+            pointerOverBorder.Add(new Setter { Property = Border.BorderThicknessProperty, Value = new Thickness(1D, 1D, 1D, 2D) });
+            checkBoxStyle.Add(pointerOverBorder);
+
+            Style checkedBackground = NestedStyle(":checked", typeof(Border), "Path_Background");
+            checkedBackground.Add(new Setter { Property = Visual.OpacityProperty, Value = 0D });
+            checkBoxStyle.Add(checkedBackground);
+
+            Style checkedBorder = NestedStyle(":checked", typeof(Border), "Path_BackgroundBorder");
+            q.PushParent(checkedBorder);
+            AddResourceSetter(checkedBorder, Border.BackgroundProperty, "AccentBackgroundBrush");
+            AddResourceSetter(checkedBorder, Border.BorderBrushProperty, "AccentBorderBrush");
+            q.PopParent();
+            checkBoxStyle.Add(checkedBorder);
+
+            Style checkedIcon = NestedStyle(":checked", typeof(global::MivoTix.Avalonia.Styling.Controls.QuaraNixControls.FontIcon), "Path_Check");
+            q.PushParent(checkedIcon);
+            AddResourceSetter(checkedIcon, TemplatedControl.ForegroundProperty, "AccentForegroundBrush");
+            q.PopParent();
+            checkBoxStyle.Add(checkedIcon);
+
+            // Path_Check is styled twice, once as a FontIcon and once as a Grid. Each selector
+            // applies only to a part of that type.
+            Style checkedGrid = NestedStyle(":checked", typeof(Grid), "Path_Check");
+            checkedGrid.Add(new Setter { Property = Visual.IsVisibleProperty, Value = true });
+            checkBoxStyle.Add(checkedGrid);
+
+            Style pressedBackground = NestedStyle(":pressed", typeof(Border), "Path_Background");
+            pressedBackground.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.7 });
+            checkBoxStyle.Add(pressedBackground);
+
+            Style pressedBorder = NestedStyle(":pressed", typeof(Border), "Path_BackgroundBorder");
+            pressedBorder.Add(new Setter { Property = Border.BorderThicknessProperty, Value = new Thickness(1D, 1D, 1D, 1D) });
+            checkBoxStyle.Add(pressedBorder);
+
+            Style disabledBackground = NestedStyle(":disabled", typeof(Border), "Path_Background");
+            disabledBackground.Add(new Setter { Property = Visual.OpacityProperty, Value = 0D });
+            checkBoxStyle.Add(disabledBackground);
+
+            Style disabledBorder = NestedStyle(":disabled", typeof(Border), "Path_BackgroundBorder");
+            q.PushParent(disabledBorder);
+            AddResourceSetter(disabledBorder, Border.BackgroundProperty, "PrimaryDisabledForegroundBrush");
+            q.PopParent();
+            checkBoxStyle.Add(disabledBorder);
+
+            q.PopParent();
+            p.Add(checkBoxStyle);
+
+            // This style sits outside the CheckBox style, so it matches every Border named
+            // Path_BackgroundBorder that these styles reach. It is not limited to check boxes.
+            Style borderTransitionStyle = new Style
+            {
+                Selector = Selectors.Name(Selectors.OfType(null, typeof(Border)), "Path_BackgroundBorder")
+            };
+            Transitions transitions = new Transitions();
+            // Only BorderThickness is animated, over 180 ms. Colour and opacity changes between
+            // states switch at once.
+            transitions.Add(new ThicknessTransition
+            {
+                Property = Border.BorderThicknessProperty,
+                Duration = TimeSpan.FromMilliseconds(180),
+                Easing = Easing.Parse("QuinticEaseOut")
+            });
+            borderTransitionStyle.Add(new Setter { Property = Animatable.TransitionsProperty, Value = transitions });
+            p.Add(borderTransitionStyle);
+
+            q.PopParent();
+            global::Avalonia.StyledElement rj;
+            // Styles is not a StyledElement, so this branch is skipped when p is a plain Styles.
+            if ((object)(rj = (object)p as global::Avalonia.StyledElement) != null)
+            {
+                global::Avalonia.Controls.NameScope.SetNameScope(rj, q.AvaloniaNameScope);
+            }
+            q.AvaloniaNameScope.Complete();
+        }
+
+        /// <summary>
+        /// Returns a new Styles each time it is called, so each call builds a separate set of
+        /// styles and setters.
+        /// </summary>
+        public static global::Avalonia.Styling.Styles CreateStyles(global::System.IServiceProvider e)
+        {
+            var p = new global::Avalonia.Styling.Styles();
+            PopulateStyles(e, p);
+            return p;
+        }
+    }
+}
