@@ -12,7 +12,6 @@ using Avalonia.Styling;
 
 namespace CompiledAvaloniaXaml
 {
-    [EditorBrowsable(EditorBrowsableState.Never)]
     public partial class ControlStyleLoader
     {
         public static void PopulateStyles4(IServiceProvider serviceProvider, Styles styles)

@@ -27,7 +27,7 @@ namespace CompiledAvaloniaXaml
         public unsafe static void PopulateStyles6(global::System.IServiceProvider e, Avalonia.Styling.Styles p)
         {
             var context = new XamlIlContext.Context<Avalonia.Styling.Styles>(e, new object[]{
-                        SingletonProvider.Singleton,
+                        SharedServices.Singleton,
                     }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TextBox.axaml");
             context.RootObject = p;
             context.IntermediateRoot = p;

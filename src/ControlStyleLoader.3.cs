@@ -8,7 +8,7 @@ namespace CompiledAvaloniaXaml
             // The resources singleton and the avares URI give the context its base for relative
             // references and resource lookup. Renaming the .axaml file without updating this
             // string breaks those references.
-            var context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { ComboBoxResources.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ComboBox.axaml");
+            var context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ComboBox.axaml");
             context.RootObject = target;
             context.IntermediateRoot = target;
             // Each PushParent must be matched by a PopParent in the same order. The parent stack
@@ -46,7 +46,7 @@ namespace CompiledAvaloniaXaml
             style_1_setter_3.Property = global::Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty;
             // The target-property hint must be set only for the ProvideValue call and cleared
             // right after, so the next setter never sees a stale target.
-            context.ProvideTargetProperty = XamlIlHelpers.gl();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             // A dynamic resource tracks the key, so swapping PrimaryForegroundBrush at runtime
             // restyles open combo boxes. A missing key gives no brush and does not fail.
             style_1_setter_3.Value = style_1_setter_3_value.ProvideValue(context);
@@ -58,7 +58,7 @@ namespace CompiledAvaloniaXaml
             var style_1_setter_4_value = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension();
             style_1_setter_4_value.ResourceKey = "PrimaryBackgroundBrush";
             style_1_setter_4.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty;
-            context.ProvideTargetProperty = XamlIlHelpers.gl();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             style_1_setter_4.Value = style_1_setter_4_value.ProvideValue(context);
             context.ProvideTargetProperty = null;
             context.PopParent();
@@ -68,7 +68,7 @@ namespace CompiledAvaloniaXaml
             var style_1_setter_5_value = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension();
             style_1_setter_5_value.ResourceKey = "PrimaryBorderBrush";
             style_1_setter_5.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BorderBrushProperty;
-            context.ProvideTargetProperty = XamlIlHelpers.gl();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             style_1_setter_5.Value = style_1_setter_5_value.ProvideValue(context);
             context.ProvideTargetProperty = null;
             context.PopParent();
@@ -124,7 +124,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(style_1_setter_16_value);
             // The template body is built lazily by the factory, once per templated ComboBox. The
             // captured context lets it resolve dynamic resources and names later.
-            style_1_setter_16_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&ComboBoxTemplateClosure.Build_1), context);
+            style_1_setter_16_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&ComboBoxTemplateClosure.BuildValidationErrors), context);
             context.PopParent();
             style_1_setter_16.Value = style_1_setter_16_value;
             context.PopParent();
@@ -211,7 +211,7 @@ namespace CompiledAvaloniaXaml
         {
             // Same setup as the combo box loader, but bound to the slider's resources and source
             // path.
-            var context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SliderResources.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Slider.axaml");
+            var context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Slider.axaml");
             context.RootObject = target;
             context.IntermediateRoot = target;
             context.PushParent(target);
@@ -286,7 +286,7 @@ namespace CompiledAvaloniaXaml
             var style_4_setter_0_value = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension();
             style_4_setter_0_value.ResourceKey = "PrimaryDisabled2ForegroundBrush";
             style_4_setter_0.Property = global::Avalonia.Controls.Border.BackgroundProperty;
-            context.ProvideTargetProperty = XamlIlHelpers.gl();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             style_4_setter_0.Value = style_4_setter_0_value.ProvideValue(context);
             context.ProvideTargetProperty = null;
             context.PopParent();
@@ -303,7 +303,7 @@ namespace CompiledAvaloniaXaml
             var style_5_setter_0_value = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension();
             style_5_setter_0_value.ResourceKey = "PrimaryDisabled2ForegroundBrush";
             style_5_setter_0.Property = global::Avalonia.Controls.Border.BackgroundProperty;
-            context.ProvideTargetProperty = XamlIlHelpers.gl();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             style_5_setter_0.Value = style_5_setter_0_value.ProvideValue(context);
             context.ProvideTargetProperty = null;
             context.PopParent();
@@ -313,7 +313,7 @@ namespace CompiledAvaloniaXaml
             var style_5_setter_1_value = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension();
             style_5_setter_1_value.ResourceKey = "PrimaryDisabledBorderBrush";
             style_5_setter_1.Property = global::Avalonia.Controls.Border.BorderBrushProperty;
-            context.ProvideTargetProperty = XamlIlHelpers.gl();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             style_5_setter_1.Value = style_5_setter_1_value.ProvideValue(context);
             context.ProvideTargetProperty = null;
             context.PopParent();

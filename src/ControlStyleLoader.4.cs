@@ -16,7 +16,7 @@ namespace CompiledAvaloniaXaml
         {
             // The scope singleton and the resource URI identify this style file for resource
             // lookup and diagnostics. The URI must match the asset path.
-            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { ToggleButtonStyleScope.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ToggleButton.axaml");
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ToggleButton.axaml");
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             // Every PushParent must be matched by a PopParent. This outer push is popped at the
@@ -166,7 +166,7 @@ namespace CompiledAvaloniaXaml
 
         public static void BuildTextBlockStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { TextBlockStyleScope.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TextBlock.axaml");
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TextBlock.axaml");
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             context.PushParent(styles);
@@ -197,25 +197,6 @@ namespace CompiledAvaloniaXaml
             var styles = new Styles();
             BuildTextBlockStyles(serviceProvider, styles);
             return styles;
-        }
-
-        private static Setter CreateDynamicResourceSetter(XamlIlContext.Context<Styles> context, AvaloniaProperty property, string resourceKey)
-        {
-            var setter = new Setter { Property = property };
-            // The setter is pushed as parent so the dynamic resource extension resolves against
-            // this setter, and it is popped before returning so the parent stack stays balanced
-            // for the caller.
-            context.PushParent(setter);
-            var resource = new DynamicResourceExtension(resourceKey);
-            // ProvideValue reads the target property from the context, so it must be set just
-            // before the call and cleared afterwards so that later setters do not see a stale
-            // target.
-            context.ProvideTargetProperty = XamlIlHelpers.gl();
-            var value = resource.ProvideValue(context);
-            context.ProvideTargetProperty = null;
-            setter.Value = value;
-            context.PopParent();
-            return setter;
         }
 
         private static Selector CreateNestedSelector(string pseudoClass)

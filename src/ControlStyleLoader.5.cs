@@ -24,7 +24,7 @@ namespace CompiledAvaloniaXaml
         {
             // The context carries the resource URI and the runtime services that dynamic resource
             // lookups and deferred templates resolve against.
-            var context = new XamlIlContext.Context<Styles>(e, new object[] { RuntimeServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ScrollBar.axaml");
+            var context = new XamlIlContext.Context<Styles>(e, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ScrollBar.axaml");
             context.RootObject = p;
             context.IntermediateRoot = p;
             // The root stays on the parent stack for the whole method and is popped only at the

@@ -62,7 +62,7 @@ namespace CompiledAvaloniaXaml
 
         public static unsafe void PopulateRepeatButtonStyles(IServiceProvider sp, Styles obj)
         {
-            var context = CreateBasicControlContext(sp, RepeatButtonResources.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/RepeatButton.axaml", obj);
+            var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/RepeatButton.axaml", obj);
             context.PushParent(obj);
 
             var style = new Style();
@@ -142,7 +142,7 @@ namespace CompiledAvaloniaXaml
 
         public static unsafe void PopulateToolTipStyles(IServiceProvider sp, Styles obj)
         {
-            var context = CreateBasicControlContext(sp, ToolTipResources.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ToolTip.axaml", obj);
+            var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ToolTip.axaml", obj);
             context.PushParent(obj);
 
             var style = new Style();
@@ -174,7 +174,7 @@ namespace CompiledAvaloniaXaml
 
         public static unsafe void PopulatePathIconStyles(IServiceProvider sp, Styles obj)
         {
-            var context = CreateBasicControlContext(sp, PathIconResources.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/PathIcon.axaml", obj);
+            var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/PathIcon.axaml", obj);
             context.PushParent(obj);
 
             var style = new Style();
@@ -198,7 +198,7 @@ namespace CompiledAvaloniaXaml
 
         public static unsafe void PopulateSeparatorStyles(IServiceProvider sp, Styles obj)
         {
-            var context = CreateBasicControlContext(sp, SeparatorResources.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Separator.axaml", obj);
+            var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Separator.axaml", obj);
             context.PushParent(obj);
 
             var style = new Style();

@@ -15,7 +15,7 @@ namespace CompiledAvaloniaXaml {
         {
             // The URI is the base for resolving relative resource references made while these
             // styles are built.
-            var context = new global::XamlIlContext.Context<Styles>(serviceProvider, new object[] { ResourceProvider.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Menu.axaml");
+            var context = new global::XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Menu.axaml");
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             // Every later push is paired with a pop, so the stack returns to this root before the
@@ -145,7 +145,7 @@ namespace CompiledAvaloniaXaml {
 
         public static unsafe void PopulateContextMenuStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = new global::XamlIlContext.Context<Styles>(serviceProvider, new object[] { ContextMenuResourceProvider.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ContextMenu.axaml");
+            var context = new global::XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ContextMenu.axaml");
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             context.PushParent(styles);
@@ -177,28 +177,6 @@ namespace CompiledAvaloniaXaml {
             Styles styles = new Styles();
             PopulateContextMenuStyles(serviceProvider, styles);
             return styles;
-        }
-
-        /// <summary>
-        /// Builds a Setter whose value follows a resource key at runtime, so theme changes restyle
-        /// the control without rebuilding the styles.
-        /// </summary>
-        private static Setter CreateDynamicResourceSetter(global::XamlIlContext.Context<Styles> context, AvaloniaProperty property, string resourceKey)
-        {
-            var setter = new Setter();
-            // The setter is pushed so the extension sees it as its immediate parent. The push must
-            // stay balanced with the pop below.
-            context.PushParent(setter);
-            setter.Property = property;
-            var extension = new DynamicResourceExtension(resourceKey);
-            // ProvideValue reads this target property to learn it is filling Setter.Value. It is
-            // reset straight after so the next ProvideValue call does not see a stale target.
-            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
-            var value = extension.ProvideValue((IServiceProvider)context);
-            context.ProvideTargetProperty = null;
-            setter.Value = value;
-            context.PopParent();
-            return setter;
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace CompiledAvaloniaXaml
         {
             // The resource URI is the base that the context reports to markup extensions, and it
             // names the source these styles come from.
-            var __context = new XamlIlContext.Context<Avalonia.Styling.Styles>(nameScopeServiceProvider, new object[] { ServiceSingletons.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TabControl.axaml");
+            var __context = new XamlIlContext.Context<Avalonia.Styling.Styles>(nameScopeServiceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TabControl.axaml");
             __context.RootObject = rootInstance;
             __context.IntermediateRoot = rootInstance;
             // Every PushParent on __context is matched by a PopParent further down. This one is

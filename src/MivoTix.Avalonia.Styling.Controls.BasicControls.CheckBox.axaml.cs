@@ -11,7 +11,6 @@ using Avalonia.Styling;
 
 namespace CompiledAvaloniaXaml
 {
-    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
     public partial class ControlStyleLoader
     {
         /// <summary>
@@ -37,7 +36,7 @@ namespace CompiledAvaloniaXaml
                 Setter setter = new Setter();
                 q.PushParent(setter);
                 setter.Property = property;
-                q.ProvideTargetProperty = XamlIlHelpers.gl();
+                q.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
                 setter.Value = new DynamicResourceExtension((object)resourceKey).ProvideValue(q);
                 // The target property is cleared so it does not leak into the next setter that
                 // provides a value.

@@ -18,7 +18,7 @@ namespace CompiledAvaloniaXaml
             // they are placed and where to look up resources. Every PushParent below has a
             // matching PopParent before the finished object is added to its own parent. An
             // unbalanced stack would give later lookups the wrong parent.
-            XamlIlContext.Context<global::Avalonia.Styling.Styles> context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { ControlStyleLoader.NumericUpDownStyleHolder.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/NumericUpDown.axaml");
+            XamlIlContext.Context<global::Avalonia.Styling.Styles> context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/NumericUpDown.axaml");
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             global::Avalonia.Styling.Style style;
@@ -187,7 +187,7 @@ namespace CompiledAvaloniaXaml
         /// </summary>
         public static unsafe void PopulateAutoCompleteBoxStyles(global::System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles? styles)
         {
-            XamlIlContext.Context<global::Avalonia.Styling.Styles> context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { ControlStyleLoader.AutoCompleteBoxStyleHolder.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/AutoCompleteBox.axaml");
+            XamlIlContext.Context<global::Avalonia.Styling.Styles> context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/AutoCompleteBox.axaml");
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             global::Avalonia.Styling.Style style;

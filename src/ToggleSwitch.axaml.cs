@@ -9,6 +9,8 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Styling;
 
+namespace CompiledAvaloniaXaml;
+
 public partial class ControlStyleLoader
 {
     public static void PopulateStyles2(IServiceProvider serviceProvider, Styles styles)

@@ -5,7 +5,6 @@ using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Styling;
 
 namespace CompiledAvaloniaXaml {
-    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Never)]
     public partial class ControlStyleLoader {
         // Styles for avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Window.axaml
         public static void PopulateWindowStyles(IServiceProvider serviceProvider, Styles styles) {

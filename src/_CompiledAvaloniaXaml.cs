@@ -17,7 +17,7 @@ namespace CompiledAvaloniaXaml
     {
         public static unsafe void PopulateButtonStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedInstances.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Button.axaml");
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Button.axaml");
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             context.PushParent(styles);
@@ -36,7 +36,7 @@ namespace CompiledAvaloniaXaml
                 var resource = new DynamicResourceExtension(resourceKey);
                 // ProvideTargetProperty is set only for the ProvideValue call and cleared right
                 // after, so it does not leak into the next markup extension.
-                context.ProvideTargetProperty = XamlIlHelpers.gl();
+                context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
                 // A dynamic resource keeps tracking the key, so a theme change that swaps the
                 // brush updates the button without reloading these styles.
                 setter.Value = resource.ProvideValue((IServiceProvider)context);

@@ -34,7 +34,7 @@ public class QuaraNixTheme : Styles, IResourceProvider
     public QuaraNixTheme()
     {
         // Application.Current must already exist; the subscription below dereferences it.
-        AvaloniaXamlLoader.Load(this);
+        global::CompiledAvaloniaXaml.ControlStyleLoader.PopulateQuaraNixTheme(global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.CreateRootServiceProviderV3(null), this);
 
         // 监听 Application 资源变化，用于动态更新主题
         global::Avalonia.Application.Current.ResourcesChanged += OnApplicationResourcesChanged;
