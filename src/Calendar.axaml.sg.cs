@@ -2,7 +2,9 @@ using System;
 using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
+using Avalonia.Data;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
@@ -99,6 +101,40 @@ namespace CompiledAvaloniaXaml
             var instance = new Styles();
             PopulateStyles4(serviceProvider, instance);
             return instance;
+        }
+
+        private static class CalendarDayButtonTemplateClosure
+        {
+            /// <summary>
+            /// CalendarDayButton: a rounded cell in the button's Background (which the
+            /// :pointerover and :selected styles set) around the day number.
+            /// </summary>
+            public static object BuildContent(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = new Border();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                root.Name = "DayBackground";
+                context.AvaloniaNameScope.Register("DayBackground", root);
+                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+
+                var presenter = new ContentPresenter();
+                ((ISupportInitialize)presenter).BeginInit();
+                root.Child = presenter;
+                presenter.Name = "DayPresenter";
+                context.AvaloniaNameScope.Register("DayPresenter", presenter);
+                presenter.Bind(ContentPresenter.ContentProperty, new TemplateBinding(ContentControl.ContentProperty).ProvideValue());
+                presenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty).ProvideValue());
+                presenter.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty).ProvideValue());
+                presenter.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty).ProvideValue());
+                presenter.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                ((ISupportInitialize)presenter).EndInit();
+
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
         }
     }
 }

@@ -72,7 +72,6 @@ namespace CompiledAvaloniaXaml {
             menuBarItemDisabledStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.5 });
             menuBarItemStyle.Add(menuBarItemDisabledStyle);
             context.PopParent();
-            styles.Add(menuBarItemStyle);
 
             var menuItemStyle = new Style();
             context.PushParent(menuItemStyle);
@@ -109,6 +108,8 @@ namespace CompiledAvaloniaXaml {
             menuItemStyle.Add(menuItemDisabledStyle);
             context.PopParent();
             styles.Add(menuItemStyle);
+            // After the MenuItem style, so that its template (Build_2) wins for the top items.
+            styles.Add(menuBarItemStyle);
 
             var popupBorderStyle = new Style();
             context.PushParent(popupBorderStyle);

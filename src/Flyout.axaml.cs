@@ -16,6 +16,8 @@ using MivoTix.Avalonia;
 using Avalonia.Media;
 using Avalonia.Animation;
 using Avalonia.Animation.Easings;
+using Avalonia.Controls.Presenters;
+using System.ComponentModel;
 namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
@@ -88,6 +90,72 @@ namespace CompiledAvaloniaXaml
         private static object FlyoutResource(IServiceProvider serviceProvider, string key)
         {
             return new DynamicResourceExtension(key).ProvideValue(serviceProvider);
+        }
+
+        private static class FlyoutTemplateClosure
+        {
+            /// <summary>
+            /// FlyoutPresenter: a rounded card (its style's brushes) around the scrolling content.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = CreateFlyoutCard(context);
+                var scrollViewer = new ScrollViewer();
+                ((ISupportInitialize)scrollViewer).BeginInit();
+                root.Child = scrollViewer;
+                scrollViewer.Bind(ScrollViewer.HorizontalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.HorizontalScrollBarVisibilityProperty).ProvideValue());
+                scrollViewer.Bind(ScrollViewer.VerticalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.VerticalScrollBarVisibilityProperty).ProvideValue());
+
+                // PART_ContentPresenter: the name ContentControl takes its presenter by.
+                var presenter = new ContentPresenter();
+                ((ISupportInitialize)presenter).BeginInit();
+                scrollViewer.Content = presenter;
+                presenter.Name = "PART_ContentPresenter";
+                context.AvaloniaNameScope.Register("PART_ContentPresenter", presenter);
+                presenter.Bind(ContentPresenter.ContentProperty, new TemplateBinding(ContentControl.ContentProperty).ProvideValue());
+                presenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty).ProvideValue());
+                presenter.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                presenter.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty).ProvideValue());
+                presenter.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty).ProvideValue());
+                ((ISupportInitialize)presenter).EndInit();
+                ((ISupportInitialize)scrollViewer).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+
+            /// <summary>
+            /// MenuFlyoutPresenter: the same card around the scrolling menu items.
+            /// </summary>
+            public static object Build_2(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = CreateFlyoutCard(context);
+                root.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                root.Child = CreateMenuItemsScroller(context);
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+
+            // The root Border "LayoutRoot", begun and pushed: the caller ends it.
+            private static Border CreateFlyoutCard(XamlIlContext.Context<Styles> context)
+            {
+                var root = new Border();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+                root.Name = "LayoutRoot";
+                context.AvaloniaNameScope.Register("LayoutRoot", root);
+                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
+                root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
+                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
+                return root;
+            }
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using System.ComponentModel;
 using Avalonia;
 using Avalonia.Animation;
 using Avalonia.Controls;
+using Avalonia.Controls.Converters;
 using Avalonia.Controls.Primitives;
 using Avalonia.Data;
 using Avalonia.Data.Core;
@@ -168,6 +170,117 @@ namespace CompiledAvaloniaXaml
                 .Property(XamlIlHelpers.TemplateSettingsProperty(), PropertyInfoAccessorFactory.CreateInpcPropertyAccessor)
                 .Property(property, PropertyInfoAccessorFactory.CreateAvaloniaPropertyAccessor)
                 .Build());
+        }
+
+        private static class ProgressBarTemplateClosure
+        {
+            /// <summary>
+            /// ProgressBar: a rounded track holding DeterminateRoot (PART_Indicator, sized by the
+            /// control from Value), IndeterminateRoot (the two sliding indicators that the style
+            /// animates) and the progress text in PART_LayoutTransformControl.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = new Border();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+                root.Name = "ProgressBarRoot";
+                context.AvaloniaNameScope.Register("ProgressBarRoot", root);
+                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
+                root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
+                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
+
+                var panel = new Panel();
+                ((ISupportInitialize)panel).BeginInit();
+                root.Child = panel;
+                context.PushParent(panel);
+
+                // The track: a faint layer of the theme's border brush under the indicators.
+                var track = new Border();
+                ((ISupportInitialize)track).BeginInit();
+                panel.Children.Add(track);
+                context.PushParent(track);
+                track.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindOverlayResource(context, track, Border.BackgroundProperty, "PrimaryBorderBrush");
+                context.PopParent();
+                ((ISupportInitialize)track).EndInit();
+
+                var determinateRoot = CreateStatePanel(context, "DeterminateRoot", 1d);
+                panel.Children.Add(determinateRoot);
+                determinateRoot.Children.Add(CreateIndicator(context, "PART_Indicator"));
+                ((ISupportInitialize)determinateRoot).EndInit();
+
+                var indeterminateRoot = CreateStatePanel(context, "IndeterminateRoot", 0d);
+                panel.Children.Add(indeterminateRoot);
+                indeterminateRoot.Children.Add(CreateIndicator(context, "IndeterminateProgressBarIndicator"));
+                indeterminateRoot.Children.Add(CreateIndicator(context, "IndeterminateProgressBarIndicator2"));
+                ((ISupportInitialize)indeterminateRoot).EndInit();
+
+                var layoutTransform = new LayoutTransformControl();
+                ((ISupportInitialize)layoutTransform).BeginInit();
+                panel.Children.Add(layoutTransform);
+                context.PushParent(layoutTransform);
+                layoutTransform.Name = "PART_LayoutTransformControl";
+                context.AvaloniaNameScope.Register("PART_LayoutTransformControl", layoutTransform);
+                layoutTransform.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center, BindingPriority.Template);
+                layoutTransform.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
+                layoutTransform.Bind(Visual.IsVisibleProperty, new TemplateBinding(ProgressBar.ShowProgressTextProperty).ProvideValue());
+
+                var text = new TextBlock();
+                ((ISupportInitialize)text).BeginInit();
+                layoutTransform.Child = text;
+                context.PushParent(text);
+                BindOverlayResource(context, text, TextBlock.ForegroundProperty, "PrimaryForegroundBrush");
+                // ProgressTextFormat filled with {0} Value, {1} Percentage, {2} Minimum, {3} Maximum.
+                var textValue = new MultiBinding { Converter = new StringFormatConverter() };
+                textValue.Bindings.Add(new TemplateBinding(ProgressBar.ProgressTextFormatProperty).ProvideValue());
+                textValue.Bindings.Add(new TemplateBinding(RangeBase.ValueProperty).ProvideValue());
+                textValue.Bindings.Add(new TemplateBinding(ProgressBar.PercentageProperty).ProvideValue());
+                textValue.Bindings.Add(new TemplateBinding(RangeBase.MinimumProperty).ProvideValue());
+                textValue.Bindings.Add(new TemplateBinding(RangeBase.MaximumProperty).ProvideValue());
+                text.Bind(TextBlock.TextProperty, textValue);
+                context.PopParent();
+                ((ISupportInitialize)text).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)layoutTransform).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)panel).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+
+            // A named Panel whose opacity the :indeterminate styles switch, with a short fade.
+            private static Panel CreateStatePanel(XamlIlContext.Context<Styles> context, string name, double opacity)
+            {
+                var statePanel = new Panel();
+                ((ISupportInitialize)statePanel).BeginInit();
+                statePanel.Name = name;
+                context.AvaloniaNameScope.Register(name, statePanel);
+                statePanel.SetValue(Visual.OpacityProperty, opacity, BindingPriority.Template);
+                var transitions = new Transitions { new DoubleTransition { Property = Visual.OpacityProperty, Duration = TimeSpan.FromMilliseconds(197) } };
+                statePanel.SetValue(Animatable.TransitionsProperty, transitions, BindingPriority.Template);
+                return statePanel;
+            }
+
+            // An indicator Border drawn in the bar's Foreground (the accent).
+            private static Border CreateIndicator(XamlIlContext.Context<Styles> context, string name)
+            {
+                var indicator = new Border();
+                ((ISupportInitialize)indicator).BeginInit();
+                indicator.Name = name;
+                context.AvaloniaNameScope.Register(name, indicator);
+                indicator.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                indicator.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.ForegroundProperty).ProvideValue());
+                indicator.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                ((ISupportInitialize)indicator).EndInit();
+                return indicator;
+            }
         }
     }
 }

@@ -1,0 +1,40 @@
+using System;
+using System.ComponentModel;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Data;
+using Avalonia.Layout;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        private static class ContextMenuTemplateClosure
+        {
+            /// <summary>
+            /// ContextMenu: a rounded card (its style's brushes) around the scrolling items.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = new Border();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
+                root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
+                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                root.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                root.Bind(Layoutable.MaxWidthProperty, new TemplateBinding(Layoutable.MaxWidthProperty).ProvideValue());
+                root.Bind(Layoutable.MinHeightProperty, new TemplateBinding(Layoutable.MinHeightProperty).ProvideValue());
+                root.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(Layoutable.HorizontalAlignmentProperty).ProvideValue());
+                root.SetValue(Layoutable.MinWidthProperty, 120d, BindingPriority.Template);
+                root.Child = CreateMenuItemsScroller(context);
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+        }
+    }
+}

@@ -1,0 +1,281 @@
+using System;
+using System.ComponentModel;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Converters;
+using Avalonia.Controls.Presenters;
+using Avalonia.Controls.Primitives;
+using Avalonia.Controls.Shapes;
+using Avalonia.Data;
+using Avalonia.Data.Converters;
+using Avalonia.Input;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings;
+using Avalonia.Media;
+using Avalonia.Styling;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        private static class MenuTemplateClosure
+        {
+            // Shows the chevron only on items that hold sub-items.
+            private static readonly IValueConverter HasItems = new FuncValueConverter<int, bool>(count => count > 0);
+
+            /// <summary>
+            /// Menu: a rounded bar around the items presenter.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = new Border();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
+                root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
+                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                root.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                root.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
+
+                var itemsPresenter = new ItemsPresenter();
+                ((ISupportInitialize)itemsPresenter).BeginInit();
+                root.Child = itemsPresenter;
+                itemsPresenter.Name = "PART_ItemsPresenter";
+                context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
+                itemsPresenter.Bind(ItemsPresenter.ItemsPanelProperty, new TemplateBinding(ItemsControl.ItemsPanelProperty).ProvideValue());
+                itemsPresenter.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
+                itemsPresenter.SetValue(KeyboardNavigation.TabNavigationProperty, KeyboardNavigationMode.Continue, BindingPriority.Template);
+                ((ISupportInitialize)itemsPresenter).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+
+            /// <summary>
+            /// A MenuItem directly in a Menu: the header Border PART_Header and, below it, the
+            /// popup PART_Popup with the sub-items.
+            /// </summary>
+            public static object Build_2(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = new Panel();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+
+                var header = new Border();
+                ((ISupportInitialize)header).BeginInit();
+                root.Children.Add(header);
+                header.Name = "PART_Header";
+                context.AvaloniaNameScope.Register("PART_Header", header);
+                BindItemFrame(header);
+                header.Child = CreateHeaderPresenter(context);
+                ((ISupportInitialize)header).EndInit();
+
+                var popup = CreateSubMenuPopup(context, PlacementMode.BottomEdgeAlignedLeft, true);
+                popup.SetValue(Popup.VerticalOffsetProperty, 4d, BindingPriority.Template);
+                // Clicks on the other top items pass through the light-dismiss layer, so moving
+                // along the bar switches menus.
+                var menuBinding = new CompiledBindingExtension(new CompiledBindingPathBuilder().Ancestor(typeof(Menu), 0).Build());
+                context.PushParent(popup);
+                context.ProvideTargetProperty = Popup.OverlayInputPassThroughElementProperty;
+                var menuValue = menuBinding.ProvideValue(context);
+                context.ProvideTargetProperty = null;
+                context.PopParent();
+                popup.Bind(Popup.OverlayInputPassThroughElementProperty, menuValue);
+                root.Children.Add(popup);
+
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+
+            /// <summary>
+            /// Other MenuItems: the row Border PART_Root (icon, header, input gesture, chevron)
+            /// and the submenu popup PART_Popup at its right.
+            /// </summary>
+            public static object Build_3(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = new Panel();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+
+                var row = new Border();
+                ((ISupportInitialize)row).BeginInit();
+                root.Children.Add(row);
+                context.PushParent(row);
+                row.Name = "PART_Root";
+                context.AvaloniaNameScope.Register("PART_Root", row);
+                BindItemFrame(row);
+
+                var grid = new Grid();
+                ((ISupportInitialize)grid).BeginInit();
+                row.Child = grid;
+                context.PushParent(grid);
+                // Shared groups line the icons, gestures and chevrons up across the items of
+                // one popup (its items presenter is the size scope).
+                grid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto) { SharedSizeGroup = "MenuItemIcon" });
+                grid.ColumnDefinitions.Add(new ColumnDefinition(1d, GridUnitType.Star));
+                grid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto) { SharedSizeGroup = "MenuItemIGT" });
+                grid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto) { SharedSizeGroup = "MenuItemChevron" });
+
+                var icon = new ContentPresenter();
+                ((ISupportInitialize)icon).BeginInit();
+                grid.Children.Add(icon);
+                icon.Name = "PART_IconPresenter";
+                context.AvaloniaNameScope.Register("PART_IconPresenter", icon);
+                icon.Bind(ContentPresenter.ContentProperty, new TemplateBinding(MenuItem.IconProperty).ProvideValue());
+                icon.Bind(Visual.IsVisibleProperty, new TemplateBinding(MenuItem.IconProperty) { Converter = ObjectConverters.IsNotNull }.ProvideValue());
+                icon.SetValue(Layoutable.WidthProperty, 16d, BindingPriority.Template);
+                icon.SetValue(Layoutable.HeightProperty, 16d, BindingPriority.Template);
+                icon.SetValue(Layoutable.MarginProperty, new Thickness(0, 0, 10, 0), BindingPriority.Template);
+                ((ISupportInitialize)icon).EndInit();
+
+                var headerPresenter = CreateHeaderPresenter(context);
+                Grid.SetColumn(headerPresenter, 1);
+                grid.Children.Add(headerPresenter);
+
+                var gesture = new TextBlock();
+                ((ISupportInitialize)gesture).BeginInit();
+                grid.Children.Add(gesture);
+                context.PushParent(gesture);
+                Grid.SetColumn(gesture, 2);
+                gesture.Name = "PART_InputGestureText";
+                context.AvaloniaNameScope.Register("PART_InputGestureText", gesture);
+                gesture.Bind(TextBlock.TextProperty, new TemplateBinding(MenuItem.InputGestureProperty) { Converter = new PlatformKeyGestureConverter() }.ProvideValue());
+                gesture.SetValue(Layoutable.MarginProperty, new Thickness(24, 0, 0, 0), BindingPriority.Template);
+                gesture.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Right, BindingPriority.Template);
+                gesture.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
+                BindOverlayResource(context, gesture, TextBlock.ForegroundProperty, "PrimaryForegroundSecondaryBrush");
+                context.PopParent();
+                ((ISupportInitialize)gesture).EndInit();
+
+                var chevron = new Path();
+                ((ISupportInitialize)chevron).BeginInit();
+                grid.Children.Add(chevron);
+                Grid.SetColumn(chevron, 3);
+                chevron.Name = "PART_ChevronPath";
+                context.AvaloniaNameScope.Register("PART_ChevronPath", chevron);
+                chevron.SetValue(Path.DataProperty, StreamGeometry.Parse("M 0,0 L 4,4 L 0,8"), BindingPriority.Template);
+                chevron.Bind(Shape.StrokeProperty, new TemplateBinding(TemplatedControl.ForegroundProperty).ProvideValue());
+                chevron.SetValue(Shape.StrokeThicknessProperty, 1.5d, BindingPriority.Template);
+                chevron.SetValue(Layoutable.MarginProperty, new Thickness(12, 0, 0, 0), BindingPriority.Template);
+                chevron.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
+                chevron.Bind(Visual.IsVisibleProperty, new TemplateBinding(ItemsControl.ItemCountProperty) { Converter = HasItems }.ProvideValue());
+                ((ISupportInitialize)chevron).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)grid).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)row).EndInit();
+
+                var popup = CreateSubMenuPopup(context, PlacementMode.RightEdgeAlignedTop, false);
+                popup.SetValue(Popup.HorizontalOffsetProperty, 4d, BindingPriority.Template);
+                root.Children.Add(popup);
+
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+
+            // The item's own background, frame and padding, from the MenuItem styles.
+            private static void BindItemFrame(Border border)
+            {
+                border.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                border.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
+                border.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
+                border.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                border.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+            }
+
+            // PART_HeaderPresenter: HeaderedSelectingItemsControl takes the header's logical
+            // parent through this name.
+            private static ContentPresenter CreateHeaderPresenter(XamlIlContext.Context<Styles> context)
+            {
+                var presenter = new ContentPresenter();
+                ((ISupportInitialize)presenter).BeginInit();
+                presenter.Name = "PART_HeaderPresenter";
+                context.AvaloniaNameScope.Register("PART_HeaderPresenter", presenter);
+                presenter.Bind(ContentPresenter.ContentProperty, new TemplateBinding(HeaderedSelectingItemsControl.HeaderProperty).ProvideValue());
+                presenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(HeaderedSelectingItemsControl.HeaderTemplateProperty).ProvideValue());
+                presenter.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
+                presenter.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
+                presenter.SetValue(ContentPresenter.RecognizesAccessKeyProperty, true, BindingPriority.Template);
+                ((ISupportInitialize)presenter).EndInit();
+                return presenter;
+            }
+
+            // PART_Popup, open while IsSubMenuOpen, holding the sub-items in a rounded card.
+            private static Popup CreateSubMenuPopup(XamlIlContext.Context<Styles> context, PlacementMode placement, bool lightDismiss)
+            {
+                var popup = new Popup();
+                ((ISupportInitialize)popup).BeginInit();
+                popup.Name = "PART_Popup";
+                context.AvaloniaNameScope.Register("PART_Popup", popup);
+                popup.SetValue(Popup.PlacementProperty, placement, BindingPriority.Template);
+                popup.SetValue(Popup.IsLightDismissEnabledProperty, lightDismiss, BindingPriority.Template);
+                popup.SetValue(Popup.WindowManagerAddShadowHintProperty, false, BindingPriority.Template);
+                popup.Bind(Popup.IsOpenProperty, new TemplateBinding(MenuItem.IsSubMenuOpenProperty) { Mode = BindingMode.TwoWay }.ProvideValue());
+                popup.Child = CreateItemsCard(context);
+                ((ISupportInitialize)popup).EndInit();
+                return popup;
+            }
+
+            // The submenu card: the same brushes as the "MenuItem > Popup > Border" style.
+            private static Border CreateItemsCard(XamlIlContext.Context<Styles> context)
+            {
+                var card = new Border();
+                ((ISupportInitialize)card).BeginInit();
+                context.PushParent(card);
+                BindOverlayResource(context, card, Border.BackgroundProperty, "BackgroundTertiaryBrush");
+                BindOverlayResource(context, card, Border.BorderBrushProperty, "PrimaryBorderBrush");
+                card.SetValue(Border.BorderThicknessProperty, new Thickness(1), BindingPriority.Template);
+                card.SetValue(Border.CornerRadiusProperty, new CornerRadius(6), BindingPriority.Template);
+                card.SetValue(Decorator.PaddingProperty, new Thickness(4), BindingPriority.Template);
+                card.SetValue(Layoutable.MinWidthProperty, 120d, BindingPriority.Template);
+                card.Child = CreateMenuItemsScroller(context);
+                context.PopParent();
+                ((ISupportInitialize)card).EndInit();
+                return card;
+            }
+        }
+
+        // A ScrollViewer around PART_ItemsPresenter, the size scope of the items' columns:
+        // the body of the submenu popups, the ContextMenu and the MenuFlyoutPresenter.
+        private static ScrollViewer CreateMenuItemsScroller(XamlIlContext.Context<Styles> context)
+        {
+            var scrollViewer = new ScrollViewer();
+            ((ISupportInitialize)scrollViewer).BeginInit();
+            scrollViewer.Bind(ScrollViewer.HorizontalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.HorizontalScrollBarVisibilityProperty).ProvideValue());
+            scrollViewer.Bind(ScrollViewer.VerticalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.VerticalScrollBarVisibilityProperty).ProvideValue());
+
+            var itemsPresenter = new ItemsPresenter();
+            ((ISupportInitialize)itemsPresenter).BeginInit();
+            scrollViewer.Content = itemsPresenter;
+            itemsPresenter.Name = "PART_ItemsPresenter";
+            context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
+            itemsPresenter.Bind(ItemsPresenter.ItemsPanelProperty, new TemplateBinding(ItemsControl.ItemsPanelProperty).ProvideValue());
+            itemsPresenter.SetValue(Grid.IsSharedSizeScopeProperty, true, BindingPriority.Template);
+            itemsPresenter.SetValue(KeyboardNavigation.TabNavigationProperty, KeyboardNavigationMode.Continue, BindingPriority.Template);
+            ((ISupportInitialize)itemsPresenter).EndInit();
+            ((ISupportInitialize)scrollViewer).EndInit();
+            return scrollViewer;
+        }
+
+        // A theme brush that follows the theme variant and the accent colour.
+        private static void BindOverlayResource(XamlIlContext.Context<Styles> context, AvaloniaObject target, AvaloniaProperty property, string key)
+        {
+            context.ProvideTargetProperty = property;
+            var value = new DynamicResourceExtension(key).ProvideValue(context);
+            context.ProvideTargetProperty = null;
+            target.Bind(property, value);
+        }
+    }
+}
