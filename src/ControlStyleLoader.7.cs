@@ -30,6 +30,8 @@ namespace CompiledAvaloniaXaml {
             menuStyle.Add(new Setter { Property = TemplatedControl.BorderThicknessProperty, Value = new Thickness(1d, 1d, 1d, 1d) });
             menuStyle.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(6d, 6d, 6d, 6d) });
             menuStyle.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(4d, 4d, 4d, 4d) });
+            // FluentTheme fixes the bar at 32 high; this padding needs the bar to size to its items.
+            menuStyle.Add(new Setter { Property = Avalonia.Layout.Layoutable.HeightProperty, Value = double.NaN });
             menuStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = CreateDeferredTemplate(&MenuTemplateClosure.Build_1, context) });
             context.PopParent();
             styles.Add(menuStyle);
