@@ -34,7 +34,7 @@ namespace CompiledAvaloniaXaml
                 new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundBrush"))));
 
             styles.Add(CalendarDatePickerStyle(
-                Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Button)), "PART_FlyoutButton"),
+                Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Button)), "PART_Button"),
                 new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)),
                 new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(0.0, 0.0, 0.0, 0.0)),
                 new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(0.0, 6.0, 6.0, 0.0)),
@@ -42,7 +42,7 @@ namespace CompiledAvaloniaXaml
                 new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundSecondaryBrush"))));
 
             styles.Add(CalendarDatePickerStyle(
-                Selectors.Class(Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Button)), "PART_FlyoutButton"), ":pointerover"),
+                Selectors.Class(Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Button)), "PART_Button"), ":pointerover"),
                 new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("AccentBackgroundBrush"))));
 
             styles.Add(CalendarDatePickerStyle(

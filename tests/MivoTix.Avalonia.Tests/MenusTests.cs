@@ -209,7 +209,9 @@ public class MenusTests
         Show(picker);
         Assert.Equal(Theme("PrimaryBackgroundBrush"), ((ISolidColorBrush)picker.Background!).Color);
 
-        Click(Part<Button>(picker, "PART_Button"));
+        var button = Part<Button>(picker, "PART_Button");
+        Assert.Equal(Theme("PrimaryForegroundSecondaryBrush"), ((ISolidColorBrush)button.Foreground!).Color);
+        Click(button);
         Assert.True(picker.IsDropDownOpen);
         var day = Part<Calendar>(picker, "PART_Calendar").GetVisualDescendants().OfType<CalendarDayButton>()
             .First(x => (x.DataContext as DateTime?) == new DateTime(2024, 5, 20));
