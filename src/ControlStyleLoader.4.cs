@@ -1,7 +1,9 @@
 using System;
 using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
+using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
@@ -197,6 +199,37 @@ namespace CompiledAvaloniaXaml
             var styles = new Styles();
             BuildTextBlockStyles(serviceProvider, styles);
             return styles;
+        }
+
+        private static class ToggleButtonTemplateClosure
+        {
+            // ToggleButton: Path_Border (accent when checked) over which Path_Background, a grey
+            // layer, shows at 0.3 on hover and takes the pressed brushes.
+            public static object Build_1(IServiceProvider serviceProvider) =>
+                ButtonParts.BorderedButton(serviceProvider, null, "PrimaryBackgroundOverBrush");
+
+            /// <summary>
+            /// ToggleButton.Expander: the head of an expander, a Border "HeadButton" whose bottom
+            /// corners square off while checked, holding its content (a card) without padding.
+            /// </summary>
+            public static object Build_2(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var head = new Border();
+                context.IntermediateRoot = head;
+                ButtonParts.Begin(context, head);
+                ButtonParts.Name(context, head, "HeadButton");
+                ButtonParts.Template(head, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                ButtonParts.Template(head, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
+                ButtonParts.Template(head, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
+                ButtonParts.Template(head, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                var presenter = ButtonParts.Presenter(context, padding: false);
+                ButtonParts.Value(presenter, ContentPresenter.HorizontalContentAlignmentProperty, HorizontalAlignment.Stretch);
+                ButtonParts.Value(presenter, ContentPresenter.VerticalContentAlignmentProperty, VerticalAlignment.Stretch);
+                head.Child = presenter;
+                ButtonParts.End(context, head);
+                return head;
+            }
         }
 
         private static Selector CreateNestedSelector(string pseudoClass)

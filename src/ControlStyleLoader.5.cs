@@ -4,10 +4,13 @@ using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
 using Avalonia.Controls.Shapes;
+using Avalonia.Data;
+using Avalonia.Input;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
+using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
 
@@ -184,6 +187,160 @@ namespace CompiledAvaloniaXaml
             context.PopParent();
             // Seals the name scope once every style is in place.
             context.AvaloniaNameScope.Complete();
+        }
+
+        private static class TemplateClosure
+        {
+            // Thumb.scrollbar: a rounded bar in the thumb's Background.
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var border = new Border();
+                context.IntermediateRoot = border;
+                ButtonParts.Begin(context, border);
+                ButtonParts.Template(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                ButtonParts.Template(border, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                ButtonParts.End(context, border);
+                return border;
+            }
+
+            // RepeatButton.scrollbar-page: the track on either side of the thumb.
+            public static object Build_2(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var border = new Border();
+                context.IntermediateRoot = border;
+                ButtonParts.Begin(context, border);
+                ButtonParts.Template(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                ButtonParts.End(context, border);
+                return border;
+            }
+
+            // RepeatButton.scrollbar-line: its arrow in a ContentPresenter that the state styles colour.
+            public static object Build_3(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var presenter = new ContentPresenter();
+                context.IntermediateRoot = presenter;
+                ButtonParts.Begin(context, presenter);
+                ButtonParts.Name(context, presenter, "PART_ContentPresenter");
+                ButtonParts.Template(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
+                ButtonParts.Value(presenter, ContentPresenter.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu));
+                ButtonParts.Value(presenter, ContentPresenter.CornerRadiusProperty, new CornerRadius(3));
+                ButtonParts.Value(presenter, ContentPresenter.HorizontalContentAlignmentProperty, HorizontalAlignment.Center);
+                ButtonParts.Value(presenter, ContentPresenter.VerticalContentAlignmentProperty, VerticalAlignment.Center);
+                ButtonParts.End(context, presenter);
+                return presenter;
+            }
+
+            // ScrollBar:vertical
+            public static object Build_4(IServiceProvider serviceProvider) => Bar(serviceProvider, Orientation.Vertical);
+
+            // ScrollBar:horizontal
+            public static object Build_5(IServiceProvider serviceProvider) => Bar(serviceProvider, Orientation.Horizontal);
+
+            /// <summary>
+            /// The bar: TrackRect under a line button, the Track (page buttons and thumb) and the
+            /// other line button, in a row (horizontal) or a column (vertical).
+            /// </summary>
+            private static Border Bar(IServiceProvider serviceProvider, Orientation orientation)
+            {
+                var context = CreateContext(serviceProvider);
+                bool vertical = orientation == Orientation.Vertical;
+                var root = new Border();
+                context.IntermediateRoot = root;
+                ButtonParts.Begin(context, root);
+                ButtonParts.Template(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                ButtonParts.Template(root, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
+                ButtonParts.Value(root, Border.CornerRadiusProperty, new CornerRadius(3));
+
+                var grid = ButtonParts.Begin(context, new Grid());
+                root.Child = grid;
+                if (vertical)
+                    grid.RowDefinitions = new RowDefinitions("Auto,*,Auto");
+                else
+                    grid.ColumnDefinitions = new ColumnDefinitions("Auto,*,Auto");
+
+                void Place(Control control, int index)
+                {
+                    control.SetValue(vertical ? Grid.RowProperty : Grid.ColumnProperty, index, BindingPriority.Template);
+                }
+
+                var trackRect = ButtonParts.Begin(context, new Rectangle());
+                grid.Children.Add(trackRect);
+                ButtonParts.Name(context, trackRect, "TrackRect");
+                trackRect.SetValue(vertical ? Grid.RowSpanProperty : Grid.ColumnSpanProperty, 3, BindingPriority.Template);
+                ButtonParts.Value(trackRect, Rectangle.RadiusXProperty, 3d);
+                ButtonParts.Value(trackRect, Rectangle.RadiusYProperty, 3d);
+                ButtonParts.Resource(context, trackRect, Shape.FillProperty, "PrimaryBackgroundOverBrush");
+                ButtonParts.Value(trackRect, Visual.OpacityProperty, 0d);
+                ButtonParts.End(context, trackRect);
+
+                RepeatButton LineButton(string name, string arrow, int index)
+                {
+                    var button = ButtonParts.Begin(context, new RepeatButton());
+                    grid.Children.Add(button);
+                    ButtonParts.Name(context, button, name);
+                    button.Classes.Add("scrollbar-line");
+                    Place(button, index);
+                    ButtonParts.Value(button, InputElement.FocusableProperty, false);
+                    ButtonParts.Value(button, vertical ? Layoutable.HeightProperty : Layoutable.WidthProperty, 12d);
+                    var path = new Path
+                    {
+                        Data = Geometry.Parse(arrow),
+                        Stretch = Stretch.Uniform,
+                        Width = vertical ? 4 : 6,
+                        Height = vertical ? 4 : 6
+                    };
+                    path.Bind(Shape.FillProperty, new Binding(nameof(TemplatedControl.Foreground)) { Source = button });
+                    button.Content = path;
+                    ButtonParts.End(context, button);
+                    return button;
+                }
+
+                RepeatButton PageButton(string name)
+                {
+                    var button = ButtonParts.Begin(context, new RepeatButton());
+                    ButtonParts.Name(context, button, name);
+                    button.Classes.Add("scrollbar-page");
+                    ButtonParts.Value(button, InputElement.FocusableProperty, false);
+                    ButtonParts.End(context, button);
+                    return button;
+                }
+
+                // ScrollBar finds its line buttons as PART_LineUpButton and PART_LineDownButton in
+                // both orientations.
+                LineButton("PART_LineUpButton", vertical ? "M 0,4 L 4,0 L 8,4 Z" : "M 4,0 L 0,4 L 4,8 Z", 0);
+
+                var track = ButtonParts.Begin(context, new Track());
+                grid.Children.Add(track);
+                Place(track, 1);
+                ButtonParts.Template(track, Track.MinimumProperty, RangeBase.MinimumProperty);
+                ButtonParts.Template(track, Track.MaximumProperty, RangeBase.MaximumProperty);
+                track.Bind(Track.ValueProperty, new TemplateBinding(RangeBase.ValueProperty) { Mode = BindingMode.TwoWay }.ProvideValue());
+                ButtonParts.Template(track, Track.ViewportSizeProperty, ScrollBar.ViewportSizeProperty);
+                ButtonParts.Template(track, Track.OrientationProperty, ScrollBar.OrientationProperty);
+                ButtonParts.Template(track, Track.DeferThumbDragProperty, ScrollViewer.IsDeferredScrollingEnabledProperty);
+                ButtonParts.Value(track, Track.IsDirectionReversedProperty, vertical);
+                if (!vertical)
+                {
+                    // The horizontal bar is 12 high; its thumb is as thin as the vertical one.
+                    ButtonParts.Value(track, Layoutable.MarginProperty, new Thickness(0, 3));
+                }
+                track.DecreaseButton = PageButton("PART_PageUpButton");
+                track.IncreaseButton = PageButton("PART_PageDownButton");
+                var thumb = ButtonParts.Begin(context, new Thumb());
+                thumb.Classes.Add("scrollbar");
+                ButtonParts.End(context, thumb);
+                track.Thumb = thumb;
+                ButtonParts.End(context, track);
+
+                LineButton("PART_LineDownButton", vertical ? "M 0,0 L 8,0 L 4,4 Z" : "M 0,0 L 4,4 L 0,8 Z", 2);
+
+                ButtonParts.End(context, grid);
+                ButtonParts.End(context, root);
+                return root;
+            }
         }
 
         /// <summary>

@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using System.Threading;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Controls.Templates;
+using Avalonia.Headless;
+using Avalonia.Headless.XUnit;
+using Avalonia.Input;
+using Avalonia.Layout;
+using Avalonia.Media;
+using Avalonia.Threading;
+using Avalonia.VisualTree;
+using Xunit;
+
+namespace MivoTix.Avalonia.Tests;
+
+public class ButtonsTests
+{
+    private static Window Show(Control content)
+    {
+        var window = new Window { Width = 400, Height = 300, Content = content };
+        window.Show();
+        Dispatcher.UIThread.RunJobs();
+        return window;
+    }
+
+    // Runs the dispatcher (timers, the theme's 180 ms transitions) for a while.
+    private static void Wait(int milliseconds)
+    {
+        var end = DateTime.UtcNow.AddMilliseconds(milliseconds);
+        while (DateTime.UtcNow < end)
+        {
+            Dispatcher.UIThread.MainLoop(new CancellationTokenSource(15).Token);
+            AvaloniaHeadlessPlatform.ForceRenderTimerTick();
+        }
+    }
+
+    private static T Part<T>(TemplatedControl control, string name) where T : Control =>
+        control.GetTemplateChildren().OfType<T>().Single(x => x.Name == name);
+
+    private static Color ColorOf(IBrush? brush) => ((ISolidColorBrush)brush!).Color;
+
+    private static Point Center(Visual visual, Window window) =>
+        visual.TranslatePoint(new Point(visual.Bounds.Width / 2, visual.Bounds.Height / 2), window)!.Value;
+
+    [AvaloniaFact]
+    public void Button_classes_take_their_templates_and_state_styles()
+    {
+        var button = new Button { Content = "Default", Width = 100, Height = 30, VerticalAlignment = VerticalAlignment.Top };
+        var others = new[] { "Accent", "Subtle", "NoBorder", "NoBorderAccent" }
+            .Select(c => new Button { Content = c, Classes = { c } }).ToArray();
+        var panel = new StackPanel { Children = { button } };
+        panel.Children.AddRange(others);
+        var window = Show(panel);
+
+        var layer = Part<Border>(button, "Path_Background");
+        Assert.Equal(0, layer.Opacity);
+        window.MouseMove(Center(button, window));
+        Wait(400);
+        Assert.Equal(0.3, layer.Opacity, 3);
+        window.MouseDown(Center(button, window), MouseButton.Left);
+        Wait(400);
+        Assert.Equal(ColorOf(button.FindResource("AccentSubtleBrush") as IBrush), ColorOf(layer.Background));
+        Assert.Equal(ColorOf(button.FindResource("AccentBorderBrush") as IBrush), ColorOf(Part<Border>(button, "Path_Border").BorderBrush));
+        window.MouseUp(Center(button, window), MouseButton.Left);
+        button.IsEnabled = false;
+        Assert.Equal(0.6, button.Opacity);
+
+        Assert.Equal(Colors.Orange, ColorOf(Part<Border>(others[0], "Path_Border").Background));
+        Part<Border>(others[1], "Path_Background");
+        others[2].IsEnabled = false;
+        Assert.Equal(0.5, others[2].Opacity);
+        window.MouseDown(Center(others[3], window), MouseButton.Left);
+        Wait(400);
+        Assert.Equal(0.2, Part<Border>(others[3], "PATH_Background").Opacity, 3);
+    }
+
+    [AvaloniaFact]
+    public void RepeatButton_repeats_Click_while_held()
+    {
+        var button = new RepeatButton { Content = "Hold", Delay = 20, Interval = 20 };
+        var window = Show(button);
+        Part<Border>(button, "Path_Border");
+        var clicks = 0;
+        button.Click += (_, _) => clicks++;
+        window.MouseDown(Center(button, window), MouseButton.Left);
+        Wait(300);
+        window.MouseUp(Center(button, window), MouseButton.Left);
+        Assert.True(clicks > 2, $"{clicks} clicks");
+    }
+
+    [AvaloniaFact]
+    public void ToggleButton_and_Expander_follow_IsChecked()
+    {
+        var toggle = new ToggleButton { Content = "Toggle" };
+        var expander = new ToggleButton { Content = "Head", Classes = { "Expander" } };
+        Show(new StackPanel { Children = { toggle, expander } });
+        var border = Part<Border>(toggle, "Path_Border");
+        var head = Part<Border>(expander, "HeadButton");
+        Assert.Equal(Color.Parse("#2D2D2D"), ColorOf(border.Background));
+        Assert.Equal(new CornerRadius(6), head.CornerRadius);
+
+        toggle.IsChecked = true;
+        expander.IsChecked = true;
+        Assert.Equal(Colors.Orange, ColorOf(border.Background));
+        Assert.Equal(new CornerRadius(6, 6, 0, 0), head.CornerRadius);
+    }
+
+    [AvaloniaFact]
+    public void ScrollBar_line_button_and_thumb_scroll_the_ScrollViewer()
+    {
+        var viewer = new ScrollViewer
+        {
+            Height = 100,
+            Width = 200,
+            VerticalAlignment = VerticalAlignment.Top,
+            HorizontalAlignment = HorizontalAlignment.Left,
+            Content = new Border { Height = 1000 }
+        };
+        var window = Show(viewer);
+        var bar = viewer.GetVisualDescendants().OfType<ScrollBar>().Single(b => b.Orientation == Orientation.Vertical);
+        var down = Part<RepeatButton>(bar, "PART_LineDownButton");
+        window.MouseDown(Center(down, window), MouseButton.Left);
+        window.MouseUp(Center(down, window), MouseButton.Left);
+        Dispatcher.UIThread.RunJobs();
+        Assert.True(viewer.Offset.Y > 0);
+
+        var before = viewer.Offset.Y;
+        var thumb = bar.GetTemplateChildren().OfType<Thumb>().Single();
+        Assert.Contains("scrollbar", thumb.Classes);
+        var start = Center(thumb, window);
+        window.MouseDown(start, MouseButton.Left);
+        window.MouseMove(start + new Point(0, 30), RawInputModifiers.LeftMouseButton);
+        window.MouseUp(start + new Point(0, 30), MouseButton.Left);
+        Dispatcher.UIThread.RunJobs();
+        Assert.True(viewer.Offset.Y > before + 100, $"{before} -> {viewer.Offset.Y}");
+    }
+}
