@@ -67,7 +67,11 @@ namespace CompiledAvaloniaXaml
                 Name(context, presenter, "PART_ContentPresenter");
                 Template(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
                 Template(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
-                Template(presenter, ContentPresenter.ForegroundProperty, TemplatedControl.ForegroundProperty);
+                // FluentTheme's state styles colour PART_ContentPresenter; local values keep the
+                // theme's own parts (Path_Border, Path_Background) and Foreground in view.
+                presenter.Background = null;
+                presenter.BorderBrush = null;
+                ControlForeground(presenter);
                 Template(presenter, ContentPresenter.HorizontalContentAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
                 Template(presenter, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
                 if (padding)
@@ -78,6 +82,12 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)presenter).EndInit();
                 return presenter;
             }
+
+            public static void ControlForeground(ContentPresenter presenter) =>
+                presenter.Bind(ContentPresenter.ForegroundProperty, new Binding(nameof(TemplatedControl.Foreground))
+                {
+                    RelativeSource = new RelativeSource(RelativeSourceMode.TemplatedParent)
+                });
 
             public static Style ForegroundFromPresenter()
             {

@@ -4,6 +4,7 @@ using Avalonia.Animation;
 using Avalonia.Animation.Easings;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
+using Avalonia.Input;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
@@ -171,6 +172,70 @@ namespace CompiledAvaloniaXaml
                 global::Avalonia.Controls.NameScope.SetNameScope(rj, q.AvaloniaNameScope);
             }
             q.AvaloniaNameScope.Complete();
+        }
+
+        private static class TemplateClosure3
+        {
+            /// <summary>
+            /// A 20x20 box, Path_BackgroundBorder (accent while checked) with Path_Background, the
+            /// layer that the hover and pressed styles fade in, and over it the check mark
+            /// Path_Check, a FontIcon drawn transparent until the checked style colours it; then the
+            /// content.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = new Grid();
+                context.IntermediateRoot = root;
+                ButtonParts.Begin(context, root);
+                root.ColumnDefinitions = new ColumnDefinitions("Auto,*");
+                // Transparent, not null: the whole row takes the pointer.
+                ButtonParts.Value(root, Panel.BackgroundProperty, (global::Avalonia.Media.IBrush)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00FFFFFFu));
+
+                var box = ButtonParts.Begin(context, new Grid());
+                root.Children.Add(box);
+                ButtonParts.Value(box, Layoutable.WidthProperty, 20d);
+                ButtonParts.Value(box, Layoutable.HeightProperty, 20d);
+                ButtonParts.Value(box, Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center);
+
+                var frame = ButtonParts.Begin(context, new Border());
+                box.Children.Add(frame);
+                ButtonParts.Name(context, frame, "Path_BackgroundBorder");
+                ButtonParts.Value(frame, Border.BorderThicknessProperty, new Thickness(1));
+                ButtonParts.Value(frame, Border.CornerRadiusProperty, new CornerRadius(5));
+                ButtonParts.Value(frame, Visual.ClipToBoundsProperty, true);
+                ButtonParts.Resource(context, frame, Border.BackgroundProperty, "PrimaryBackgroundBrush");
+                ButtonParts.Resource(context, frame, Border.BorderBrushProperty, "PrimaryBorderHoverBrush");
+
+                var layer = ButtonParts.Begin(context, new Border());
+                frame.Child = layer;
+                ButtonParts.Name(context, layer, "Path_Background");
+                ButtonParts.Resource(context, layer, Border.BackgroundProperty, "PrimaryBackgroundOverBrush");
+                ButtonParts.Value(layer, Visual.OpacityProperty, 0d);
+                ButtonParts.End(context, layer);
+                ButtonParts.End(context, frame);
+
+                var check = ButtonParts.Begin(context, new global::MivoTix.Avalonia.Styling.Controls.QuaraNixControls.FontIcon());
+                box.Children.Add(check);
+                ButtonParts.Name(context, check, "Path_Check");
+                // U+2713, a check mark that system fonts also draw where no icon font is installed.
+                ButtonParts.Value(check, global::MivoTix.Avalonia.Styling.Controls.QuaraNixControls.FontIcon.GlyphProperty, "\u2713");
+                ButtonParts.Value(check, TemplatedControl.FontSizeProperty, 12d);
+                ButtonParts.Value(check, TemplatedControl.ForegroundProperty, (global::Avalonia.Media.IBrush)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00FFFFFFu));
+                ButtonParts.Value(check, Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center);
+                ButtonParts.Value(check, Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center);
+                ButtonParts.Value(check, InputElement.IsHitTestVisibleProperty, false);
+                ButtonParts.End(context, check);
+                ButtonParts.End(context, box);
+
+                var presenter = ButtonParts.Presenter(context);
+                presenter.SetValue(Grid.ColumnProperty, 1, global::Avalonia.Data.BindingPriority.Template);
+                ButtonParts.Value(presenter, Layoutable.MarginProperty, new Thickness(8, 0, 0, 0));
+                root.Children.Add(presenter);
+
+                ButtonParts.End(context, root);
+                return root;
+            }
         }
 
         /// <summary>

@@ -55,6 +55,7 @@ namespace CompiledAvaloniaXaml
                 PopulateMenuStyles, PopulateContextMenuStyles, PopulateFlyoutStyles, PopulateToolTipStyles,
                 PopulatePathIconStyles, PopulateProgressBarStyles, PopulateStyles4, PopulateStyles5, PopulateStyles3,
                 PopulateTimePickerStyles,
+                PopulateFontIconStyles,
             };
             foreach (var populate in loaders)
             {

@@ -3,10 +3,16 @@ using Avalonia;
 using Avalonia.Animation;
 using Avalonia.Animation.Easings;
 using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
 using Avalonia.Controls.Templates;
+using Avalonia.Data;
+using Avalonia.Data.Converters;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Media;
+using Avalonia.Media.Immutable;
+using System.ComponentModel;
 using Avalonia.Styling;
 
 namespace CompiledAvaloniaXaml;
@@ -22,7 +28,7 @@ public partial class ControlStyleLoader
         toggleSwitchStyle.Add(new Setter
         {
             Property = TemplatedControl.TemplateProperty,
-            Value = new FuncControlTemplate((parent, scope) => (Control)TemplateBuilderClosure.Build_1(serviceProvider))
+            Value = new global::Avalonia.Markup.Xaml.Templates.ControlTemplate { Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(TemplateBuilderClosure.Build_1, serviceProvider) }
         });
         toggleSwitchStyle.Add(new Setter
         {
@@ -150,6 +156,110 @@ public partial class ControlStyleLoader
         var styles = new Styles();
         PopulateStyles2(serviceProvider, styles);
         return styles;
+    }
+
+    private static class TemplateBuilderClosure
+    {
+        private static readonly FuncValueConverter<bool?, bool> IsTrue = new(v => v == true);
+        private static readonly FuncValueConverter<bool?, bool> IsNotTrue = new(v => v != true);
+
+        /// <summary>
+        /// The header (Content) above a 44x24 track, Path_Background. In the track, the canvas
+        /// PART_SwitchKnob holds PART_MovingKnobs, which ToggleSwitch slides by Canvas.Left from 0
+        /// to the canvas width (20) when checked; in it the knob PART_Knob and its disc
+        /// PART_Knob_Net, 12 wide off, 20 on. The on and off contents sit right of the track.
+        /// </summary>
+        public static object Build_1(IServiceProvider serviceProvider)
+        {
+            var context = CreateContext(serviceProvider);
+            var root = new Grid();
+            context.IntermediateRoot = root;
+            ButtonParts.Begin(context, root);
+            root.RowDefinitions = new RowDefinitions("Auto,Auto");
+            ButtonParts.Template(root, Panel.BackgroundProperty, TemplatedControl.BackgroundProperty);
+
+            var header = ButtonParts.Presenter(context, padding: false);
+            ButtonParts.Value(header, Layoutable.MarginProperty, new Thickness(0, 0, 0, 4));
+            root.Children.Add(header);
+
+            var row = ButtonParts.Begin(context, new Grid());
+            root.Children.Add(row);
+            row.SetValue(Grid.RowProperty, 1, BindingPriority.Template);
+            row.ColumnDefinitions = new ColumnDefinitions("Auto,Auto");
+            ButtonParts.Value(row, Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Left);
+
+            var track = ButtonParts.Begin(context, new Border());
+            row.Children.Add(track);
+            ButtonParts.Name(context, track, "Path_Background");
+            ButtonParts.Value(track, Layoutable.WidthProperty, 44d);
+            ButtonParts.Value(track, Layoutable.HeightProperty, 24d);
+            ButtonParts.Value(track, Border.CornerRadiusProperty, new CornerRadius(12));
+            ButtonParts.Value(track, Border.BorderThicknessProperty, new Thickness(1));
+            ButtonParts.Resource(context, track, Border.BackgroundProperty, "PrimaryBackgroundBrush");
+            ButtonParts.Resource(context, track, Border.BorderBrushProperty, "PrimaryBorderHoverBrush");
+
+            var canvas = ButtonParts.Begin(context, new Canvas());
+            track.Child = canvas;
+            ButtonParts.Name(context, canvas, "PART_SwitchKnob");
+            ButtonParts.Value(canvas, Layoutable.WidthProperty, 20d);
+            ButtonParts.Value(canvas, Layoutable.HeightProperty, 20d);
+            ButtonParts.Value(canvas, Layoutable.MarginProperty, new Thickness(1));
+            ButtonParts.Value(canvas, Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Left);
+
+            var moving = ButtonParts.Begin(context, new Grid());
+            canvas.Children.Add(moving);
+            ButtonParts.Name(context, moving, "PART_MovingKnobs");
+            ButtonParts.Value(moving, Layoutable.WidthProperty, 20d);
+            ButtonParts.Value(moving, Layoutable.HeightProperty, 20d);
+            // Transparent, not null: the knob takes the pointer for dragging.
+            ButtonParts.Value(moving, Panel.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu));
+
+            var knob = ButtonParts.Begin(context, new Border());
+            moving.Children.Add(knob);
+            ButtonParts.Name(context, knob, "PART_Knob");
+
+            var disc = ButtonParts.Begin(context, new Border());
+            knob.Child = disc;
+            ButtonParts.Name(context, disc, "PART_Knob_Net");
+            // Centred at 10 as the state styles keep it: 12 wide from 4, 20 from 0, 22 from -1.
+            ButtonParts.Value(disc, Layoutable.WidthProperty, 12d);
+            ButtonParts.Value(disc, Layoutable.HeightProperty, 12d);
+            ButtonParts.Value(disc, Layoutable.MarginProperty, new Thickness(4, 4, 0, 4));
+            ButtonParts.Value(disc, Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Left);
+            ButtonParts.Value(disc, Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center);
+            ButtonParts.Value(disc, Border.CornerRadiusProperty, new CornerRadius(11));
+            ButtonParts.Resource(context, disc, Border.BackgroundProperty, "PrimaryForegroundSecondaryBrush");
+            ButtonParts.End(context, disc);
+            ButtonParts.End(context, knob);
+            ButtonParts.End(context, moving);
+            ButtonParts.End(context, canvas);
+            ButtonParts.End(context, track);
+
+            ContentPresenter StateContent(string name, AvaloniaProperty content, AvaloniaProperty template, IValueConverter visible)
+            {
+                var presenter = new ContentPresenter();
+                ((ISupportInitialize)presenter).BeginInit();
+                row.Children.Add(presenter);
+                ButtonParts.Name(context, presenter, name);
+                presenter.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
+                ButtonParts.Value(presenter, Layoutable.MarginProperty, new Thickness(10, 0, 0, 0));
+                ButtonParts.Value(presenter, Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center);
+                ButtonParts.Template(presenter, ContentPresenter.ContentProperty, content);
+                ButtonParts.Template(presenter, ContentPresenter.ContentTemplateProperty, template);
+                ButtonParts.ControlForeground(presenter);
+                presenter.Bind(Visual.IsVisibleProperty, new TemplateBinding(ToggleButton.IsCheckedProperty) { Converter = visible }.ProvideValue());
+                presenter.Styles.Add(ButtonParts.ForegroundFromPresenter());
+                ((ISupportInitialize)presenter).EndInit();
+                return presenter;
+            }
+
+            StateContent("PART_OffContentPresenter", ToggleSwitch.OffContentProperty, ToggleSwitch.OffContentTemplateProperty, IsNotTrue);
+            StateContent("PART_OnContentPresenter", ToggleSwitch.OnContentProperty, ToggleSwitch.OnContentTemplateProperty, IsTrue);
+
+            ButtonParts.End(context, row);
+            ButtonParts.End(context, root);
+            return root;
+        }
     }
 
     /// <summary>

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
 using Avalonia.Controls.Templates;
 using Avalonia.Headless;
@@ -12,6 +13,7 @@ using Avalonia.Layout;
 using Avalonia.Media;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
+using MivoTix.Avalonia.Styling.Controls.QuaraNixControls;
 using Xunit;
 
 namespace MivoTix.Avalonia.Tests;
@@ -105,7 +107,39 @@ public class ButtonsTests
         toggle.IsChecked = true;
         expander.IsChecked = true;
         Assert.Equal(Colors.Orange, ColorOf(border.Background));
+        // FluentTheme's checked brush does not cover Path_Border.
+        Assert.Null(Part<ContentPresenter>(toggle, "PART_ContentPresenter").Background);
         Assert.Equal(new CornerRadius(6, 6, 0, 0), head.CornerRadius);
+    }
+
+    [AvaloniaFact]
+    public void ToggleSwitch_knob_moves_when_checked()
+    {
+        var toggle = new ToggleSwitch { OnContent = "On", OffContent = "Off" };
+        Show(toggle);
+        var knobs = Part<Panel>(toggle, "PART_MovingKnobs");
+        Assert.Equal(0, Canvas.GetLeft(knobs));
+
+        toggle.IsChecked = true;
+        Wait(400);
+        Assert.Equal(20, Canvas.GetLeft(knobs));
+        Assert.Equal(20, Part<Border>(toggle, "PART_Knob_Net").Width);
+        Assert.Equal(Colors.Orange, ColorOf(Part<Border>(toggle, "Path_Background").Background));
+    }
+
+    [AvaloniaFact]
+    public void CheckBox_shows_its_check_only_when_checked()
+    {
+        var box = new CheckBox { Content = "Check" };
+        Show(box);
+        var check = Part<FontIcon>(box, "Path_Check");
+        var glyph = check.GetTemplateChildren().OfType<TextBlock>().Single();
+        Assert.Equal("\u2713", glyph.Text);
+        Assert.Equal(0, ColorOf(glyph.Foreground).A);
+
+        box.IsChecked = true;
+        Assert.Equal(Colors.Black, ColorOf(glyph.Foreground));
+        Assert.Equal(Colors.Orange, ColorOf(Part<Border>(box, "Path_BackgroundBorder").Background));
     }
 
     [AvaloniaFact]
