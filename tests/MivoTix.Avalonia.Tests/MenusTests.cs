@@ -40,11 +40,11 @@ public class MenusTests
         Dispatcher.UIThread.RunJobs();
     }
 
-    // A named part of a control's template, looking into the template's popups too.
+    // A named part (of exactly type T) of a control's template, looking into its popups too.
     private static T Part<T>(Visual control, string name) where T : Control =>
         control.GetVisualDescendants().Concat(control.GetVisualDescendants().OfType<Popup>()
                 .Where(p => p.Child != null).SelectMany(p => p.Child!.GetSelfAndVisualDescendants()))
-            .OfType<T>().First(x => x.Name == name);
+            .OfType<T>().First(x => x.GetType() == typeof(T) && x.Name == name);
 
     [AvaloniaFact]
     public void Menu_top_item_opens_its_submenu_and_a_click_raises_Click()
@@ -92,6 +92,7 @@ public class MenusTests
         Assert.True(text.IsEffectivelyVisible && text.Bounds.Width > 0);
         Assert.Same(text, Part<ContentPresenter>(presenter, "PART_ContentPresenter").Child);
 
+        flyoutButton.Flyout!.Hide();
         Click(menuButton);
         Assert.True(menuButton.Flyout!.IsOpen);
         Assert.True(item.IsEffectivelyVisible && item.Bounds.Width > 0);
