@@ -1,0 +1,63 @@
+using System;
+using System.ComponentModel;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
+using Avalonia.Controls.Primitives;
+using Avalonia.Data;
+using Avalonia.Layout;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        /// <summary>
+        /// Carousel (style in MivoTix.Avalonia_Styling_Controls_BasicControls_axaml.cs).
+        /// </summary>
+        private static class CarouselControlTemplate
+        {
+            /// <summary>
+            /// A rounded frame holding the pages: a scroll viewer without bars (PART_ScrollViewer, which
+            /// Carousel looks up) around the items (PART_ItemsPresenter, a VirtualizingCarouselPanel that
+            /// shows the selected page and plays PageTransition).
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var frame = new Border();
+                ((ISupportInitialize)frame).BeginInit();
+                context.IntermediateRoot = frame;
+                context.PushParent(frame);
+                frame.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                frame.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
+                frame.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
+                frame.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                // The sliding pages stay inside the rounded frame.
+                frame.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
+
+                var scrollViewer = new ScrollViewer();
+                ((ISupportInitialize)scrollViewer).BeginInit();
+                frame.Child = scrollViewer;
+                scrollViewer.Name = "PART_ScrollViewer";
+                context.AvaloniaNameScope.Register("PART_ScrollViewer", scrollViewer);
+                scrollViewer.SetValue(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Hidden, BindingPriority.Template);
+                scrollViewer.SetValue(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Hidden, BindingPriority.Template);
+                scrollViewer.SetValue(ScrollViewer.BringIntoViewOnFocusChangeProperty, false, BindingPriority.Template);
+
+                var itemsPresenter = new ItemsPresenter();
+                ((ISupportInitialize)itemsPresenter).BeginInit();
+                scrollViewer.Content = itemsPresenter;
+                itemsPresenter.Name = "PART_ItemsPresenter";
+                context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
+                itemsPresenter.Bind(ItemsPresenter.ItemsPanelProperty, new TemplateBinding(ItemsControl.ItemsPanelProperty).ProvideValue());
+                itemsPresenter.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                ((ISupportInitialize)itemsPresenter).EndInit();
+                ((ISupportInitialize)scrollViewer).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)frame).EndInit();
+                return frame;
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.ComponentModel;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Data;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        /// <summary>
+        /// GridSplitter (style in MivoTix.Avalonia_Styling_Controls_BasicControls_axaml.cs).
+        /// </summary>
+        private static class GridSplitterControlTemplate
+        {
+            /// <summary>
+            /// One Border painted with the splitter's Background, which the hover and pressed styles change;
+            /// the whole area takes the pointer, so the splitter can be dragged anywhere on it.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var border = new Border();
+                ((ISupportInitialize)border).BeginInit();
+                context.IntermediateRoot = border;
+                border.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                border.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
+                border.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
+                border.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                ((ISupportInitialize)border).EndInit();
+                return border;
+            }
+        }
+    }
+}
