@@ -46,7 +46,7 @@ namespace CompiledAvaloniaXaml {
             return styles;
         }
 
-        public static void PopulateTreeViewItemStyles(IServiceProvider serviceProvider, Styles styles) {
+        public static unsafe void PopulateTreeViewItemStyles(IServiceProvider serviceProvider, Styles styles) {
             var treeViewItemStyle = new Style { Selector = Selectors.OfType(null, typeof(TreeViewItem)) };
             // 0x00FFFFFF is ARGB with zero alpha: a fully transparent brush, so the item shows
             // whatever is behind it. Setting a transparent brush rather than leaving it null keeps
@@ -57,6 +57,14 @@ namespace CompiledAvaloniaXaml {
             // Keeps rows at least 30 device-independent pixels tall, even when the content is
             // shorter.
             treeViewItemStyle.Add(new Setter(Layoutable.MinHeightProperty, 30d));
+            // FluentTheme's item template holds a ToggleButton as expand chevron: give it the theme's
+            // chevron rather than the ToggleButton style's button template.
+            var chevronStyle = new Style { Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Nesting(null)), typeof(ToggleButton)), "PART_ExpandCollapseChevron") };
+            chevronStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate {
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
+                    (nint)(delegate*<IServiceProvider, object>)&TreeViewControlTemplate.Build_2, serviceProvider)
+            }));
+            treeViewItemStyle.Add((IStyle)chevronStyle);
             styles.Add(treeViewItemStyle);
         }
 

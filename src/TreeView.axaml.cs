@@ -5,7 +5,13 @@ using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
 using Avalonia.Data;
+using Avalonia.Data.Converters;
 using Avalonia.Layout;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Media;
+using Avalonia.Media.Transformation;
+using Avalonia.Animation;
+using Avalonia.Controls.Shapes;
 
 namespace CompiledAvaloniaXaml
 {
@@ -55,6 +61,52 @@ namespace CompiledAvaloniaXaml
                 context.PopParent();
                 ((ISupportInitialize)frame).EndInit();
                 return frame;
+            }
+
+            /// <summary>
+            /// The expand chevron of a TreeViewItem (its ToggleButton PART_ExpandCollapseChevron): a stroked
+            /// chevron that turns from pointing right to pointing down while checked (expanded).
+            /// </summary>
+            public static object Build_2(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var hitArea = new Border();
+                ((ISupportInitialize)hitArea).BeginInit();
+                context.IntermediateRoot = hitArea;
+                context.PushParent(hitArea);
+                // Transparent, so the whole square takes the click.
+                hitArea.SetValue(Border.BackgroundProperty, Brushes.Transparent, BindingPriority.Template);
+
+                var chevron = new Path();
+                ((ISupportInitialize)chevron).BeginInit();
+                hitArea.Child = chevron;
+                context.PushParent(chevron);
+                chevron.Name = "Chevron";
+                context.AvaloniaNameScope.Register("Chevron", chevron);
+                chevron.SetValue(Path.DataProperty, Geometry.Parse("M 0,0 L 4,4 L 0,8"), BindingPriority.Template);
+                chevron.SetValue(Shape.StrokeThicknessProperty, 1.5, BindingPriority.Template);
+                chevron.SetValue(Shape.StrokeLineCapProperty, PenLineCap.Round, BindingPriority.Template);
+                chevron.SetValue(Shape.StrokeJoinProperty, PenLineJoin.Round, BindingPriority.Template);
+                chevron.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center, BindingPriority.Template);
+                chevron.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
+                context.ProvideTargetProperty = Shape.StrokeProperty;
+                var stroke = new DynamicResourceExtension("PrimaryForegroundBrush").ProvideValue(context);
+                context.ProvideTargetProperty = null;
+                chevron.Bind(Shape.StrokeProperty, stroke);
+                chevron.Bind(Visual.RenderTransformProperty, new TemplateBinding(ToggleButton.IsCheckedProperty)
+                {
+                    Converter = new FuncValueConverter<bool?, ITransform>(isChecked => TransformOperations.Parse(isChecked == true ? "rotate(90deg)" : "rotate(0deg)"))
+                }.ProvideValue());
+                chevron.SetValue(Animatable.TransitionsProperty, new Transitions
+                {
+                    new TransformOperationsTransition { Property = Visual.RenderTransformProperty, Duration = TimeSpan.FromMilliseconds(150) }
+                }, BindingPriority.Template);
+                context.PopParent();
+                ((ISupportInitialize)chevron).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)hitArea).EndInit();
+                return hitArea;
             }
         }
     }

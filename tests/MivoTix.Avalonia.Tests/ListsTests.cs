@@ -38,6 +38,9 @@ public class ListsTests
         Dispatcher.UIThread.RunJobs();
     }
 
+    // In the window's visual tree and drawn.
+    private static bool Shown(Visual v) => v.GetVisualRoot() != null && v.IsEffectivelyVisible;
+
     private static Color ColorOf(IBrush? brush) => ((ISolidColorBrush)brush!).Color;
 
     // A plain list and a segmented one in the same window.
@@ -138,16 +141,17 @@ public class ListsTests
         var window = Show(new TreeView { ItemsSource = new[] { parent } });
         Assert.Equal(Colors.White, ColorOf(parent.Foreground));
         Assert.Equal(30d, parent.MinHeight);
-        Assert.False(child.IsEffectivelyVisible);
+        Assert.False(Shown(child));
 
         var chevron = parent.GetTemplateChildren().OfType<ToggleButton>().First();
+        Part<Path>(chevron, "Chevron");
         Click(window, chevron);
         Assert.True(parent.IsExpanded);
-        Assert.True(child.IsEffectivelyVisible && child.Bounds.Height > 0);
+        Assert.True(Shown(child) && child.Bounds.Height > 0);
 
         Click(window, chevron);
         Assert.False(parent.IsExpanded);
-        Assert.False(child.IsEffectivelyVisible);
+        Assert.False(Shown(child));
     }
 
     [AvaloniaFact]
@@ -157,16 +161,16 @@ public class ListsTests
         var two = new TextBlock { Text = "two" };
         var carousel = new Carousel { Height = 100, PageTransition = null, ItemsSource = new[] { one, two } };
         Show(carousel);
-        Assert.True(one.IsEffectivelyVisible && one.GetVisualRoot() != null);
+        Assert.True(Shown(one));
 
         carousel.Next();
         Dispatcher.UIThread.RunJobs();
-        Assert.True(two.IsEffectivelyVisible && two.GetVisualRoot() != null);
-        Assert.False(one.IsEffectivelyVisible && one.GetVisualRoot() != null);
+        Assert.True(Shown(two));
+        Assert.False(Shown(one));
 
         carousel.Previous();
         Dispatcher.UIThread.RunJobs();
-        Assert.True(one.IsEffectivelyVisible && one.GetVisualRoot() != null);
+        Assert.True(Shown(one));
     }
 
     [AvaloniaFact]
