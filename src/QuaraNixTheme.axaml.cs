@@ -55,6 +55,8 @@ namespace CompiledAvaloniaXaml
                 PopulateMenuStyles, PopulateContextMenuStyles, PopulateFlyoutStyles, PopulateToolTipStyles,
                 PopulatePathIconStyles, PopulateProgressBarStyles, PopulateStyles4, PopulateStyles5, PopulateStyles3,
                 PopulateTimePickerStyles,
+                PopulateBorderCardStyles,
+                PopulateSettingExpanderStyles,
             };
             foreach (var populate in loaders)
             {

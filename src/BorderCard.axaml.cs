@@ -1,0 +1,77 @@
+using System;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
+using Avalonia.Controls.Primitives;
+using Avalonia.Data;
+using Avalonia.Layout;
+using Avalonia.Styling;
+using MivoTix.Avalonia.Styling.Controls.QuaraNixControls;
+
+namespace CompiledAvaloniaXaml;
+
+public partial class ControlStyleLoader
+{
+    // BorderCard: a card with the theme's secondary background, border and rounded corners.
+    public static unsafe void PopulateBorderCardStyles(IServiceProvider sp, Styles obj)
+    {
+        var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/QuaraNixControls/BorderCard.axaml", obj);
+        context.PushParent(obj);
+
+        var style = new Style();
+        context.PushParent(style);
+        style.Selector = Selectors.OfType(null, typeof(BorderCard));
+        style.Add(CreateDynamicResourceSetter(context, TemplatedControl.BackgroundProperty, "BackgroundSecondaryBrush"));
+        style.Add(CreateDynamicResourceSetter(context, TemplatedControl.BorderBrushProperty, "PrimaryBorderBrush"));
+        style.Add(CreateDynamicResourceSetter(context, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
+        style.Add(new Setter { Property = TemplatedControl.BorderThicknessProperty, Value = new Thickness(1d) });
+        style.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(6d) });
+        style.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(12d) });
+        style.Add(new Setter { Property = Layoutable.MinHeightProperty, Value = 40d });
+        style.Add(CreateDeferredTemplateSetter(context, &BorderCardTemplateClosure.Build_1));
+        context.PopParent();
+
+        obj.Add(style);
+        context.PopParent();
+        context.AvaloniaNameScope.Complete();
+    }
+
+    public static Styles CreateBorderCardStyles(IServiceProvider sp)
+    {
+        var obj = new Styles();
+        PopulateBorderCardStyles(sp, obj);
+        return obj;
+    }
+
+    private static class BorderCardTemplateClosure
+    {
+        /// <summary>
+        /// Builds the BorderCard template: a Border drawing the card around the content presenter.
+        /// </summary>
+        public static object Build_1(IServiceProvider serviceProvider)
+        {
+            XamlIlContext.Context<Styles> context = CreateContext(serviceProvider);
+
+            var root = new Border();
+            context.IntermediateRoot = root;
+            root.Name = "PART_Border";
+            context.AvaloniaNameScope.Register("PART_Border", root);
+            root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+            root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
+            root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
+            root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+            root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
+
+            var presenter = new ContentPresenter();
+            root.Child = presenter;
+            presenter.Name = "PART_ContentPresenter";
+            context.AvaloniaNameScope.Register("PART_ContentPresenter", presenter);
+            presenter.Bind(ContentPresenter.ContentProperty, new TemplateBinding(ContentControl.ContentProperty).ProvideValue());
+            presenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty).ProvideValue());
+            presenter.Bind(ContentPresenter.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+            presenter.Bind(ContentPresenter.HorizontalContentAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty).ProvideValue());
+            presenter.Bind(ContentPresenter.VerticalContentAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty).ProvideValue());
+            return root;
+        }
+    }
+}

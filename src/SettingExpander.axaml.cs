@@ -1,0 +1,43 @@
+using System;
+using Avalonia;
+using Avalonia.Controls.Primitives;
+using Avalonia.Layout;
+using Avalonia.Styling;
+using MivoTix.Avalonia.Styling.Controls.QuaraNixControls.Items;
+
+namespace CompiledAvaloniaXaml;
+
+public partial class ControlStyleLoader
+{
+    // SettingExpander: its template is TemplateClosure2.BuildContent (ListBoxItemSettingExpander.axaml.cs).
+    public static unsafe void PopulateSettingExpanderStyles(IServiceProvider sp, Styles obj)
+    {
+        var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/QuaraNixControls/Items/SettingExpander.axaml", obj);
+        context.PushParent(obj);
+
+        var style = new Style();
+        context.PushParent(style);
+        style.Selector = Selectors.OfType(null, typeof(SettingExpander));
+        style.Add(CreateDynamicResourceSetter(context, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
+        style.Add(new Setter { Property = Layoutable.MinHeightProperty, Value = 64d });
+        style.Add(new Setter { Property = Layoutable.MarginProperty, Value = new Thickness(0d, 2d, 0d, 2d) });
+        style.Add(CreateDeferredTemplateSetter(context, &TemplateClosure2.BuildContent));
+
+        // The header's hover layer (transparent in the template) shows faintly under the pointer.
+        var pointerOverStyle = new Style { Selector = CreateNestedBorderSelector(":pointerover", "PATH_Background") };
+        pointerOverStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.05 });
+        style.Add(pointerOverStyle);
+        context.PopParent();
+
+        obj.Add(style);
+        context.PopParent();
+        context.AvaloniaNameScope.Complete();
+    }
+
+    public static Styles CreateSettingExpanderStyles(IServiceProvider sp)
+    {
+        var obj = new Styles();
+        PopulateSettingExpanderStyles(sp, obj);
+        return obj;
+    }
+}
