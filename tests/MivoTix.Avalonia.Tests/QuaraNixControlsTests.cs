@@ -1,0 +1,89 @@
+using System.Linq;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
+using Avalonia.Controls.Primitives;
+using Avalonia.Controls.Templates;
+using Avalonia.Headless;
+using Avalonia.Headless.XUnit;
+using Avalonia.Input;
+using Avalonia.Media;
+using Avalonia.Media.Imaging;
+using Avalonia.Platform;
+using Avalonia.Threading;
+using Avalonia.VisualTree;
+using MivoTix.Avalonia.Styling.Controls.QuaraNixControls;
+using MivoTix.Avalonia.Styling.Controls.QuaraNixControls.Items;
+using Xunit;
+
+namespace MivoTix.Avalonia.Tests;
+
+public class QuaraNixControlsTests
+{
+    private static Window Show(Control content)
+    {
+        var window = new Window { Width = 400, Height = 300, Content = content };
+        window.Show();
+        Dispatcher.UIThread.RunJobs();
+        return window;
+    }
+
+    [AvaloniaFact]
+    public void SettingExpander_header_click_opens_and_closes_the_content()
+    {
+        var body = new TextBlock { Text = "Body" };
+        var expander = new SettingExpander { Header = "Header", Glyph = "\uE713", Content = body, VerticalAlignment = global::Avalonia.Layout.VerticalAlignment.Top };
+        var window = Show(expander);
+        var header = expander.GetTemplateChildren().OfType<ToggleButton>().Single(b => b.Name == "HeardBtn");
+        var point = header.TranslatePoint(new Point(header.Bounds.Width / 2, header.Bounds.Height / 2), window)!.Value;
+        Assert.False(body.IsEffectivelyVisible);
+
+        window.MouseDown(point, MouseButton.Left);
+        window.MouseUp(point, MouseButton.Left);
+        Dispatcher.UIThread.RunJobs();
+        Assert.True(body.IsEffectivelyVisible);
+        Assert.True(body.GetVisualAncestors().OfType<BorderCard>().First().TranslatePoint(default, header)!.Value.Y >= header.Bounds.Height);
+
+        window.MouseDown(point, MouseButton.Left);
+        window.MouseUp(point, MouseButton.Left);
+        Dispatcher.UIThread.RunJobs();
+        Assert.False(body.IsEffectivelyVisible);
+    }
+
+    [AvaloniaFact]
+    public void SettingExpander_shows_its_texts_and_the_glyph_or_else_the_image()
+    {
+        var image = new WriteableBitmap(new PixelSize(4, 4), new Vector(96, 96), PixelFormat.Bgra8888, AlphaFormat.Premul);
+        var expander = new SettingExpander { Header = "Header", Description = "Description", ItemContent = "Item", Glyph = "\uE713", ImageIcon = image };
+        Show(expander);
+        var texts = expander.GetVisualDescendants().OfType<TextBlock>().Where(t => t.IsEffectivelyVisible).Select(t => t.Text).ToList();
+        Assert.Contains("Header", texts);
+        Assert.Contains("Description", texts);
+        Assert.Contains("Item", texts);
+        var glyph = expander.GetVisualDescendants().OfType<FontIcon>().Single(f => f.Glyph == "\uE713");
+        var picture = expander.GetVisualDescendants().OfType<Image>().Single();
+        Assert.True(glyph.IsEffectivelyVisible);
+        Assert.False(picture.IsEffectivelyVisible);
+
+        expander.Glyph = null;
+        Dispatcher.UIThread.RunJobs();
+        Assert.False(glyph.IsEffectivelyVisible);
+        Assert.True(picture.IsEffectivelyVisible);
+        Assert.Same(image, picture.Source);
+    }
+
+    [AvaloniaFact]
+    public void BorderCard_shows_its_content_in_a_card()
+    {
+        var text = new TextBlock { Text = "Inside" };
+        var card = new BorderCard { Content = text };
+        Show(card);
+        var presenter = card.GetTemplateChildren().OfType<ContentPresenter>().Single(p => p.Name == "PART_ContentPresenter");
+        var border = card.GetTemplateChildren().OfType<Border>().Single();
+        Assert.Same(text, presenter.Child);
+        Assert.Same(border, presenter.GetVisualParent());
+        Assert.Equal(Color.Parse("#2B2B2B"), ((ISolidColorBrush)border.Background!).Color);
+        Assert.Equal(Color.Parse("#404040"), ((ISolidColorBrush)border.BorderBrush!).Color);
+        Assert.Equal(new CornerRadius(6), border.CornerRadius);
+    }
+}
