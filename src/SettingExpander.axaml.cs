@@ -1,5 +1,6 @@
 using System;
 using Avalonia;
+using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using Avalonia.Layout;
 using Avalonia.Styling;
@@ -22,6 +23,11 @@ public partial class ControlStyleLoader
         style.Add(new Setter { Property = Layoutable.MinHeightProperty, Value = 64d });
         style.Add(new Setter { Property = Layoutable.MarginProperty, Value = new Thickness(0d, 2d, 0d, 2d) });
         style.Add(CreateDeferredTemplateSetter(context, &TemplateClosure2.BuildContent));
+
+        // Fluent aligns buttons left: the header button spans the whole entry.
+        var headerStyle = new Style { Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Nesting(null)), typeof(ToggleButton)), "HeardBtn") };
+        headerStyle.Add(new Setter { Property = Layoutable.HorizontalAlignmentProperty, Value = HorizontalAlignment.Stretch });
+        style.Add(headerStyle);
 
         // The header's hover layer (transparent in the template) shows faintly under the pointer.
         var pointerOverStyle = new Style { Selector = CreateNestedBorderSelector(":pointerover", "PATH_Background") };

@@ -28,6 +28,8 @@ public class QuaraNixControlsTests
         return window;
     }
 
+    private static bool Shown(Visual v) => v.IsEffectivelyVisible && v.GetVisualRoot() != null;
+
     [AvaloniaFact]
     public void SettingExpander_header_click_opens_and_closes_the_content()
     {
@@ -36,18 +38,20 @@ public class QuaraNixControlsTests
         var window = Show(expander);
         var header = expander.GetTemplateChildren().OfType<ToggleButton>().Single(b => b.Name == "HeardBtn");
         var point = header.TranslatePoint(new Point(header.Bounds.Width / 2, header.Bounds.Height / 2), window)!.Value;
-        Assert.False(body.IsEffectivelyVisible);
+        Assert.False(Shown(body));
 
         window.MouseDown(point, MouseButton.Left);
         window.MouseUp(point, MouseButton.Left);
         Dispatcher.UIThread.RunJobs();
-        Assert.True(body.IsEffectivelyVisible);
-        Assert.True(body.GetVisualAncestors().OfType<BorderCard>().First().TranslatePoint(default, header)!.Value.Y >= header.Bounds.Height);
+        Assert.True(Shown(body));
+        window.UpdateLayout();
+        var top = body.GetVisualAncestors().OfType<BorderCard>().First().TranslatePoint(default, header)!.Value.Y;
+        Assert.Equal(header.Bounds.Height, top, 0);
 
         window.MouseDown(point, MouseButton.Left);
         window.MouseUp(point, MouseButton.Left);
         Dispatcher.UIThread.RunJobs();
-        Assert.False(body.IsEffectivelyVisible);
+        Assert.False(Shown(body));
     }
 
     [AvaloniaFact]
