@@ -154,6 +154,7 @@ namespace CompiledAvaloniaXaml
                 contentPresenter.Bind(ContentControl.HorizontalContentAlignmentProperty, new TemplateBinding(ComboBox.HorizontalContentAlignmentProperty).ProvideValue());
                 contentPresenter.Bind(ContentControl.ContentTemplateProperty, new TemplateBinding(ComboBox.SelectionBoxItemTemplateProperty).ProvideValue());
                 contentPresenter.Bind(ContentControl.VerticalContentAlignmentProperty, new TemplateBinding(ComboBox.VerticalContentAlignmentProperty).ProvideValue());
+                contentPresenter.Bind(Visual.IsVisibleProperty, new TemplateBinding(ComboBox.IsEditableProperty) { Converter = BoolConverters.Not }.ProvideValue());
                 ((ISupportInitialize)contentPresenter).EndInit();
 
                 // Drop-down indicator
@@ -241,9 +242,11 @@ namespace CompiledAvaloniaXaml
                 editableTextBox.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(ComboBox.VerticalContentAlignmentProperty).ProvideValue());
                 editableTextBox.Bind(TemplatedControl.ForegroundProperty, new TemplateBinding(TemplatedControl.ForegroundProperty).ProvideValue());
                 // A zero alpha byte makes the brush fully transparent, so the outer frame shows
-                // through. The text box starts hidden.
+                // through. The text box shows only while the ComboBox is editable.
                 editableTextBox.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
-                editableTextBox.SetValue(Visual.IsVisibleProperty, false, BindingPriority.Template);
+                editableTextBox.Bind(Visual.IsVisibleProperty, new TemplateBinding(ComboBox.IsEditableProperty).ProvideValue());
+                editableTextBox.Bind(TextBox.TextProperty, new TemplateBinding(ComboBox.TextProperty) { Mode = BindingMode.TwoWay }.ProvideValue());
+                editableTextBox.Bind(TextBox.WatermarkProperty, new TemplateBinding(ComboBox.PlaceholderTextProperty).ProvideValue());
                 editableTextBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 // These entries sit in the text box's own Resources. Lookups made from inside the
                 // text box therefore find them before any theme value.
@@ -379,6 +382,31 @@ namespace CompiledAvaloniaXaml
                 // EndInit on the root runs last, after every child has completed its own
                 // initialisation.
                 return root;
+            }
+
+            /// <summary>
+            /// The editable text box's focused fill: transparent, so the ComboBox frame and arrow
+            /// show through the text box's Path_Background.
+            /// </summary>
+            public static object Build_2(IServiceProvider e)
+            {
+                var context = CreateContext(e);
+                var brush = new SolidColorBrush();
+                context.IntermediateRoot = brush;
+                brush.Color = Colors.Transparent;
+                return brush;
+            }
+
+            /// <summary>
+            /// The editable text box's pointer-over fill: transparent as well.
+            /// </summary>
+            public static object Build_3(IServiceProvider e)
+            {
+                var context = CreateContext(e);
+                var brush = new SolidColorBrush();
+                context.IntermediateRoot = brush;
+                brush.Color = Colors.Transparent;
+                return brush;
             }
         }
     }

@@ -218,7 +218,8 @@ namespace CompiledAvaloniaXaml
 
             var style_1 = new global::Avalonia.Styling.Style();
             context.PushParent(style_1);
-            style_1.Selector = global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider));
+            // :horizontal, as FluentTheme's own Slider template has it, so that this template wins over Fluent's.
+            style_1.Selector = global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider)), ":horizontal");
             var style_1_setter_0 = new global::Avalonia.Styling.Setter();
             context.PushParent(style_1_setter_0);
             style_1_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty;

@@ -1,0 +1,133 @@
+using System;
+using System.ComponentModel;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Data;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings;
+using Avalonia.Media;
+using Avalonia.Media.Immutable;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        private static class AutoCompleteBoxTemplateClosure
+        {
+            /// <summary>
+            /// Builds the AutoCompleteBox template: PART_RootBorder around PART_TextBox, and
+            /// PART_Popup holding the suggestions in PART_SelectingItemsControl.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+
+                void BindResource(AvaloniaObject target, AvaloniaProperty property, string key)
+                {
+                    context.ProvideTargetProperty = property;
+                    var resourceBinding = new DynamicResourceExtension(key).ProvideValue(context);
+                    context.ProvideTargetProperty = null;
+                    target.Bind(property, resourceBinding);
+                }
+
+                void TemplateBind(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty source, BindingMode mode = BindingMode.Default)
+                {
+                    target.Bind(property, new TemplateBinding(source) { Mode = mode }.ProvideValue());
+                }
+
+                var root = new Grid();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+                root.Name = "PART_LayoutRoot";
+                context.AvaloniaNameScope.Register("PART_LayoutRoot", root);
+
+                var rootBorder = new Border();
+                ((ISupportInitialize)rootBorder).BeginInit();
+                root.Children.Add(rootBorder);
+                context.PushParent(rootBorder);
+                rootBorder.Name = "PART_RootBorder";
+                context.AvaloniaNameScope.Register("PART_RootBorder", rootBorder);
+                TemplateBind(rootBorder, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                TemplateBind(rootBorder, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
+                TemplateBind(rootBorder, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
+                TemplateBind(rootBorder, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+
+                // The root border is the frame: the text box draws none and no fill.
+                var textBox = new TextBox();
+                ((ISupportInitialize)textBox).BeginInit();
+                rootBorder.Child = textBox;
+                context.PushParent(textBox);
+                textBox.Name = "PART_TextBox";
+                context.AvaloniaNameScope.Register("PART_TextBox", textBox);
+                textBox.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
+                textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
+                TemplateBind(textBox, TextBox.WatermarkProperty, AutoCompleteBox.WatermarkProperty);
+                TemplateBind(textBox, TemplatedControl.ForegroundProperty, TemplatedControl.ForegroundProperty);
+                TemplateBind(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);
+                TemplateBind(textBox, TextBox.CaretIndexProperty, AutoCompleteBox.CaretIndexProperty, BindingMode.TwoWay);
+                TemplateBind(textBox, TextBox.ClearSelectionOnLostFocusProperty, AutoCompleteBox.ClearSelectionOnLostFocusProperty);
+                TemplateBind(textBox, TextBox.MaxLengthProperty, AutoCompleteBox.MaxLengthProperty);
+                TemplateBind(textBox, TextBox.InnerLeftContentProperty, AutoCompleteBox.InnerLeftContentProperty);
+                TemplateBind(textBox, TextBox.InnerRightContentProperty, AutoCompleteBox.InnerRightContentProperty);
+                context.PopParent();
+                ((ISupportInitialize)textBox).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)rootBorder).EndInit();
+
+                var popup = new Popup();
+                ((ISupportInitialize)popup).BeginInit();
+                root.Children.Add(popup);
+                context.PushParent(popup);
+                popup.Name = "PART_Popup";
+                context.AvaloniaNameScope.Register("PART_Popup", popup);
+                popup.SetValue(Popup.WindowManagerAddShadowHintProperty, false, BindingPriority.Template);
+                popup.SetValue(Popup.IsLightDismissEnabledProperty, true, BindingPriority.Template);
+                popup.SetValue(Popup.PlacementTargetProperty, rootBorder, BindingPriority.Template);
+                TemplateBind(popup, Layoutable.MaxHeightProperty, AutoCompleteBox.MaxDropDownHeightProperty);
+                // At least as wide as the box itself.
+                var popupMinWidth = new CompiledBindingExtension(new CompiledBindingPathBuilder().TemplatedParent().Property(Visual.BoundsProperty, PropertyInfoAccessorFactory.CreateAvaloniaPropertyAccessor).Property(XamlIlHelpers.WidthProperty(), PropertyInfoAccessorFactory.CreateInpcPropertyAccessor).Build());
+                context.ProvideTargetProperty = Layoutable.MinWidthProperty;
+                var popupMinWidthBinding = popupMinWidth.ProvideValue(context);
+                context.ProvideTargetProperty = null;
+                popup.Bind(Layoutable.MinWidthProperty, popupMinWidthBinding);
+
+                var suggestions = new Border();
+                ((ISupportInitialize)suggestions).BeginInit();
+                popup.Child = suggestions;
+                context.PushParent(suggestions);
+                suggestions.Name = "PART_SuggestionsContainer";
+                context.AvaloniaNameScope.Register("PART_SuggestionsContainer", suggestions);
+                BindResource(suggestions, Border.BackgroundProperty, "PrimaryBackgroundBrush");
+                BindResource(suggestions, Border.BorderBrushProperty, "PrimaryBorderBrush");
+                suggestions.SetValue(Border.BorderThicknessProperty, new Thickness(1), BindingPriority.Template);
+                suggestions.SetValue(Border.CornerRadiusProperty, new CornerRadius(10), BindingPriority.Template);
+                suggestions.SetValue(Decorator.PaddingProperty, new Thickness(2.5), BindingPriority.Template);
+                suggestions.SetValue(Layoutable.MarginProperty, new Thickness(0, 5, 0, 0), BindingPriority.Template);
+                suggestions.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
+
+                var list = new ListBox();
+                ((ISupportInitialize)list).BeginInit();
+                suggestions.Child = list;
+                list.Name = "PART_SelectingItemsControl";
+                context.AvaloniaNameScope.Register("PART_SelectingItemsControl", list);
+                list.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
+                list.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                list.SetValue(ScrollViewer.IsScrollChainingEnabledProperty, false, BindingPriority.Template);
+                TemplateBind(list, ItemsControl.ItemTemplateProperty, AutoCompleteBox.ItemTemplateProperty);
+                ((ISupportInitialize)list).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)suggestions).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)popup).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+        }
+    }
+}

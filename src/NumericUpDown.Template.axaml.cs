@@ -1,0 +1,101 @@
+using System;
+using System.ComponentModel;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Data;
+using Avalonia.Input;
+using Avalonia.Layout;
+using Avalonia.Media;
+using Avalonia.Media.Immutable;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        private static class NumericUpDownTemplateClosure
+        {
+            /// <summary>
+            /// Builds the NumericUpDown template: PART_RootBorder (its brush turns to the accent
+            /// while focus is within) around PART_Spinner, whose content is PART_TextBox.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+
+                void TemplateBind(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty source)
+                {
+                    target.Bind(property, new TemplateBinding(source).ProvideValue());
+                }
+
+                var root = new DataValidationErrors();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+
+                var rootBorder = new Border();
+                ((ISupportInitialize)rootBorder).BeginInit();
+                root.Content = rootBorder;
+                context.PushParent(rootBorder);
+                rootBorder.Name = "PART_RootBorder";
+                context.AvaloniaNameScope.Register("PART_RootBorder", rootBorder);
+                TemplateBind(rootBorder, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                TemplateBind(rootBorder, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
+                TemplateBind(rootBorder, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
+                TemplateBind(rootBorder, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                TemplateBind(rootBorder, Layoutable.MinHeightProperty, Layoutable.MinHeightProperty);
+
+                // The spinner draws no frame of its own: the root border is the frame.
+                var spinner = new ButtonSpinner();
+                ((ISupportInitialize)spinner).BeginInit();
+                rootBorder.Child = spinner;
+                context.PushParent(spinner);
+                spinner.Name = "PART_Spinner";
+                context.AvaloniaNameScope.Register("PART_Spinner", spinner);
+                spinner.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                spinner.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
+                spinner.SetValue(TemplatedControl.PaddingProperty, new Thickness(0), BindingPriority.Template);
+                spinner.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
+                spinner.SetValue(InputElement.IsTabStopProperty, false, BindingPriority.Template);
+                spinner.SetValue(ContentControl.HorizontalContentAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
+                spinner.SetValue(ContentControl.VerticalContentAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
+                TemplateBind(spinner, TemplatedControl.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                TemplateBind(spinner, ButtonSpinner.AllowSpinProperty, NumericUpDown.AllowSpinProperty);
+                TemplateBind(spinner, ButtonSpinner.ShowButtonSpinnerProperty, NumericUpDown.ShowButtonSpinnerProperty);
+                TemplateBind(spinner, ButtonSpinner.ButtonSpinnerLocationProperty, NumericUpDown.ButtonSpinnerLocationProperty);
+
+                var textBox = new TextBox();
+                ((ISupportInitialize)textBox).BeginInit();
+                spinner.Content = textBox;
+                context.PushParent(textBox);
+                textBox.Name = "PART_TextBox";
+                context.AvaloniaNameScope.Register("PART_TextBox", textBox);
+                textBox.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
+                textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
+                textBox.SetValue(TextBox.AcceptsReturnProperty, false, BindingPriority.Template);
+                textBox.SetValue(TextBox.TextWrappingProperty, TextWrapping.NoWrap, BindingPriority.Template);
+                TemplateBind(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);
+                TemplateBind(textBox, TemplatedControl.ForegroundProperty, TemplatedControl.ForegroundProperty);
+                TemplateBind(textBox, TextBox.WatermarkProperty, NumericUpDown.WatermarkProperty);
+                TemplateBind(textBox, TextBox.IsReadOnlyProperty, NumericUpDown.IsReadOnlyProperty);
+                TemplateBind(textBox, TextBox.VerticalContentAlignmentProperty, NumericUpDown.VerticalContentAlignmentProperty);
+                TemplateBind(textBox, TextBox.HorizontalContentAlignmentProperty, NumericUpDown.HorizontalContentAlignmentProperty);
+                TemplateBind(textBox, TextBox.TextProperty, NumericUpDown.TextProperty);
+                TemplateBind(textBox, TextBox.TextAlignmentProperty, NumericUpDown.TextAlignmentProperty);
+                TemplateBind(textBox, TextBox.InnerLeftContentProperty, NumericUpDown.InnerLeftContentProperty);
+                TemplateBind(textBox, TextBox.InnerRightContentProperty, NumericUpDown.InnerRightContentProperty);
+                context.PopParent();
+                ((ISupportInitialize)textBox).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)spinner).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)rootBorder).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+        }
+    }
+}

@@ -1,0 +1,225 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Data;
+using Avalonia.Input;
+using Avalonia.Data.Converters;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Markup.Xaml.Templates;
+using Avalonia.Markup.Xaml.XamlIl.Runtime;
+using Avalonia.Media;
+using Avalonia.Styling;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        private static class SliderTemplateClosure
+        {
+            // Shows the value of a Number slider as a whole number.
+            private static readonly IValueConverter s_wholeNumber =
+                new FuncValueConverter<double, string>(value => value.ToString("0", CultureInfo.CurrentCulture));
+
+            private static void BindResource(XamlIlContext.Context<Styles> context, AvaloniaObject target, AvaloniaProperty property, string key)
+            {
+                context.ProvideTargetProperty = property;
+                var resourceBinding = new DynamicResourceExtension(key).ProvideValue(context);
+                context.ProvideTargetProperty = null;
+                target.Bind(property, resourceBinding);
+            }
+
+            /// <summary>
+            /// Builds the track of both slider templates: PART_Track with its two repeat buttons
+            /// (their templates come from the RepeatButton#PART_… styles) and the thumb.
+            /// </summary>
+            private static unsafe Track BuildTrack(XamlIlContext.Context<Styles> context)
+            {
+                var track = new Track();
+                ((ISupportInitialize)track).BeginInit();
+                context.PushParent(track);
+                track.Name = "PART_Track";
+                context.AvaloniaNameScope.Register("PART_Track", track);
+                track.Bind(Track.MinimumProperty, new TemplateBinding(RangeBase.MinimumProperty).ProvideValue());
+                track.Bind(Track.MaximumProperty, new TemplateBinding(RangeBase.MaximumProperty).ProvideValue());
+                track.Bind(Track.ValueProperty, new TemplateBinding(RangeBase.ValueProperty) { Mode = BindingMode.TwoWay }.ProvideValue());
+                track.Bind(Track.IsDirectionReversedProperty, new TemplateBinding(Slider.IsDirectionReversedProperty).ProvideValue());
+                track.SetValue(Track.OrientationProperty, Orientation.Horizontal, BindingPriority.Template);
+
+                var decrease = new RepeatButton();
+                ((ISupportInitialize)decrease).BeginInit();
+                track.DecreaseButton = decrease;
+                decrease.Name = "PART_DecreaseButton";
+                context.AvaloniaNameScope.Register("PART_DecreaseButton", decrease);
+                decrease.SetValue(InputElement.FocusableProperty, false, BindingPriority.Template);
+                ((ISupportInitialize)decrease).EndInit();
+
+                var increase = new RepeatButton();
+                ((ISupportInitialize)increase).BeginInit();
+                track.IncreaseButton = increase;
+                increase.Name = "PART_IncreaseButton";
+                context.AvaloniaNameScope.Register("PART_IncreaseButton", increase);
+                increase.SetValue(InputElement.FocusableProperty, false, BindingPriority.Template);
+                ((ISupportInitialize)increase).EndInit();
+
+                var thumb = new Thumb();
+                ((ISupportInitialize)thumb).BeginInit();
+                track.Thumb = thumb;
+                context.PushParent(thumb);
+                thumb.Name = "thumb";
+                context.AvaloniaNameScope.Register("thumb", thumb);
+                thumb.SetValue(Layoutable.WidthProperty, 20d, BindingPriority.Template);
+                thumb.SetValue(Layoutable.HeightProperty, 20d, BindingPriority.Template);
+                var thumbTemplate = new ControlTemplate();
+                context.PushParent(thumbTemplate);
+                thumbTemplate.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&Build_2, context);
+                context.PopParent();
+                thumb.SetValue(TemplatedControl.TemplateProperty, thumbTemplate, BindingPriority.Template);
+                context.PopParent();
+                ((ISupportInitialize)thumb).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)track).EndInit();
+                return track;
+            }
+
+            /// <summary>
+            /// The Slider template: the track in a 32 high grid.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = new DataValidationErrors();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+
+                var grid = new Grid();
+                ((ISupportInitialize)grid).BeginInit();
+                root.Content = grid;
+                context.PushParent(grid);
+                grid.SetValue(Layoutable.MinHeightProperty, 32d, BindingPriority.Template);
+                grid.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                grid.Children.Add(BuildTrack(context));
+                context.PopParent();
+                ((ISupportInitialize)grid).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+
+            /// <summary>
+            /// The thumb: a round accent dot in a ring; the Slider styles thicken or thin the ring
+            /// (pointer over, pressed) and grey it while disabled.
+            /// </summary>
+            public static object Build_2(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var border = new Border();
+                context.IntermediateRoot = border;
+                ((ISupportInitialize)border).BeginInit();
+                context.PushParent(border);
+                border.Name = "PART_Thumb_Border";
+                context.AvaloniaNameScope.Register("PART_Thumb_Border", border);
+                border.SetValue(Border.CornerRadiusProperty, new CornerRadius(10), BindingPriority.Template);
+                border.SetValue(Border.BorderThicknessProperty, new Thickness(5), BindingPriority.Template);
+                BindResource(context, border, Border.BackgroundProperty, "AccentBackgroundBrush");
+                BindResource(context, border, Border.BorderBrushProperty, "PrimaryBackgroundBrush");
+                border.SetValue(Border.BoxShadowProperty, BoxShadows.Parse("0 0 0 1 #40000000"), BindingPriority.Template);
+                context.PopParent();
+                ((ISupportInitialize)border).EndInit();
+                return border;
+            }
+
+            /// <summary>
+            /// The Slider.Number template: the track, and the value as a whole number at its right.
+            /// </summary>
+            public static object Build_3(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var root = new DataValidationErrors();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+
+                var grid = new Grid();
+                ((ISupportInitialize)grid).BeginInit();
+                root.Content = grid;
+                context.PushParent(grid);
+                grid.ColumnDefinitions = ColumnDefinitions.Parse("*,Auto");
+                grid.SetValue(Layoutable.MinHeightProperty, 32d, BindingPriority.Template);
+                grid.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                grid.Children.Add(BuildTrack(context));
+
+                var number = new TextBlock();
+                ((ISupportInitialize)number).BeginInit();
+                grid.Children.Add(number);
+                context.PushParent(number);
+                number.Name = "PART_ValueText";
+                context.AvaloniaNameScope.Register("PART_ValueText", number);
+                number.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
+                number.SetValue(Layoutable.MinWidthProperty, 36d, BindingPriority.Template);
+                number.SetValue(Layoutable.MarginProperty, new Thickness(8, 0, 0, 0), BindingPriority.Template);
+                number.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
+                number.SetValue(TextBlock.TextAlignmentProperty, TextAlignment.Right, BindingPriority.Template);
+                number.Bind(TextBlock.TextProperty, new TemplateBinding(RangeBase.ValueProperty) { Converter = s_wholeNumber }.ProvideValue());
+                BindResource(context, number, TextBlock.ForegroundProperty, "PrimaryForegroundBrush");
+                context.PopParent();
+                ((ISupportInitialize)number).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)grid).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+
+            /// <summary>
+            /// Builds a track button: a transparent hit area over the full height, with a 4 high
+            /// rounded bar in its middle.
+            /// </summary>
+            private static object BuildTrackButton(IServiceProvider serviceProvider, string barName, string barBrush)
+            {
+                var context = CreateContext(serviceProvider);
+                var grid = new Grid();
+                context.IntermediateRoot = grid;
+                ((ISupportInitialize)grid).BeginInit();
+                context.PushParent(grid);
+                grid.Bind(Panel.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+
+                var bar = new Border();
+                ((ISupportInitialize)bar).BeginInit();
+                grid.Children.Add(bar);
+                context.PushParent(bar);
+                bar.Name = barName;
+                context.AvaloniaNameScope.Register(barName, bar);
+                bar.SetValue(Layoutable.HeightProperty, 4d, BindingPriority.Template);
+                bar.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
+                bar.SetValue(Border.CornerRadiusProperty, new CornerRadius(2), BindingPriority.Template);
+                BindResource(context, bar, Border.BackgroundProperty, barBrush);
+                context.PopParent();
+                ((ISupportInitialize)bar).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)grid).EndInit();
+                return grid;
+            }
+
+            /// <summary>
+            /// PART_DecreaseButton's template: the filled part of the track, in the accent brush.
+            /// </summary>
+            public static object Build_5(IServiceProvider serviceProvider) =>
+                BuildTrackButton(serviceProvider, "PART_DecreaseButton_Border", "AccentBackgroundBrush");
+
+            /// <summary>
+            /// PART_IncreaseButton's template: the rest of the track.
+            /// </summary>
+            public static object Build_6(IServiceProvider serviceProvider) =>
+                BuildTrackButton(serviceProvider, "PART_IncreaseButton_Border", "PrimaryBackgroundOverBrush");
+        }
+    }
+}
