@@ -49,12 +49,15 @@ namespace CompiledAvaloniaXaml
                 track.Bind(Track.IsDirectionReversedProperty, new TemplateBinding(Slider.IsDirectionReversedProperty).ProvideValue());
                 track.SetValue(Track.OrientationProperty, Orientation.Horizontal, BindingPriority.Template);
 
+                // Each button spans the full height of its side of the track: the area that a click hits.
                 var decrease = new RepeatButton();
                 ((ISupportInitialize)decrease).BeginInit();
                 track.DecreaseButton = decrease;
                 decrease.Name = "PART_DecreaseButton";
                 context.AvaloniaNameScope.Register("PART_DecreaseButton", decrease);
                 decrease.SetValue(InputElement.FocusableProperty, false, BindingPriority.Template);
+                decrease.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
+                decrease.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
                 ((ISupportInitialize)decrease).EndInit();
 
                 var increase = new RepeatButton();
@@ -63,6 +66,8 @@ namespace CompiledAvaloniaXaml
                 increase.Name = "PART_IncreaseButton";
                 context.AvaloniaNameScope.Register("PART_IncreaseButton", increase);
                 increase.SetValue(InputElement.FocusableProperty, false, BindingPriority.Template);
+                increase.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
+                increase.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
                 ((ISupportInitialize)increase).EndInit();
 
                 var thumb = new Thumb();
