@@ -340,9 +340,8 @@ namespace CompiledAvaloniaXaml
             target.Add(style_7);
             var style_8 = new global::Avalonia.Styling.Style();
             context.PushParent(style_8);
-            // This selector has no Slider ancestor, so it matches any RepeatButton with this name
-            // anywhere the styles are in scope, not only inside sliders.
-            style_8.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.RepeatButton)), "PART_DecreaseButton");
+            // Only inside a Slider: a ButtonSpinner's repeat buttons bear the same name.
+            style_8.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider))), typeof(global::Avalonia.Controls.RepeatButton)), "PART_DecreaseButton");
             var style_8_setter_0 = new global::Avalonia.Styling.Setter();
             style_8_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty;
             // This brush value is fixed at load time, not resolved through a resource, so theme
@@ -363,9 +362,8 @@ namespace CompiledAvaloniaXaml
             target.Add(style_8);
             var style_9 = new global::Avalonia.Styling.Style();
             context.PushParent(style_9);
-            // Like the decrease button, this matches by name alone, so any RepeatButton named
-            // PART_IncreaseButton in scope gets this background and template.
-            style_9.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.RepeatButton)), "PART_IncreaseButton");
+            // Like the decrease button, only inside a Slider.
+            style_9.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider))), typeof(global::Avalonia.Controls.RepeatButton)), "PART_IncreaseButton");
             var style_9_setter_0 = new global::Avalonia.Styling.Setter();
             style_9_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty;
             style_9_setter_0.Value = new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(16777215);
