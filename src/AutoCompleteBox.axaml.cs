@@ -65,6 +65,9 @@ namespace CompiledAvaloniaXaml
                 textBox.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
                 textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
+                // Sized by its text, not by the TextBox style's height, so that the box stays 32 high.
+                textBox.SetValue(Layoutable.HeightProperty, double.NaN, BindingPriority.Template);
+                textBox.SetValue(Layoutable.MinHeightProperty, 0d, BindingPriority.Template);
                 TemplateBind(textBox, TextBox.WatermarkProperty, AutoCompleteBox.WatermarkProperty);
                 TemplateBind(textBox, TemplatedControl.ForegroundProperty, TemplatedControl.ForegroundProperty);
                 TemplateBind(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);

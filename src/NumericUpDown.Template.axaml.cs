@@ -73,13 +73,15 @@ namespace CompiledAvaloniaXaml
                 textBox.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
                 textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
+                // Sized by its text, not by the TextBox style's height, so that the box stays 32 high.
+                textBox.SetValue(Layoutable.HeightProperty, double.NaN, BindingPriority.Template);
+                textBox.SetValue(Layoutable.MinHeightProperty, 0d, BindingPriority.Template);
                 textBox.SetValue(TextBox.AcceptsReturnProperty, false, BindingPriority.Template);
                 textBox.SetValue(TextBox.TextWrappingProperty, TextWrapping.NoWrap, BindingPriority.Template);
                 TemplateBind(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);
                 TemplateBind(textBox, TemplatedControl.ForegroundProperty, TemplatedControl.ForegroundProperty);
                 TemplateBind(textBox, TextBox.WatermarkProperty, NumericUpDown.WatermarkProperty);
                 TemplateBind(textBox, TextBox.IsReadOnlyProperty, NumericUpDown.IsReadOnlyProperty);
-                TemplateBind(textBox, TextBox.VerticalContentAlignmentProperty, NumericUpDown.VerticalContentAlignmentProperty);
                 TemplateBind(textBox, TextBox.HorizontalContentAlignmentProperty, NumericUpDown.HorizontalContentAlignmentProperty);
                 TemplateBind(textBox, TextBox.TextProperty, NumericUpDown.TextProperty);
                 TemplateBind(textBox, TextBox.TextAlignmentProperty, NumericUpDown.TextAlignmentProperty);
