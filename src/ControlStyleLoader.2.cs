@@ -59,6 +59,7 @@ namespace CompiledAvaloniaXaml
             textBoxStyle.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(6.00, 6.00, 6.00, 6.00) });
             textBoxStyle.Add(new Setter { Property = Layoutable.HeightProperty, Value = 32.00 });
             AddResourceSetter(textBoxStyle, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush");
+            AddResourceSetter(textBoxStyle, TemplatedControl.BackgroundProperty, "PrimaryBackgroundBrush");
             AddResourceSetter(textBoxStyle, TextBox.CaretBrushProperty, "PrimaryForegroundBrush");
             AddResourceSetter(textBoxStyle, TextBox.SelectionBrushProperty, "AccentBackgroundBrush");
             textBoxStyle.Add(new Setter { Property = TextBox.HorizontalContentAlignmentProperty, Value = HorizontalAlignment.Left });
