@@ -56,6 +56,8 @@ namespace CompiledAvaloniaXaml
                 PopulatePathIconStyles, PopulateProgressBarStyles, PopulateStyles4, PopulateStyles5, PopulateStyles3,
                 PopulateTimePickerStyles,
                 PopulateFontIconStyles,
+                PopulateBorderCardStyles,
+                PopulateSettingExpanderStyles,
             };
             foreach (var populate in loaders)
             {

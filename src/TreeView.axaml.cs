@@ -1,0 +1,113 @@
+using System;
+using System.ComponentModel;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
+using Avalonia.Controls.Primitives;
+using Avalonia.Data;
+using Avalonia.Data.Converters;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Media;
+using Avalonia.Media.Transformation;
+using Avalonia.Animation;
+using Avalonia.Controls.Shapes;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        /// <summary>
+        /// TreeView (style in MivoTix.Avalonia_Styling_Controls_BasicControls_axaml.cs). Its items keep
+        /// FluentTheme's TreeViewItem template, restyled by the theme's TreeViewItem style.
+        /// </summary>
+        private static class TreeViewControlTemplate
+        {
+            /// <summary>
+            /// A rounded frame holding a scroll viewer and the items (PART_ItemsPresenter).
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var frame = new Border();
+                ((ISupportInitialize)frame).BeginInit();
+                context.IntermediateRoot = frame;
+                context.PushParent(frame);
+                frame.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                frame.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
+                frame.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
+                frame.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                frame.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
+
+                var scrollViewer = new ScrollViewer();
+                ((ISupportInitialize)scrollViewer).BeginInit();
+                frame.Child = scrollViewer;
+                scrollViewer.Bind(ScrollViewer.HorizontalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.HorizontalScrollBarVisibilityProperty).ProvideValue());
+                scrollViewer.Bind(ScrollViewer.VerticalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.VerticalScrollBarVisibilityProperty).ProvideValue());
+                scrollViewer.Bind(ScrollViewer.IsScrollChainingEnabledProperty, new TemplateBinding(ScrollViewer.IsScrollChainingEnabledProperty).ProvideValue());
+                scrollViewer.Bind(ScrollViewer.AllowAutoHideProperty, new TemplateBinding(ScrollViewer.AllowAutoHideProperty).ProvideValue());
+                scrollViewer.Bind(ScrollViewer.BringIntoViewOnFocusChangeProperty, new TemplateBinding(ScrollViewer.BringIntoViewOnFocusChangeProperty).ProvideValue());
+
+                var itemsPresenter = new ItemsPresenter();
+                ((ISupportInitialize)itemsPresenter).BeginInit();
+                scrollViewer.Content = itemsPresenter;
+                itemsPresenter.Name = "PART_ItemsPresenter";
+                context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
+                itemsPresenter.Bind(ItemsPresenter.ItemsPanelProperty, new TemplateBinding(ItemsControl.ItemsPanelProperty).ProvideValue());
+                itemsPresenter.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                ((ISupportInitialize)itemsPresenter).EndInit();
+                ((ISupportInitialize)scrollViewer).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)frame).EndInit();
+                return frame;
+            }
+
+            /// <summary>
+            /// The expand chevron of a TreeViewItem (its ToggleButton PART_ExpandCollapseChevron): a stroked
+            /// chevron that turns from pointing right to pointing down while checked (expanded).
+            /// </summary>
+            public static object Build_2(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+                var hitArea = new Border();
+                ((ISupportInitialize)hitArea).BeginInit();
+                context.IntermediateRoot = hitArea;
+                context.PushParent(hitArea);
+                // Transparent, so the whole square takes the click.
+                hitArea.SetValue(Border.BackgroundProperty, Brushes.Transparent, BindingPriority.Template);
+
+                var chevron = new Path();
+                ((ISupportInitialize)chevron).BeginInit();
+                hitArea.Child = chevron;
+                context.PushParent(chevron);
+                chevron.Name = "Chevron";
+                context.AvaloniaNameScope.Register("Chevron", chevron);
+                chevron.SetValue(Path.DataProperty, Geometry.Parse("M 0,0 L 4,4 L 0,8"), BindingPriority.Template);
+                chevron.SetValue(Shape.StrokeThicknessProperty, 1.5, BindingPriority.Template);
+                chevron.SetValue(Shape.StrokeLineCapProperty, PenLineCap.Round, BindingPriority.Template);
+                chevron.SetValue(Shape.StrokeJoinProperty, PenLineJoin.Round, BindingPriority.Template);
+                chevron.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center, BindingPriority.Template);
+                chevron.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
+                context.ProvideTargetProperty = Shape.StrokeProperty;
+                var stroke = new DynamicResourceExtension("PrimaryForegroundBrush").ProvideValue(context);
+                context.ProvideTargetProperty = null;
+                chevron.Bind(Shape.StrokeProperty, stroke);
+                chevron.Bind(Visual.RenderTransformProperty, new TemplateBinding(ToggleButton.IsCheckedProperty)
+                {
+                    Converter = new FuncValueConverter<bool?, ITransform>(isChecked => TransformOperations.Parse(isChecked == true ? "rotate(90deg)" : "rotate(0deg)"))
+                }.ProvideValue());
+                chevron.SetValue(Animatable.TransitionsProperty, new Transitions
+                {
+                    new TransformOperationsTransition { Property = Visual.RenderTransformProperty, Duration = TimeSpan.FromMilliseconds(150) }
+                }, BindingPriority.Template);
+                context.PopParent();
+                ((ISupportInitialize)chevron).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)hitArea).EndInit();
+                return hitArea;
+            }
+        }
+    }
+}
