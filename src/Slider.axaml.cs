@@ -194,7 +194,8 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = grid;
                 ((ISupportInitialize)grid).BeginInit();
                 context.PushParent(grid);
-                grid.Bind(Panel.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                // A literal, not the button's Background: FluentTheme's Slider states set that one.
+                grid.SetValue(Panel.BackgroundProperty, Brushes.Transparent, BindingPriority.Template);
 
                 var bar = new Border();
                 ((ISupportInitialize)bar).BeginInit();
