@@ -7,7 +7,6 @@ using Avalonia.Controls.Primitives;
 using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
 using Avalonia.Input;
-using Avalonia.LogicalTree;
 using Avalonia.Media;
 using Avalonia.Media.Transformation;
 using Avalonia.Threading;
@@ -44,7 +43,7 @@ public class TextInputTests
     public void Slider_and_Number_slider_take_a_value_from_a_click_on_the_track()
     {
         var slider = new Slider { Width = 200, Maximum = 100 };
-        var number = new Slider { Width = 200, Maximum = 100, Classes = { "Number" } };
+        var number = new Slider { Width = 200, Maximum = 100, Value = 50, Classes = { "Number" } };
         var window = Show(new StackPanel { Children = { slider, number } });
 
         Click(window, slider, 150);
