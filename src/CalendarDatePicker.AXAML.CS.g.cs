@@ -4,8 +4,12 @@ using System;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
+using Avalonia.Controls.Shapes;
+using Avalonia.Controls.Templates;
+using Avalonia.Data;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
 
@@ -39,7 +43,15 @@ namespace CompiledAvaloniaXaml
                 new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(0.0, 0.0, 0.0, 0.0)),
                 new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(0.0, 6.0, 6.0, 0.0)),
                 new Setter(TemplatedControl.PaddingProperty, new Thickness(8.0, 0.0, 8.0, 0.0)),
-                new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundSecondaryBrush"))));
+                new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundSecondaryBrush")),
+                // FluentTheme draws the calendar glyph in this button's own theme, whose template the
+                // Button style replaces: the glyph comes back as content, in the button's Foreground.
+                new Setter(ContentControl.ContentProperty, new FuncTemplate<Control>(() => new Path
+                {
+                    Width = 14, Height = 14, Stretch = Stretch.Uniform, StrokeThickness = 1.2,
+                    Data = Geometry.Parse("M 1,3 H 13 V 13 H 1 Z M 1,6 H 13 M 4,1 V 4 M 10,1 V 4"),
+                    [!Shape.StrokeProperty] = new Binding("Foreground") { RelativeSource = new RelativeSource { AncestorType = typeof(Button) } }
+                }))));
 
             styles.Add(CalendarDatePickerStyle(
                 Selectors.Class(Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Button)), "PART_Button"), ":pointerover"),
@@ -60,11 +72,6 @@ namespace CompiledAvaloniaXaml
                 new Setter(Border.BorderThicknessProperty, new Thickness(1.0, 1.0, 1.0, 1.0)),
                 new Setter(Border.CornerRadiusProperty, new CornerRadius(6.0, 6.0, 6.0, 6.0)),
                 new Setter(Decorator.PaddingProperty, new Thickness(6.0, 6.0, 6.0, 6.0))));
-
-            styles.Add(CalendarDatePickerStyle(
-                Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Calendar)), "PART_Calendar"),
-                new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)),
-                new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(0.0, 0.0, 0.0, 0.0))));
         }
 
         public static Styles CreateStyles5(IServiceProvider serviceProvider)
