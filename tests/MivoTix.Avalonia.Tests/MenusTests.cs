@@ -152,10 +152,16 @@ public class MenusTests
         AvaloniaHeadlessPlatform.ForceRenderTimerTick();
         Dispatcher.UIThread.RunJobs();
         var first = X();
-        System.Threading.Thread.Sleep(300);
-        AvaloniaHeadlessPlatform.ForceRenderTimerTick();
-        Dispatcher.UIThread.RunJobs();
-        Assert.NotEqual(first, X());
+        // The animation runs on the clock: tick until it has moved the indicator, within 2 s.
+        var moved = false;
+        for (var i = 0; i < 40 && !moved; i++)
+        {
+            System.Threading.Thread.Sleep(50);
+            AvaloniaHeadlessPlatform.ForceRenderTimerTick();
+            Dispatcher.UIThread.RunJobs();
+            moved = !X().Equals(first);
+        }
+        Assert.True(moved);
         Assert.Equal(1, Part<Panel>(bar, "IndeterminateRoot").Opacity);
     }
 
