@@ -16,17 +16,12 @@ using Avalonia.VisualTree;
 using MivoTix.Avalonia.Styling.Controls.QuaraNixControls;
 using Xunit;
 
+using static MivoTix.Avalonia.Tests.Ui;
+
 namespace MivoTix.Avalonia.Tests;
 
 public class ButtonsTests
 {
-    private static Window Show(Control content)
-    {
-        var window = new Window { Width = 400, Height = 300, Content = content };
-        window.Show();
-        Dispatcher.UIThread.RunJobs();
-        return window;
-    }
 
     // Runs the dispatcher (timers, the theme's 180 ms transitions) for a while.
     private static void Wait(int milliseconds)
@@ -38,11 +33,6 @@ public class ButtonsTests
             AvaloniaHeadlessPlatform.ForceRenderTimerTick();
         }
     }
-
-    private static T Part<T>(TemplatedControl control, string name) where T : Control =>
-        control.GetTemplateChildren().OfType<T>().Single(x => x.Name == name);
-
-    private static Color ColorOf(IBrush? brush) => ((ISolidColorBrush)brush!).Color;
 
     private static Point Center(Visual visual, Window window) =>
         visual.TranslatePoint(new Point(visual.Bounds.Width / 2, visual.Bounds.Height / 2), window)!.Value;

@@ -14,20 +14,13 @@ using Avalonia.Threading;
 using Avalonia.VisualTree;
 using Xunit;
 
+using static MivoTix.Avalonia.Tests.Ui;
+
 namespace MivoTix.Avalonia.Tests;
 
 public class ListsTests
 {
-    private static Window Show(Control content)
-    {
-        var window = new Window { Width = 400, Height = 500, Content = content };
-        window.Show();
-        Dispatcher.UIThread.RunJobs();
-        return window;
-    }
-
-    private static T Part<T>(TemplatedControl control, string name) where T : Control =>
-        control.GetTemplateChildren().OfType<T>().Single(c => c.Name == name);
+    private static Window Show(Control content) => Ui.Show(content, 400, 500);
 
     private static Point Center(Window window, Visual v) => v.TranslatePoint(new Point(v.Bounds.Width / 2, v.Bounds.Height / 2), window)!.Value;
 
@@ -40,8 +33,6 @@ public class ListsTests
 
     // In the window's visual tree and drawn.
     private static bool Shown(Visual v) => v.GetVisualRoot() != null && v.IsEffectivelyVisible;
-
-    private static Color ColorOf(IBrush? brush) => ((ISolidColorBrush)brush!).Color;
 
     // A plain list and a segmented one in the same window.
     private static (Window, ListBoxItem[], ListBoxItem[]) ShowLists()

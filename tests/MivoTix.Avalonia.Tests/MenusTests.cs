@@ -15,6 +15,8 @@ using Avalonia.Threading;
 using Avalonia.VisualTree;
 using Xunit;
 
+using static MivoTix.Avalonia.Tests.Ui;
+
 namespace MivoTix.Avalonia.Tests;
 
 public class MenusTests
@@ -22,13 +24,7 @@ public class MenusTests
     private static Color Theme(string key) =>
         ((ISolidColorBrush)Application.Current!.FindResource(Application.Current.ActualThemeVariant, key)!).Color;
 
-    private static Window Show(Control content)
-    {
-        var window = new Window { Width = 600, Height = 500, Content = content };
-        window.Show();
-        Dispatcher.UIThread.RunJobs();
-        return window;
-    }
+    private static Window Show(Control content) => Ui.Show(content, 600, 500);
 
     // Clicks the middle of a control in whichever top level (window or popup) holds it.
     private static void Click(Control control, MouseButton button = MouseButton.Left)

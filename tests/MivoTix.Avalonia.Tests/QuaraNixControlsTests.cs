@@ -16,17 +16,12 @@ using MivoTix.Avalonia.Styling.Controls.QuaraNixControls;
 using MivoTix.Avalonia.Styling.Controls.QuaraNixControls.Items;
 using Xunit;
 
+using static MivoTix.Avalonia.Tests.Ui;
+
 namespace MivoTix.Avalonia.Tests;
 
 public class QuaraNixControlsTests
 {
-    private static Window Show(Control content)
-    {
-        var window = new Window { Width = 400, Height = 300, Content = content };
-        window.Show();
-        Dispatcher.UIThread.RunJobs();
-        return window;
-    }
 
     private static bool Shown(Visual v) => v.IsEffectivelyVisible && v.GetVisualRoot() != null;
 

@@ -13,23 +13,15 @@ using Avalonia.Threading;
 using Avalonia.VisualTree;
 using Xunit;
 
+using static MivoTix.Avalonia.Tests.Ui;
+
 namespace MivoTix.Avalonia.Tests;
 
 public class TextInputTests
 {
-    private static Window Show(Control content)
-    {
-        var window = new Window { Width = 400, Height = 300, Content = content };
-        window.Show();
-        AvaloniaHeadlessPlatform.ForceRenderTimerTick();
-        Dispatcher.UIThread.RunJobs();
-        return window;
-    }
 
     private static T Part<T>(TemplatedControl control, string name) where T : Control =>
         control.GetVisualDescendants().OfType<T>().First(c => c.Name == name);
-
-    private static Color ColorOf(IBrush? brush) => ((ISolidColorBrush)brush!).Color;
 
     private static void Click(Window window, Control control, double x)
     {

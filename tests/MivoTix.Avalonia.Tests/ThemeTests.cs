@@ -7,6 +7,8 @@ using Avalonia.Styling;
 using MivoTix.Avalonia.Style.Core;
 using Xunit;
 
+using static MivoTix.Avalonia.Tests.Ui;
+
 namespace MivoTix.Avalonia.Tests;
 
 public class ThemeTests
@@ -14,15 +16,6 @@ public class ThemeTests
     private static global::Avalonia.Application App => global::Avalonia.Application.Current!;
 
     private static QuaraNixTheme Theme => App.Styles.OfType<QuaraNixTheme>().Single();
-
-    private static Color ColorOf(IBrush? brush) => ((ISolidColorBrush)brush!).Color;
-
-    private static Window Show(Control content)
-    {
-        var window = new Window { Content = content };
-        window.Show();
-        return window;
-    }
 
     [AvaloniaFact]
     public void Styles_are_in_force_for_window_text_and_split_view()
