@@ -24,19 +24,6 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
 
-                void BindResource(AvaloniaObject target, AvaloniaProperty property, string key)
-                {
-                    context.ProvideTargetProperty = property;
-                    var resourceBinding = new DynamicResourceExtension(key).ProvideValue(context);
-                    context.ProvideTargetProperty = null;
-                    target.Bind(property, resourceBinding);
-                }
-
-                void TemplateBind(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty source, BindingMode mode = BindingMode.Default)
-                {
-                    target.Bind(property, new TemplateBinding(source) { Mode = mode }.ProvideValue());
-                }
-
                 var root = new Grid();
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
@@ -50,10 +37,7 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(rootBorder);
                 rootBorder.Name = "PART_RootBorder";
                 context.AvaloniaNameScope.Register("PART_RootBorder", rootBorder);
-                TemplateBind(rootBorder, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                TemplateBind(rootBorder, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                TemplateBind(rootBorder, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                TemplateBind(rootBorder, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindFrame(rootBorder);
 
                 // The root border is the frame: the text box draws none and no fill.
                 var textBox = new TextBox();
@@ -68,14 +52,14 @@ namespace CompiledAvaloniaXaml
                 // Sized by its text, not by the TextBox style's height, so that the box stays 32 high.
                 textBox.SetValue(Layoutable.HeightProperty, double.NaN, BindingPriority.Template);
                 textBox.SetValue(Layoutable.MinHeightProperty, 0d, BindingPriority.Template);
-                TemplateBind(textBox, TextBox.WatermarkProperty, AutoCompleteBox.WatermarkProperty);
-                TemplateBind(textBox, TemplatedControl.ForegroundProperty, TemplatedControl.ForegroundProperty);
-                TemplateBind(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);
-                TemplateBind(textBox, TextBox.CaretIndexProperty, AutoCompleteBox.CaretIndexProperty, BindingMode.TwoWay);
-                TemplateBind(textBox, TextBox.ClearSelectionOnLostFocusProperty, AutoCompleteBox.ClearSelectionOnLostFocusProperty);
-                TemplateBind(textBox, TextBox.MaxLengthProperty, AutoCompleteBox.MaxLengthProperty);
-                TemplateBind(textBox, TextBox.InnerLeftContentProperty, AutoCompleteBox.InnerLeftContentProperty);
-                TemplateBind(textBox, TextBox.InnerRightContentProperty, AutoCompleteBox.InnerRightContentProperty);
+                BindTemplate(textBox, TextBox.WatermarkProperty, AutoCompleteBox.WatermarkProperty);
+                BindTemplate(textBox, TemplatedControl.ForegroundProperty, TemplatedControl.ForegroundProperty);
+                BindTemplate(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);
+                BindTemplate(textBox, TextBox.CaretIndexProperty, AutoCompleteBox.CaretIndexProperty, BindingMode.TwoWay);
+                BindTemplate(textBox, TextBox.ClearSelectionOnLostFocusProperty, AutoCompleteBox.ClearSelectionOnLostFocusProperty);
+                BindTemplate(textBox, TextBox.MaxLengthProperty, AutoCompleteBox.MaxLengthProperty);
+                BindTemplate(textBox, TextBox.InnerLeftContentProperty, AutoCompleteBox.InnerLeftContentProperty);
+                BindTemplate(textBox, TextBox.InnerRightContentProperty, AutoCompleteBox.InnerRightContentProperty);
                 context.PopParent();
                 ((ISupportInitialize)textBox).EndInit();
                 context.PopParent();
@@ -90,7 +74,7 @@ namespace CompiledAvaloniaXaml
                 popup.SetValue(Popup.WindowManagerAddShadowHintProperty, false, BindingPriority.Template);
                 popup.SetValue(Popup.IsLightDismissEnabledProperty, true, BindingPriority.Template);
                 popup.SetValue(Popup.PlacementTargetProperty, rootBorder, BindingPriority.Template);
-                TemplateBind(popup, Layoutable.MaxHeightProperty, AutoCompleteBox.MaxDropDownHeightProperty);
+                BindTemplate(popup, Layoutable.MaxHeightProperty, AutoCompleteBox.MaxDropDownHeightProperty);
                 // At least as wide as the box itself.
                 var popupMinWidth = new CompiledBindingExtension(new CompiledBindingPathBuilder().TemplatedParent().Property(Visual.BoundsProperty, PropertyInfoAccessorFactory.CreateAvaloniaPropertyAccessor).Property(XamlIlHelpers.WidthProperty(), PropertyInfoAccessorFactory.CreateInpcPropertyAccessor).Build());
                 context.ProvideTargetProperty = Layoutable.MinWidthProperty;
@@ -104,8 +88,8 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(suggestions);
                 suggestions.Name = "PART_SuggestionsContainer";
                 context.AvaloniaNameScope.Register("PART_SuggestionsContainer", suggestions);
-                BindResource(suggestions, Border.BackgroundProperty, "PrimaryBackgroundBrush");
-                BindResource(suggestions, Border.BorderBrushProperty, "PrimaryBorderBrush");
+                BindResource(context, suggestions, Border.BackgroundProperty, "PrimaryBackgroundBrush");
+                BindResource(context, suggestions, Border.BorderBrushProperty, "PrimaryBorderBrush");
                 suggestions.SetValue(Border.BorderThicknessProperty, new Thickness(1), BindingPriority.Template);
                 suggestions.SetValue(Border.CornerRadiusProperty, new CornerRadius(10), BindingPriority.Template);
                 suggestions.SetValue(Decorator.PaddingProperty, new Thickness(2.5), BindingPriority.Template);
@@ -120,7 +104,7 @@ namespace CompiledAvaloniaXaml
                 list.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 list.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
                 list.SetValue(ScrollViewer.IsScrollChainingEnabledProperty, false, BindingPriority.Template);
-                TemplateBind(list, ItemsControl.ItemTemplateProperty, AutoCompleteBox.ItemTemplateProperty);
+                BindTemplate(list, ItemsControl.ItemTemplateProperty, AutoCompleteBox.ItemTemplateProperty);
                 ((ISupportInitialize)list).EndInit();
 
                 context.PopParent();

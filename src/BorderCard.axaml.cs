@@ -56,10 +56,7 @@ public partial class ControlStyleLoader
             context.IntermediateRoot = root;
             root.Name = "PART_Border";
             context.AvaloniaNameScope.Register("PART_Border", root);
-            root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-            root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
-            root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
-            root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+            BindFrame(root);
             root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
 
             var presenter = new ContentPresenter();

@@ -41,17 +41,6 @@ namespace CompiledAvaloniaXaml
                 context.AvaloniaNameScope.Register(name, element);
             }
 
-            public static void Resource(XamlIlContext.Context<Styles> context, AvaloniaObject target, AvaloniaProperty property, string key)
-            {
-                context.ProvideTargetProperty = property;
-                var binding = new DynamicResourceExtension(key).ProvideValue(context);
-                context.ProvideTargetProperty = null;
-                target.Bind(property, binding);
-            }
-
-            public static void Template(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty source) =>
-                target.Bind(property, new TemplateBinding(source).ProvideValue());
-
             public static void Value<T>(AvaloniaObject target, StyledProperty<T> property, T value) =>
                 target.SetValue(property, value, BindingPriority.Template);
 
@@ -65,18 +54,18 @@ namespace CompiledAvaloniaXaml
                 var presenter = new ContentPresenter();
                 ((ISupportInitialize)presenter).BeginInit();
                 Name(context, presenter, "PART_ContentPresenter");
-                Template(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
-                Template(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
+                BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
+                BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
                 // FluentTheme's state styles colour PART_ContentPresenter; local values keep the
                 // theme's own parts (Path_Border, Path_Background) and Foreground in view.
                 presenter.Background = null;
                 presenter.BorderBrush = null;
                 ControlForeground(presenter);
-                Template(presenter, ContentPresenter.HorizontalContentAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
-                Template(presenter, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
+                BindTemplate(presenter, ContentPresenter.HorizontalContentAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
+                BindTemplate(presenter, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
                 if (padding)
                 {
-                    Template(presenter, ContentPresenter.PaddingProperty, TemplatedControl.PaddingProperty);
+                    BindTemplate(presenter, ContentPresenter.PaddingProperty, TemplatedControl.PaddingProperty);
                 }
                 presenter.Styles.Add(ForegroundFromPresenter());
                 ((ISupportInitialize)presenter).EndInit();
@@ -110,10 +99,7 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = border;
                 Begin(context, border);
                 Name(context, border, "Path_Border");
-                Template(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                Template(border, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                Template(border, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                Template(border, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindFrame(border);
                 // Keeps the background layer inside the rounded corners.
                 Value(border, Visual.ClipToBoundsProperty, true);
 
@@ -125,7 +111,7 @@ namespace CompiledAvaloniaXaml
                 Name(context, background, "Path_Background");
                 if (overlayKey != null)
                 {
-                    Resource(context, background, Border.BackgroundProperty, overlayKey);
+                    BindResource(context, background, Border.BackgroundProperty, overlayKey);
                 }
                 else
                 {
@@ -155,8 +141,8 @@ namespace CompiledAvaloniaXaml
                 var background = Begin(context, new Border());
                 grid.Children.Add(background);
                 Name(context, background, "PATH_Background");
-                Template(background, Border.BackgroundProperty, layerBrush);
-                Template(background, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindTemplate(background, Border.BackgroundProperty, layerBrush);
+                BindTemplate(background, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
                 Value(background, Visual.OpacityProperty, 0d);
                 End(context, background);
 

@@ -28,10 +28,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)frame).BeginInit();
                 context.IntermediateRoot = frame;
                 context.PushParent(frame);
-                frame.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-                frame.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
-                frame.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
-                frame.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindFrame(frame);
                 // The sliding pages stay inside the rounded frame.
                 frame.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
 

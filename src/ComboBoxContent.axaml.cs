@@ -400,14 +400,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// The editable text box's pointer-over fill: transparent as well.
             /// </summary>
-            public static object Build_3(IServiceProvider e)
-            {
-                var context = CreateContext(e);
-                var brush = new SolidColorBrush();
-                context.IntermediateRoot = brush;
-                brush.Color = Colors.Transparent;
-                return brush;
-            }
+            public static object Build_3(IServiceProvider e) => Build_2(e);
         }
     }
 }

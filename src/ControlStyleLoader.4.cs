@@ -219,10 +219,7 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = head;
                 ButtonParts.Begin(context, head);
                 ButtonParts.Name(context, head, "HeadButton");
-                ButtonParts.Template(head, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                ButtonParts.Template(head, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                ButtonParts.Template(head, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                ButtonParts.Template(head, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindFrame(head);
                 var presenter = ButtonParts.Presenter(context, padding: false);
                 ButtonParts.Value(presenter, ContentPresenter.HorizontalContentAlignmentProperty, HorizontalAlignment.Stretch);
                 ButtonParts.Value(presenter, ContentPresenter.VerticalContentAlignmentProperty, VerticalAlignment.Stretch);

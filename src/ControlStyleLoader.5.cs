@@ -198,8 +198,8 @@ namespace CompiledAvaloniaXaml
                 var border = new Border();
                 context.IntermediateRoot = border;
                 ButtonParts.Begin(context, border);
-                ButtonParts.Template(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                ButtonParts.Template(border, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindTemplate(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                BindTemplate(border, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
                 ButtonParts.End(context, border);
                 return border;
             }
@@ -211,7 +211,7 @@ namespace CompiledAvaloniaXaml
                 var border = new Border();
                 context.IntermediateRoot = border;
                 ButtonParts.Begin(context, border);
-                ButtonParts.Template(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                BindTemplate(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
                 ButtonParts.End(context, border);
                 return border;
             }
@@ -224,7 +224,7 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = presenter;
                 ButtonParts.Begin(context, presenter);
                 ButtonParts.Name(context, presenter, "PART_ContentPresenter");
-                ButtonParts.Template(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
+                BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
                 ButtonParts.Value(presenter, ContentPresenter.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu));
                 ButtonParts.Value(presenter, ContentPresenter.CornerRadiusProperty, new CornerRadius(3));
                 ButtonParts.Value(presenter, ContentPresenter.HorizontalContentAlignmentProperty, HorizontalAlignment.Center);
@@ -250,8 +250,8 @@ namespace CompiledAvaloniaXaml
                 var root = new Border();
                 context.IntermediateRoot = root;
                 ButtonParts.Begin(context, root);
-                ButtonParts.Template(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                ButtonParts.Template(root, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
+                BindTemplate(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                BindTemplate(root, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
                 ButtonParts.Value(root, Border.CornerRadiusProperty, new CornerRadius(3));
 
                 var grid = ButtonParts.Begin(context, new Grid());
@@ -272,7 +272,7 @@ namespace CompiledAvaloniaXaml
                 trackRect.SetValue(vertical ? Grid.RowSpanProperty : Grid.ColumnSpanProperty, 3, BindingPriority.Template);
                 ButtonParts.Value(trackRect, Rectangle.RadiusXProperty, 3d);
                 ButtonParts.Value(trackRect, Rectangle.RadiusYProperty, 3d);
-                ButtonParts.Resource(context, trackRect, Shape.FillProperty, "PrimaryBackgroundOverBrush");
+                BindResource(context, trackRect, Shape.FillProperty, "PrimaryBackgroundOverBrush");
                 ButtonParts.Value(trackRect, Visual.OpacityProperty, 0d);
                 ButtonParts.End(context, trackRect);
 
@@ -315,12 +315,12 @@ namespace CompiledAvaloniaXaml
                 var track = ButtonParts.Begin(context, new Track());
                 grid.Children.Add(track);
                 Place(track, 1);
-                ButtonParts.Template(track, Track.MinimumProperty, RangeBase.MinimumProperty);
-                ButtonParts.Template(track, Track.MaximumProperty, RangeBase.MaximumProperty);
+                BindTemplate(track, Track.MinimumProperty, RangeBase.MinimumProperty);
+                BindTemplate(track, Track.MaximumProperty, RangeBase.MaximumProperty);
                 track.Bind(Track.ValueProperty, new TemplateBinding(RangeBase.ValueProperty) { Mode = BindingMode.TwoWay }.ProvideValue());
-                ButtonParts.Template(track, Track.ViewportSizeProperty, ScrollBar.ViewportSizeProperty);
-                ButtonParts.Template(track, Track.OrientationProperty, ScrollBar.OrientationProperty);
-                ButtonParts.Template(track, Track.DeferThumbDragProperty, ScrollViewer.IsDeferredScrollingEnabledProperty);
+                BindTemplate(track, Track.ViewportSizeProperty, ScrollBar.ViewportSizeProperty);
+                BindTemplate(track, Track.OrientationProperty, ScrollBar.OrientationProperty);
+                BindTemplate(track, Track.DeferThumbDragProperty, ScrollViewer.IsDeferredScrollingEnabledProperty);
                 ButtonParts.Value(track, Track.IsDirectionReversedProperty, vertical);
                 if (!vertical)
                 {

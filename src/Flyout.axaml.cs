@@ -149,10 +149,7 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(root);
                 root.Name = "LayoutRoot";
                 context.AvaloniaNameScope.Register("LayoutRoot", root);
-                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-                root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
-                root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
-                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindFrame(root);
                 root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
                 return root;
             }

@@ -41,10 +41,10 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = text;
                 ButtonParts.Begin(context, text);
                 ButtonParts.Name(context, text, "PART_Glyph");
-                ButtonParts.Template(text, TextBlock.TextProperty, FontIcon.GlyphProperty);
-                ButtonParts.Template(text, TextBlock.ForegroundProperty, TemplatedControl.ForegroundProperty);
-                ButtonParts.Template(text, TextBlock.FontSizeProperty, TemplatedControl.FontSizeProperty);
-                ButtonParts.Template(text, TextBlock.FontFamilyProperty, TemplatedControl.FontFamilyProperty);
+                BindTemplate(text, TextBlock.TextProperty, FontIcon.GlyphProperty);
+                BindTemplate(text, TextBlock.ForegroundProperty, TemplatedControl.ForegroundProperty);
+                BindTemplate(text, TextBlock.FontSizeProperty, TemplatedControl.FontSizeProperty);
+                BindTemplate(text, TextBlock.FontFamilyProperty, TemplatedControl.FontFamilyProperty);
                 ButtonParts.Value(text, Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center);
                 ButtonParts.Value(text, Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center);
                 ButtonParts.End(context, text);

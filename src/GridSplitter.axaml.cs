@@ -24,10 +24,7 @@ namespace CompiledAvaloniaXaml
                 var border = new Border();
                 ((ISupportInitialize)border).BeginInit();
                 context.IntermediateRoot = border;
-                border.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-                border.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
-                border.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
-                border.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindFrame(border);
                 ((ISupportInitialize)border).EndInit();
                 return border;
             }

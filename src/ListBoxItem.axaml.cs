@@ -23,20 +23,6 @@ namespace CompiledAvaloniaXaml
         /// </summary>
         private static class ListBoxTemplateClosure
         {
-            // A theme brush as a dynamic resource, so it follows theme changes.
-            private static void BindResource(XamlIlContext.Context<Styles> context, AvaloniaObject target, AvaloniaProperty property, string key)
-            {
-                context.ProvideTargetProperty = property;
-                var resourceBinding = new DynamicResourceExtension(key).ProvideValue(context);
-                context.ProvideTargetProperty = null;
-                target.Bind(property, resourceBinding);
-            }
-
-            private static void BindTemplate(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty source)
-            {
-                target.Bind(property, new TemplateBinding(source).ProvideValue());
-            }
-
             // The frame (Border) that both ListBox templates share: background, border and corners of the list.
             private static Border BuildFrame(XamlIlContext.Context<Styles> context)
             {
@@ -45,10 +31,7 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = frame;
                 frame.Name = "border";
                 context.AvaloniaNameScope.Register("border", frame);
-                BindTemplate(frame, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                BindTemplate(frame, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                BindTemplate(frame, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                BindTemplate(frame, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindFrame(frame);
                 // Clipping keeps the items inside the rounded corners.
                 frame.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
                 return frame;
@@ -110,10 +93,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)root).BeginInit();
                 context.IntermediateRoot = root;
                 context.PushParent(root);
-                BindTemplate(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                BindTemplate(root, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                BindTemplate(root, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                BindTemplate(root, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindFrame(root);
 
                 var grid = new Grid();
                 ((ISupportInitialize)grid).BeginInit();

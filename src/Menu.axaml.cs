@@ -34,10 +34,7 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
                 context.PushParent(root);
-                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-                root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
-                root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
-                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindFrame(root);
                 root.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
                 root.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
 
@@ -153,7 +150,7 @@ namespace CompiledAvaloniaXaml
                 gesture.SetValue(Layoutable.MarginProperty, new Thickness(24, 0, 0, 0), BindingPriority.Template);
                 gesture.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Right, BindingPriority.Template);
                 gesture.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
-                BindOverlayResource(context, gesture, TextBlock.ForegroundProperty, "PrimaryForegroundSecondaryBrush");
+                BindResource(context, gesture, TextBlock.ForegroundProperty, "PrimaryForegroundSecondaryBrush");
                 context.PopParent();
                 ((ISupportInitialize)gesture).EndInit();
 
@@ -188,10 +185,7 @@ namespace CompiledAvaloniaXaml
             // The item's own background, frame and padding, from the MenuItem styles.
             private static void BindItemFrame(Border border)
             {
-                border.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-                border.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
-                border.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
-                border.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindFrame(border);
                 border.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
             }
 
@@ -234,8 +228,8 @@ namespace CompiledAvaloniaXaml
                 var card = new Border();
                 ((ISupportInitialize)card).BeginInit();
                 context.PushParent(card);
-                BindOverlayResource(context, card, Border.BackgroundProperty, "BackgroundTertiaryBrush");
-                BindOverlayResource(context, card, Border.BorderBrushProperty, "PrimaryBorderBrush");
+                BindResource(context, card, Border.BackgroundProperty, "BackgroundTertiaryBrush");
+                BindResource(context, card, Border.BorderBrushProperty, "PrimaryBorderBrush");
                 card.SetValue(Border.BorderThicknessProperty, new Thickness(1), BindingPriority.Template);
                 card.SetValue(Border.CornerRadiusProperty, new CornerRadius(6), BindingPriority.Template);
                 card.SetValue(Decorator.PaddingProperty, new Thickness(4), BindingPriority.Template);
@@ -267,15 +261,5 @@ namespace CompiledAvaloniaXaml
             ((ISupportInitialize)itemsPresenter).EndInit();
             ((ISupportInitialize)scrollViewer).EndInit();
             return scrollViewer;
-        }
-
-        // A theme brush that follows the theme variant and the accent colour.
-        private static void BindOverlayResource(XamlIlContext.Context<Styles> context, AvaloniaObject target, AvaloniaProperty property, string key)
-        {
-            context.ProvideTargetProperty = property;
-            var value = new DynamicResourceExtension(key).ProvideValue(context);
-            context.ProvideTargetProperty = null;
-            target.Bind(property, value);
-        }
-    }
+        }    }
 }

@@ -204,13 +204,13 @@ namespace CompiledAvaloniaXaml
                 ButtonParts.Value(frame, Border.BorderThicknessProperty, new Thickness(1));
                 ButtonParts.Value(frame, Border.CornerRadiusProperty, new CornerRadius(5));
                 ButtonParts.Value(frame, Visual.ClipToBoundsProperty, true);
-                ButtonParts.Resource(context, frame, Border.BackgroundProperty, "PrimaryBackgroundBrush");
-                ButtonParts.Resource(context, frame, Border.BorderBrushProperty, "PrimaryBorderHoverBrush");
+                BindResource(context, frame, Border.BackgroundProperty, "PrimaryBackgroundBrush");
+                BindResource(context, frame, Border.BorderBrushProperty, "PrimaryBorderHoverBrush");
 
                 var layer = ButtonParts.Begin(context, new Border());
                 frame.Child = layer;
                 ButtonParts.Name(context, layer, "Path_Background");
-                ButtonParts.Resource(context, layer, Border.BackgroundProperty, "PrimaryBackgroundOverBrush");
+                BindResource(context, layer, Border.BackgroundProperty, "PrimaryBackgroundOverBrush");
                 ButtonParts.Value(layer, Visual.OpacityProperty, 0d);
                 ButtonParts.End(context, layer);
                 ButtonParts.End(context, frame);

@@ -23,11 +23,6 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
 
-                void TemplateBind(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty source)
-                {
-                    target.Bind(property, new TemplateBinding(source).ProvideValue());
-                }
-
                 var root = new DataValidationErrors();
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
@@ -39,11 +34,8 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(rootBorder);
                 rootBorder.Name = "PART_RootBorder";
                 context.AvaloniaNameScope.Register("PART_RootBorder", rootBorder);
-                TemplateBind(rootBorder, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                TemplateBind(rootBorder, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                TemplateBind(rootBorder, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                TemplateBind(rootBorder, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
-                TemplateBind(rootBorder, Layoutable.MinHeightProperty, Layoutable.MinHeightProperty);
+                BindFrame(rootBorder);
+                BindTemplate(rootBorder, Layoutable.MinHeightProperty, Layoutable.MinHeightProperty);
 
                 // The spinner draws no frame of its own: the root border is the frame.
                 var spinner = new ButtonSpinner();
@@ -59,10 +51,10 @@ namespace CompiledAvaloniaXaml
                 spinner.SetValue(InputElement.IsTabStopProperty, false, BindingPriority.Template);
                 spinner.SetValue(ContentControl.HorizontalContentAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
                 spinner.SetValue(ContentControl.VerticalContentAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
-                TemplateBind(spinner, TemplatedControl.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
-                TemplateBind(spinner, ButtonSpinner.AllowSpinProperty, NumericUpDown.AllowSpinProperty);
-                TemplateBind(spinner, ButtonSpinner.ShowButtonSpinnerProperty, NumericUpDown.ShowButtonSpinnerProperty);
-                TemplateBind(spinner, ButtonSpinner.ButtonSpinnerLocationProperty, NumericUpDown.ButtonSpinnerLocationProperty);
+                BindTemplate(spinner, TemplatedControl.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindTemplate(spinner, ButtonSpinner.AllowSpinProperty, NumericUpDown.AllowSpinProperty);
+                BindTemplate(spinner, ButtonSpinner.ShowButtonSpinnerProperty, NumericUpDown.ShowButtonSpinnerProperty);
+                BindTemplate(spinner, ButtonSpinner.ButtonSpinnerLocationProperty, NumericUpDown.ButtonSpinnerLocationProperty);
 
                 var textBox = new TextBox();
                 ((ISupportInitialize)textBox).BeginInit();
@@ -78,15 +70,15 @@ namespace CompiledAvaloniaXaml
                 textBox.SetValue(Layoutable.MinHeightProperty, 0d, BindingPriority.Template);
                 textBox.SetValue(TextBox.AcceptsReturnProperty, false, BindingPriority.Template);
                 textBox.SetValue(TextBox.TextWrappingProperty, TextWrapping.NoWrap, BindingPriority.Template);
-                TemplateBind(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);
-                TemplateBind(textBox, TemplatedControl.ForegroundProperty, TemplatedControl.ForegroundProperty);
-                TemplateBind(textBox, TextBox.WatermarkProperty, NumericUpDown.WatermarkProperty);
-                TemplateBind(textBox, TextBox.IsReadOnlyProperty, NumericUpDown.IsReadOnlyProperty);
-                TemplateBind(textBox, TextBox.HorizontalContentAlignmentProperty, NumericUpDown.HorizontalContentAlignmentProperty);
-                TemplateBind(textBox, TextBox.TextProperty, NumericUpDown.TextProperty);
-                TemplateBind(textBox, TextBox.TextAlignmentProperty, NumericUpDown.TextAlignmentProperty);
-                TemplateBind(textBox, TextBox.InnerLeftContentProperty, NumericUpDown.InnerLeftContentProperty);
-                TemplateBind(textBox, TextBox.InnerRightContentProperty, NumericUpDown.InnerRightContentProperty);
+                BindTemplate(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);
+                BindTemplate(textBox, TemplatedControl.ForegroundProperty, TemplatedControl.ForegroundProperty);
+                BindTemplate(textBox, TextBox.WatermarkProperty, NumericUpDown.WatermarkProperty);
+                BindTemplate(textBox, TextBox.IsReadOnlyProperty, NumericUpDown.IsReadOnlyProperty);
+                BindTemplate(textBox, TextBox.HorizontalContentAlignmentProperty, NumericUpDown.HorizontalContentAlignmentProperty);
+                BindTemplate(textBox, TextBox.TextProperty, NumericUpDown.TextProperty);
+                BindTemplate(textBox, TextBox.TextAlignmentProperty, NumericUpDown.TextAlignmentProperty);
+                BindTemplate(textBox, TextBox.InnerLeftContentProperty, NumericUpDown.InnerLeftContentProperty);
+                BindTemplate(textBox, TextBox.InnerRightContentProperty, NumericUpDown.InnerRightContentProperty);
                 context.PopParent();
                 ((ISupportInitialize)textBox).EndInit();
 

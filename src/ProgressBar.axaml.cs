@@ -188,10 +188,7 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(root);
                 root.Name = "ProgressBarRoot";
                 context.AvaloniaNameScope.Register("ProgressBarRoot", root);
-                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-                root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
-                root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
-                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindFrame(root);
                 root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
 
                 var panel = new Panel();
@@ -205,7 +202,7 @@ namespace CompiledAvaloniaXaml
                 panel.Children.Add(track);
                 context.PushParent(track);
                 track.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
-                BindOverlayResource(context, track, Border.BackgroundProperty, "PrimaryBorderBrush");
+                BindResource(context, track, Border.BackgroundProperty, "PrimaryBorderBrush");
                 context.PopParent();
                 ((ISupportInitialize)track).EndInit();
 
@@ -234,7 +231,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)text).BeginInit();
                 layoutTransform.Child = text;
                 context.PushParent(text);
-                BindOverlayResource(context, text, TextBlock.ForegroundProperty, "PrimaryForegroundBrush");
+                BindResource(context, text, TextBlock.ForegroundProperty, "PrimaryForegroundBrush");
                 // ProgressTextFormat filled with {0} Value, {1} Percentage, {2} Minimum, {3} Maximum.
                 var textValue = new MultiBinding { Converter = new StringFormatConverter() };
                 textValue.Bindings.Add(new TemplateBinding(ProgressBar.ProgressTextFormatProperty).ProvideValue());

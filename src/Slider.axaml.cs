@@ -24,14 +24,6 @@ namespace CompiledAvaloniaXaml
             private static readonly IValueConverter s_wholeNumber =
                 new FuncValueConverter<double, string>(value => value.ToString("0", CultureInfo.CurrentCulture));
 
-            private static void BindResource(XamlIlContext.Context<Styles> context, AvaloniaObject target, AvaloniaProperty property, string key)
-            {
-                context.ProvideTargetProperty = property;
-                var resourceBinding = new DynamicResourceExtension(key).ProvideValue(context);
-                context.ProvideTargetProperty = null;
-                target.Bind(property, resourceBinding);
-            }
-
             /// <summary>
             /// Builds the track of both slider templates: PART_Track with its two repeat buttons
             /// (their templates come from the RepeatButton#PART_… styles) and the thumb.

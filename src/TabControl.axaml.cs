@@ -18,11 +18,6 @@ namespace CompiledAvaloniaXaml
         /// </summary>
         private static class TabControlTemplateClosure
         {
-            private static void BindTemplate(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty source)
-            {
-                target.Bind(property, new TemplateBinding(source).ProvideValue());
-            }
-
             /// <summary>
             /// TabControl: a DockPanel that docks the tab strip (PART_ItemsPresenter) on the side named by
             /// TabStripPlacement and fills the rest with the selected tab's content (PART_SelectedContentHost).
@@ -34,10 +29,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)root).BeginInit();
                 context.IntermediateRoot = root;
                 context.PushParent(root);
-                BindTemplate(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                BindTemplate(root, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                BindTemplate(root, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                BindTemplate(root, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindFrame(root);
                 BindTemplate(root, Layoutable.HorizontalAlignmentProperty, Layoutable.HorizontalAlignmentProperty);
                 BindTemplate(root, Layoutable.VerticalAlignmentProperty, Layoutable.VerticalAlignmentProperty);
 
@@ -88,10 +80,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)root).BeginInit();
                 context.IntermediateRoot = root;
                 context.PushParent(root);
-                BindTemplate(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                BindTemplate(root, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
-                BindTemplate(root, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                BindTemplate(root, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindFrame(root);
                 BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
 
                 var panel = new Panel();

@@ -26,19 +26,6 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
 
-                void BindResource(AvaloniaObject target, AvaloniaProperty property, string key)
-                {
-                    context.ProvideTargetProperty = property;
-                    var resourceBinding = new DynamicResourceExtension(key).ProvideValue(context);
-                    context.ProvideTargetProperty = null;
-                    target.Bind(property, resourceBinding);
-                }
-
-                void TemplateBind(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty source, BindingMode mode = BindingMode.Default)
-                {
-                    target.Bind(property, new TemplateBinding(source) { Mode = mode }.ProvideValue());
-                }
-
                 var root = new DataValidationErrors();
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
@@ -56,10 +43,10 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(frame);
                 frame.Name = "Path_BackgroundBorder";
                 context.AvaloniaNameScope.Register("Path_BackgroundBorder", frame);
-                TemplateBind(frame, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                TemplateBind(frame, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                TemplateBind(frame, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
-                BindResource(frame, Border.BorderBrushProperty, "PrimaryBorderBrush");
+                BindTemplate(frame, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                BindTemplate(frame, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
+                BindTemplate(frame, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindResource(context, frame, Border.BorderBrushProperty, "PrimaryBorderBrush");
 
                 // Fill shown at 0.30 under the pointer and fully while focused; its key is the one
                 // that a host (the editable ComboBox) overrides with a transparent brush.
@@ -69,8 +56,8 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(fill);
                 fill.Name = "Path_Background";
                 context.AvaloniaNameScope.Register("Path_Background", fill);
-                TemplateBind(fill, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
-                BindResource(fill, Border.BackgroundProperty, "TextControlBackgroundFocused");
+                BindTemplate(fill, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindResource(context, fill, Border.BackgroundProperty, "TextControlBackgroundFocused");
                 fill.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
                 context.PopParent();
                 ((ISupportInitialize)fill).EndInit();
@@ -82,13 +69,13 @@ namespace CompiledAvaloniaXaml
                 panel.Children.Add(grid);
                 context.PushParent(grid);
                 grid.ColumnDefinitions = ColumnDefinitions.Parse("Auto,*,Auto");
-                TemplateBind(grid, Layoutable.MarginProperty, TemplatedControl.BorderThicknessProperty);
+                BindTemplate(grid, Layoutable.MarginProperty, TemplatedControl.BorderThicknessProperty);
 
                 var leftContent = new ContentPresenter();
                 ((ISupportInitialize)leftContent).BeginInit();
                 grid.Children.Add(leftContent);
-                TemplateBind(leftContent, ContentPresenter.ContentProperty, TextBox.InnerLeftContentProperty);
-                TemplateBind(leftContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
+                BindTemplate(leftContent, ContentPresenter.ContentProperty, TextBox.InnerLeftContentProperty);
+                BindTemplate(leftContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
                 ((ISupportInitialize)leftContent).EndInit();
 
                 var scrollViewer = new ScrollViewer();
@@ -98,12 +85,12 @@ namespace CompiledAvaloniaXaml
                 scrollViewer.Name = "PART_ScrollViewer";
                 context.AvaloniaNameScope.Register("PART_ScrollViewer", scrollViewer);
                 scrollViewer.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
-                TemplateBind(scrollViewer, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
-                TemplateBind(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
-                TemplateBind(scrollViewer, ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollViewer.VerticalScrollBarVisibilityProperty);
-                TemplateBind(scrollViewer, ScrollViewer.IsScrollChainingEnabledProperty, ScrollViewer.IsScrollChainingEnabledProperty);
-                TemplateBind(scrollViewer, ScrollViewer.AllowAutoHideProperty, ScrollViewer.AllowAutoHideProperty);
-                TemplateBind(scrollViewer, ScrollViewer.BringIntoViewOnFocusChangeProperty, ScrollViewer.BringIntoViewOnFocusChangeProperty);
+                BindTemplate(scrollViewer, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
+                BindTemplate(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
+                BindTemplate(scrollViewer, ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollViewer.VerticalScrollBarVisibilityProperty);
+                BindTemplate(scrollViewer, ScrollViewer.IsScrollChainingEnabledProperty, ScrollViewer.IsScrollChainingEnabledProperty);
+                BindTemplate(scrollViewer, ScrollViewer.AllowAutoHideProperty, ScrollViewer.AllowAutoHideProperty);
+                BindTemplate(scrollViewer, ScrollViewer.BringIntoViewOnFocusChangeProperty, ScrollViewer.BringIntoViewOnFocusChangeProperty);
 
                 var textPanel = new Panel();
                 ((ISupportInitialize)textPanel).BeginInit();
@@ -117,12 +104,12 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(watermark);
                 watermark.Name = "PART_Watermark";
                 context.AvaloniaNameScope.Register("PART_Watermark", watermark);
-                TemplateBind(watermark, TextBlock.TextProperty, TextBox.WatermarkProperty);
-                TemplateBind(watermark, TextBlock.TextAlignmentProperty, TextBox.TextAlignmentProperty);
-                TemplateBind(watermark, TextBlock.TextWrappingProperty, TextBox.TextWrappingProperty);
-                TemplateBind(watermark, Layoutable.HorizontalAlignmentProperty, TextBox.HorizontalContentAlignmentProperty);
-                TemplateBind(watermark, Layoutable.VerticalAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
-                BindResource(watermark, TextBlock.ForegroundProperty, "PrimaryForegroundSecondaryBrush");
+                BindTemplate(watermark, TextBlock.TextProperty, TextBox.WatermarkProperty);
+                BindTemplate(watermark, TextBlock.TextAlignmentProperty, TextBox.TextAlignmentProperty);
+                BindTemplate(watermark, TextBlock.TextWrappingProperty, TextBox.TextWrappingProperty);
+                BindTemplate(watermark, Layoutable.HorizontalAlignmentProperty, TextBox.HorizontalContentAlignmentProperty);
+                BindTemplate(watermark, Layoutable.VerticalAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
+                BindResource(context, watermark, TextBlock.ForegroundProperty, "PrimaryForegroundSecondaryBrush");
                 watermark.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
                 watermark.SetValue(InputElement.IsHitTestVisibleProperty, false, BindingPriority.Template);
                 context.PopParent();
@@ -133,22 +120,22 @@ namespace CompiledAvaloniaXaml
                 textPanel.Children.Add(presenter);
                 presenter.Name = "PART_TextPresenter";
                 context.AvaloniaNameScope.Register("PART_TextPresenter", presenter);
-                TemplateBind(presenter, TextPresenter.TextProperty, TextBox.TextProperty, BindingMode.TwoWay);
-                TemplateBind(presenter, TextPresenter.CaretBlinkIntervalProperty, TextBox.CaretBlinkIntervalProperty);
-                TemplateBind(presenter, TextPresenter.CaretIndexProperty, TextBox.CaretIndexProperty);
-                TemplateBind(presenter, TextPresenter.SelectionStartProperty, TextBox.SelectionStartProperty);
-                TemplateBind(presenter, TextPresenter.SelectionEndProperty, TextBox.SelectionEndProperty);
-                TemplateBind(presenter, TextPresenter.TextAlignmentProperty, TextBox.TextAlignmentProperty);
-                TemplateBind(presenter, TextPresenter.TextWrappingProperty, TextBox.TextWrappingProperty);
-                TemplateBind(presenter, TextPresenter.LineHeightProperty, TextBox.LineHeightProperty);
-                TemplateBind(presenter, TextPresenter.LetterSpacingProperty, TextBox.LetterSpacingProperty);
-                TemplateBind(presenter, TextPresenter.PasswordCharProperty, TextBox.PasswordCharProperty);
-                TemplateBind(presenter, TextPresenter.RevealPasswordProperty, TextBox.RevealPasswordProperty);
-                TemplateBind(presenter, TextPresenter.SelectionBrushProperty, TextBox.SelectionBrushProperty);
-                TemplateBind(presenter, TextPresenter.SelectionForegroundBrushProperty, TextBox.SelectionForegroundBrushProperty);
-                TemplateBind(presenter, TextPresenter.CaretBrushProperty, TextBox.CaretBrushProperty);
-                TemplateBind(presenter, Layoutable.HorizontalAlignmentProperty, TextBox.HorizontalContentAlignmentProperty);
-                TemplateBind(presenter, Layoutable.VerticalAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
+                BindTemplate(presenter, TextPresenter.TextProperty, TextBox.TextProperty, BindingMode.TwoWay);
+                BindTemplate(presenter, TextPresenter.CaretBlinkIntervalProperty, TextBox.CaretBlinkIntervalProperty);
+                BindTemplate(presenter, TextPresenter.CaretIndexProperty, TextBox.CaretIndexProperty);
+                BindTemplate(presenter, TextPresenter.SelectionStartProperty, TextBox.SelectionStartProperty);
+                BindTemplate(presenter, TextPresenter.SelectionEndProperty, TextBox.SelectionEndProperty);
+                BindTemplate(presenter, TextPresenter.TextAlignmentProperty, TextBox.TextAlignmentProperty);
+                BindTemplate(presenter, TextPresenter.TextWrappingProperty, TextBox.TextWrappingProperty);
+                BindTemplate(presenter, TextPresenter.LineHeightProperty, TextBox.LineHeightProperty);
+                BindTemplate(presenter, TextPresenter.LetterSpacingProperty, TextBox.LetterSpacingProperty);
+                BindTemplate(presenter, TextPresenter.PasswordCharProperty, TextBox.PasswordCharProperty);
+                BindTemplate(presenter, TextPresenter.RevealPasswordProperty, TextBox.RevealPasswordProperty);
+                BindTemplate(presenter, TextPresenter.SelectionBrushProperty, TextBox.SelectionBrushProperty);
+                BindTemplate(presenter, TextPresenter.SelectionForegroundBrushProperty, TextBox.SelectionForegroundBrushProperty);
+                BindTemplate(presenter, TextPresenter.CaretBrushProperty, TextBox.CaretBrushProperty);
+                BindTemplate(presenter, Layoutable.HorizontalAlignmentProperty, TextBox.HorizontalContentAlignmentProperty);
+                BindTemplate(presenter, Layoutable.VerticalAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
                 ((ISupportInitialize)presenter).EndInit();
 
                 context.PopParent();
@@ -160,8 +147,8 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)rightContent).BeginInit();
                 grid.Children.Add(rightContent);
                 rightContent.SetValue(Grid.ColumnProperty, 2, BindingPriority.Template);
-                TemplateBind(rightContent, ContentPresenter.ContentProperty, TextBox.InnerRightContentProperty);
-                TemplateBind(rightContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
+                BindTemplate(rightContent, ContentPresenter.ContentProperty, TextBox.InnerRightContentProperty);
+                BindTemplate(rightContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
                 ((ISupportInitialize)rightContent).EndInit();
 
                 context.PopParent();

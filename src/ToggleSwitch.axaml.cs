@@ -176,7 +176,7 @@ public partial class ControlStyleLoader
             context.IntermediateRoot = root;
             ButtonParts.Begin(context, root);
             root.RowDefinitions = new RowDefinitions("Auto,Auto");
-            ButtonParts.Template(root, Panel.BackgroundProperty, TemplatedControl.BackgroundProperty);
+            BindTemplate(root, Panel.BackgroundProperty, TemplatedControl.BackgroundProperty);
 
             var header = ButtonParts.Presenter(context, padding: false);
             ButtonParts.Value(header, Layoutable.MarginProperty, new Thickness(0, 0, 0, 4));
@@ -195,8 +195,8 @@ public partial class ControlStyleLoader
             ButtonParts.Value(track, Layoutable.HeightProperty, 24d);
             ButtonParts.Value(track, Border.CornerRadiusProperty, new CornerRadius(12));
             ButtonParts.Value(track, Border.BorderThicknessProperty, new Thickness(1));
-            ButtonParts.Resource(context, track, Border.BackgroundProperty, "PrimaryBackgroundBrush");
-            ButtonParts.Resource(context, track, Border.BorderBrushProperty, "PrimaryBorderHoverBrush");
+            BindResource(context, track, Border.BackgroundProperty, "PrimaryBackgroundBrush");
+            BindResource(context, track, Border.BorderBrushProperty, "PrimaryBorderHoverBrush");
 
             var canvas = ButtonParts.Begin(context, new Canvas());
             track.Child = canvas;
@@ -228,7 +228,7 @@ public partial class ControlStyleLoader
             ButtonParts.Value(disc, Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Left);
             ButtonParts.Value(disc, Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center);
             ButtonParts.Value(disc, Border.CornerRadiusProperty, new CornerRadius(11));
-            ButtonParts.Resource(context, disc, Border.BackgroundProperty, "PrimaryForegroundSecondaryBrush");
+            BindResource(context, disc, Border.BackgroundProperty, "PrimaryForegroundSecondaryBrush");
             ButtonParts.End(context, disc);
             ButtonParts.End(context, knob);
             ButtonParts.End(context, moving);
@@ -244,8 +244,8 @@ public partial class ControlStyleLoader
                 presenter.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
                 ButtonParts.Value(presenter, Layoutable.MarginProperty, new Thickness(10, 0, 0, 0));
                 ButtonParts.Value(presenter, Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center);
-                ButtonParts.Template(presenter, ContentPresenter.ContentProperty, content);
-                ButtonParts.Template(presenter, ContentPresenter.ContentTemplateProperty, template);
+                BindTemplate(presenter, ContentPresenter.ContentProperty, content);
+                BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, template);
                 ButtonParts.ControlForeground(presenter);
                 presenter.Bind(Visual.IsVisibleProperty, new TemplateBinding(ToggleButton.IsCheckedProperty) { Converter = visible }.ProvideValue());
                 presenter.Styles.Add(ButtonParts.ForegroundFromPresenter());

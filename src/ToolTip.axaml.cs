@@ -24,10 +24,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)root).BeginInit();
                 root.Name = "PART_LayoutRoot";
                 context.AvaloniaNameScope.Register("PART_LayoutRoot", root);
-                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-                root.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
-                root.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
-                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindFrame(root);
                 root.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
 
                 // PART_ContentPresenter: the name ContentControl takes its presenter by.

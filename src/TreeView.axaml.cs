@@ -33,10 +33,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)frame).BeginInit();
                 context.IntermediateRoot = frame;
                 context.PushParent(frame);
-                frame.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-                frame.Bind(Border.BorderBrushProperty, new TemplateBinding(TemplatedControl.BorderBrushProperty).ProvideValue());
-                frame.Bind(Border.BorderThicknessProperty, new TemplateBinding(TemplatedControl.BorderThicknessProperty).ProvideValue());
-                frame.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindFrame(frame);
                 frame.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
 
                 var scrollViewer = new ScrollViewer();

@@ -8,6 +8,7 @@ using Avalonia.Controls.Primitives;
 using Avalonia.Data;
 using Avalonia.Data.Core;
 using Avalonia.Markup.Xaml;
+using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
 using Avalonia.Metadata;
 using Avalonia.Styling;
@@ -173,5 +174,27 @@ namespace CompiledAvaloniaXaml
             context.RootObject = (serviceProvider.GetService(typeof(IRootObjectProvider)) as IRootObjectProvider)?.RootObject as Styles;
             return context;
         }
+
+        // A theme brush in a template: a dynamic resource, so it follows the variant and the accent colour.
+        private static void BindResource(XamlIlContext.Context<Styles> context, AvaloniaObject target, AvaloniaProperty property, string key)
+        {
+            context.ProvideTargetProperty = property;
+            var resourceBinding = new DynamicResourceExtension(key).ProvideValue(context);
+            context.ProvideTargetProperty = null;
+            target.Bind(property, resourceBinding);
+        }
+
+        // A frame in the templated control's Background, BorderBrush, BorderThickness and CornerRadius.
+        private static void BindFrame(Border border)
+        {
+            BindTemplate(border, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+            BindTemplate(border, Border.BorderBrushProperty, TemplatedControl.BorderBrushProperty);
+            BindTemplate(border, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
+            BindTemplate(border, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+        }
+
+        // A value of the templated control.
+        private static void BindTemplate(AvaloniaObject target, AvaloniaProperty property, AvaloniaProperty source, BindingMode mode = BindingMode.Default) =>
+            target.Bind(property, new TemplateBinding(source) { Mode = mode }.ProvideValue());
     }
 }
