@@ -24,41 +24,9 @@ namespace CompiledAvaloniaXaml
         private static class TreeViewControlTemplate
         {
             /// <summary>
-            /// A rounded frame holding a scroll viewer and the items (PART_ItemsPresenter).
+            /// The ListBox's template: a rounded frame holding a scroll viewer and the items (PART_ItemsPresenter).
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
-            {
-                var context = CreateContext(serviceProvider);
-                var frame = new Border();
-                ((ISupportInitialize)frame).BeginInit();
-                context.IntermediateRoot = frame;
-                context.PushParent(frame);
-                BindFrame(frame);
-                frame.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
-
-                var scrollViewer = new ScrollViewer();
-                ((ISupportInitialize)scrollViewer).BeginInit();
-                frame.Child = scrollViewer;
-                scrollViewer.Bind(ScrollViewer.HorizontalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.HorizontalScrollBarVisibilityProperty).ProvideValue());
-                scrollViewer.Bind(ScrollViewer.VerticalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.VerticalScrollBarVisibilityProperty).ProvideValue());
-                scrollViewer.Bind(ScrollViewer.IsScrollChainingEnabledProperty, new TemplateBinding(ScrollViewer.IsScrollChainingEnabledProperty).ProvideValue());
-                scrollViewer.Bind(ScrollViewer.AllowAutoHideProperty, new TemplateBinding(ScrollViewer.AllowAutoHideProperty).ProvideValue());
-                scrollViewer.Bind(ScrollViewer.BringIntoViewOnFocusChangeProperty, new TemplateBinding(ScrollViewer.BringIntoViewOnFocusChangeProperty).ProvideValue());
-
-                var itemsPresenter = new ItemsPresenter();
-                ((ISupportInitialize)itemsPresenter).BeginInit();
-                scrollViewer.Content = itemsPresenter;
-                itemsPresenter.Name = "PART_ItemsPresenter";
-                context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
-                itemsPresenter.Bind(ItemsPresenter.ItemsPanelProperty, new TemplateBinding(ItemsControl.ItemsPanelProperty).ProvideValue());
-                itemsPresenter.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
-                ((ISupportInitialize)itemsPresenter).EndInit();
-                ((ISupportInitialize)scrollViewer).EndInit();
-
-                context.PopParent();
-                ((ISupportInitialize)frame).EndInit();
-                return frame;
-            }
+            public static object Build_1(IServiceProvider serviceProvider) => ListBoxTemplateClosure.BuildListBoxTemplate(serviceProvider);
 
             /// <summary>
             /// The expand chevron of a TreeViewItem (its ToggleButton PART_ExpandCollapseChevron): a stroked
