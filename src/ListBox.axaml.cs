@@ -109,12 +109,17 @@ namespace CompiledAvaloniaXaml {
             context.PopParent();
             root.Add((global::Avalonia.Styling.IStyle)listBoxStyle);
 
-            // ListBoxItem
+            // ListBoxItem:not(DateTimePickerPanel > ListBoxItem): the items of the DatePicker's and
+            // TimePicker's flyout columns keep FluentTheme's item theme, which fits their narrow columns.
             global::Avalonia.Styling.Style itemStyle = new global::Avalonia.Styling.Style();
             context.PushParent(itemStyle);
-            itemStyle.Selector =
+            itemStyle.Selector = global::Avalonia.Styling.Selectors.Not(
                 global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector)null,
-                    typeof(global::Avalonia.Controls.ListBoxItem));
+                    typeof(global::Avalonia.Controls.ListBoxItem)),
+                global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Child(
+                    global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector)null,
+                        typeof(global::Avalonia.Controls.Primitives.DateTimePickerPanel))),
+                    typeof(global::Avalonia.Controls.ListBoxItem)));
             ((global::Avalonia.Styling.StyleBase)itemStyle).Add(new global::Avalonia.Styling.Setter()
             {
                 // Values below that take a Thickness are in left, top, right, bottom order.

@@ -186,6 +186,8 @@ public class MenusTests
         Click(button);
         var presenter = Part<DatePickerPresenter>(picker, "PART_PickerPresenter");
         presenter.Date = new DateTimeOffset(2023, 3, 9, 0, 0, 0, TimeSpan.Zero);
+        var days = Part<DateTimePickerPanel>(presenter, "PART_DaySelector");
+        Assert.All(days.Children, item => Assert.True(item.Bounds.Width <= days.Bounds.Width));
         Click(Part<Button>(presenter, "PART_AcceptButton"));
         Assert.Equal(new DateTime(2023, 3, 9), picker.SelectedDate!.Value.Date);
     }
