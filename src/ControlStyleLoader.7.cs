@@ -98,9 +98,10 @@ namespace CompiledAvaloniaXaml {
 
             var rootHoverStyle = new Style();
             context.PushParent(rootHoverStyle);
-            // This matches PART_Root, so the template built by Build_3 must contain a Border with
-            // that name, or hovering shows no highlight.
-            rootHoverStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting((Selector?)null), ":pointerover")), typeof(Border)), "PART_Root");
+            // "^:pointerover /template/ Border#PART_Root": only the hovered item's own row, not the
+            // rows of its open submenu (its descendants). The template built by Build_3 must contain
+            // a Border with that name, or hovering shows no highlight.
+            rootHoverStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(Selectors.Nesting((Selector?)null), ":pointerover")), typeof(Border)), "PART_Root");
             rootHoverStyle.Add(CreateDynamicResourceSetter(context, Border.BackgroundProperty, "AccentSubtleBrush"));
             context.PopParent();
             menuItemStyle.Add(rootHoverStyle);

@@ -61,6 +61,26 @@ public class MenusTests
     }
 
     [AvaloniaFact]
+    public void Hovering_an_item_lights_its_own_row_and_not_its_open_submenu()
+    {
+        var notes = new MenuItem { Header = "notes.txt" };
+        var recent = new MenuItem { Header = "Recent", Items = { notes } };
+        var file = new MenuItem { Header = "File", Items = { recent } };
+        Show(new Menu { Items = { file } });
+        Click(Part<Border>(file, "PART_Header"));
+        recent.IsSubMenuOpen = true;
+        Dispatcher.UIThread.RunJobs();
+
+        var row = Part<Border>(recent, "PART_Root");
+        var top = TopLevel.GetTopLevel(row)!;
+        top.MouseMove(row.TranslatePoint(new Point(row.Bounds.Width / 2, row.Bounds.Height / 2), top)!.Value);
+        Dispatcher.UIThread.RunJobs();
+        Assert.True(recent.IsSubMenuOpen);
+        Assert.Equal(Theme("AccentSubtleBrush"), ColorOf(row.Background));
+        Assert.NotEqual(Theme("AccentSubtleBrush"), ColorOf(Part<Border>(notes, "PART_Root").Background));
+    }
+
+    [AvaloniaFact]
     public void ContextMenu_opens_on_right_click()
     {
         var menu = new ContextMenu { Items = { new MenuItem { Header = "Copy" } } };
