@@ -173,6 +173,8 @@ public class MenusTests
         for (var i = 0; i < 40 && !moved; i++)
         {
             System.Threading.Thread.Sleep(50);
+            // A forced tick moves nothing unless a frame is queued, and on a busy machine none may be.
+            bar.InvalidateVisual();
             AvaloniaHeadlessPlatform.ForceRenderTimerTick();
             Dispatcher.UIThread.RunJobs();
             moved = !X().Equals(first);
