@@ -238,10 +238,10 @@ namespace CompiledAvaloniaXaml
 
         private static Selector CreateNestedBorderSelector(string pseudoClass, string name)
         {
-            // This matches a Border with the given Name inside a templated control that has the
+            // This matches a Border with the given Name in the template of a control that has the
             // pseudo-class, as in "^:checked /template/ Border#Path_Border"-style nesting. It only
             // hits if the template really contains a Border with that name.
-            return Selectors.Name(Selectors.OfType(Selectors.Descendant(CreateNestedSelector(pseudoClass)), typeof(Border)), name);
+            return Selectors.Name(Selectors.OfType(Selectors.Template(CreateNestedSelector(pseudoClass)), typeof(Border)), name);
         }
     }
 }

@@ -138,6 +138,7 @@ namespace CompiledAvaloniaXaml
             // length along the axis comes from layout.
             var vertical = new Style(x => x.OfType<ScrollBar>().Class(":vertical"));
             vertical.Setters.Add(new Setter(Layoutable.WidthProperty, 6d));
+            vertical.Setters.Add(new Setter(Layoutable.MinWidthProperty, 6d));
             vertical.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_4, context)

@@ -99,7 +99,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(pointerOverBorderStyle);
             // Path_Border and Path_Background must be element names inside the template from
             // Build_1. If a name changes there, these styles simply match nothing.
-            pointerOverBorderStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting(null), ":pointerover")), typeof(Border)), "Path_Border");
+            pointerOverBorderStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(Selectors.Nesting(null), ":pointerover")), typeof(Border)), "Path_Border");
             pointerOverBorderStyle.Add(CreateDynamicResourceSetter(context, Border.BorderBrushProperty, "AccentBorderBrush"));
             context.PopParent();
             style.Add(pointerOverBorderStyle);
@@ -107,7 +107,7 @@ namespace CompiledAvaloniaXaml
             // On hover the background layer fades to 30% opacity.
             var pointerOverBackgroundStyle = new Style
             {
-                Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting(null), ":pointerover")), typeof(Border)), "Path_Background")
+                Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(Selectors.Nesting(null), ":pointerover")), typeof(Border)), "Path_Background")
             };
             pointerOverBackgroundStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.3 });
             style.Add(pointerOverBackgroundStyle);
@@ -116,7 +116,7 @@ namespace CompiledAvaloniaXaml
             // button is also hovered, so the later style gives the pressed 1.0.
             var pressedBackgroundStyle = new Style();
             context.PushParent(pressedBackgroundStyle);
-            pressedBackgroundStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting(null), ":pressed")), typeof(Border)), "Path_Background");
+            pressedBackgroundStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(Selectors.Nesting(null), ":pressed")), typeof(Border)), "Path_Background");
             pressedBackgroundStyle.Add(CreateDynamicResourceSetter(context, Border.BackgroundProperty, "AccentSubtlePressedBrush"));
             pressedBackgroundStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 1.0 });
             context.PopParent();

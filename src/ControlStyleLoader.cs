@@ -125,7 +125,7 @@ namespace CompiledAvaloniaXaml
             __context.PopParent();
             tabItemStyle.Add(templateSetter);
 
-            var pipeTransitionStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Border)), "PART_SelectedPipe")};
+            var pipeTransitionStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Shapes.Rectangle)), "PART_SelectedPipe")};
             var transitionsSetter = new Avalonia.Styling.Setter(){Property = Avalonia.Animation.Animatable.TransitionsProperty};
             var transitions = new Avalonia.Animation.Transitions();
             // Height changes of the accent bar animate over 180 ms. BackEaseOut briefly overshoots
@@ -152,7 +152,7 @@ namespace CompiledAvaloniaXaml
             __context.PopParent();
             selectedStyle.Add(selectedForegroundSetter);
             selectedStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.FontWeightProperty, Value = Avalonia.Media.FontWeight.SemiBold});
-            var selectedPipeStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Border)), "PART_SelectedPipe")};
+            var selectedPipeStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Shapes.Rectangle)), "PART_SelectedPipe")};
             // Selection sets the accent bar to 2 pixels tall, and the transition above animates
             // the change.
             selectedPipeStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Layout.Layoutable.HeightProperty, Value = 2.0});
@@ -174,7 +174,7 @@ namespace CompiledAvaloniaXaml
             __context.PopParent();
             pointerOverStyle.Add(pointerOverForegroundSetter);
             pointerOverStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00ffffffu)});
-            var pointerOverPipeStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Border)), "PART_SelectedPipe")};
+            var pointerOverPipeStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Shapes.Rectangle)), "PART_SelectedPipe")};
             // Hover sets the accent bar to 4 pixels, so moving the pointer onto a tab also
             // animates the bar.
             pointerOverPipeStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Layout.Layoutable.HeightProperty, Value = 4.0});

@@ -54,7 +54,7 @@ namespace CompiledAvaloniaXaml
                 {
                     Selector = Selectors.Name(
                         Selectors.OfType(
-                            Selectors.Descendant(
+                            Selectors.Template(
                                 Selectors.Class(Selectors.Nesting(null), pseudoClass)),
                             targetType),
                         name)

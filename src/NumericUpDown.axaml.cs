@@ -292,11 +292,10 @@ namespace CompiledAvaloniaXaml
                     var newFocusStyle = new global::Avalonia.Styling.Style();
                     focusStyle = newFocusStyle;
                     context.PushParent(focusStyle);
-                    // Unlike the NumericUpDown style, this requires :focus on the AutoCompleteBox
-                    // itself and matches any descendant Border named PART_RootBorder, not only
-                    // template parts. When focus sits on a child element and the box itself lacks
-                    // :focus, the accent border does not apply.
-                    focusStyle.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.Nesting(null), ":focus")), typeof(global::Avalonia.Controls.Border)), "PART_RootBorder");
+                    // As in the NumericUpDown style, the template's PART_RootBorder takes the accent
+                    // while focus is anywhere within the box (:focus-within): focus sits on its
+                    // inner text box, never on the AutoCompleteBox itself.
+                    focusStyle.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.Nesting(null), ":focus-within")), typeof(global::Avalonia.Controls.Border)), "PART_RootBorder");
                     {
                         var borderSetter = new global::Avalonia.Styling.Setter();
                         setter = borderSetter;

@@ -263,15 +263,15 @@ public partial class ControlStyleLoader
     }
 
     /// <summary>
-    /// Builds "ToggleSwitch:&lt;pseudoClass&gt; Border#&lt;name&gt;", matching a named Border
-    /// anywhere inside a switch that holds the state. The pseudo-class must include its leading
+    /// Builds "ToggleSwitch:&lt;pseudoClass&gt; /template/ Border#&lt;name&gt;", matching a named Border
+    /// in the template of a switch that holds the state. The pseudo-class must include its leading
     /// colon, as every caller passes it.
     /// </summary>
     private static Selector BorderInState(string pseudoClass, string name)
     {
         return Selectors.Name(
             Selectors.OfType(
-                Selectors.Descendant(Selectors.Class(Selectors.OfType(null, typeof(ToggleSwitch)), pseudoClass)),
+                Selectors.Template(Selectors.Class(Selectors.OfType(null, typeof(ToggleSwitch)), pseudoClass)),
                 typeof(Border)),
             name);
     }

@@ -97,10 +97,10 @@ namespace CompiledAvaloniaXaml
             Selector ButtonClass(string className) =>
                 Selectors.Class(Selectors.OfType(null, typeof(Button)), className);
 
-            // Matches "^:state /template/-less descendant Border#name", that is, a Border with the
-            // given name anywhere below the button while the button has the pseudo-class.
+            // Matches "^:state /template/ Border#name", that is, the Border with the given name in
+            // the button's own template while the button has the pseudo-class.
             Selector StatePart(string pseudoClass, string partName) =>
-                Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting(null), pseudoClass)), typeof(Border)), partName);
+                Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(Selectors.Nesting(null), pseudoClass)), typeof(Border)), partName);
 
             // Matches the named Border inside the button's own template, whatever state the button
             // is in. Transitions set here therefore apply in every state.

@@ -67,6 +67,17 @@ public class ButtonsTests
         window.MouseDown(Center(others[3], window), MouseButton.Left);
         Wait(400);
         Assert.Equal(0.2, Part<Border>(others[3], "PATH_Background").Opacity, 3);
+        window.MouseUp(Center(others[3], window), MouseButton.Left);
+
+        // A hovered button lights its own layer, not that of a button in its content.
+        var inner = new Button { Content = "Inner", HorizontalAlignment = HorizontalAlignment.Right };
+        var outer = new Button { Content = inner, Width = 200, HorizontalContentAlignment = HorizontalAlignment.Stretch };
+        panel.Children.Add(outer);
+        Wait(50);
+        window.MouseMove(outer.TranslatePoint(new Point(10, outer.Bounds.Height / 2), window)!.Value);
+        Wait(400);
+        Assert.Equal(0.3, Part<Border>(outer, "Path_Background").Opacity, 3);
+        Assert.Equal(0, Part<Border>(inner, "Path_Background").Opacity);
     }
 
     [AvaloniaFact]
@@ -81,6 +92,16 @@ public class ButtonsTests
         Wait(300);
         window.MouseUp(Center(button, window), MouseButton.Left);
         Assert.True(clicks > 2, $"{clicks} clicks");
+
+        // Hovering lights the repeat button's own border, not that of a button in its content.
+        var inner = new Button { Content = "Inner", HorizontalAlignment = HorizontalAlignment.Right };
+        var outer = new RepeatButton { Content = inner, Width = 200, HorizontalContentAlignment = HorizontalAlignment.Stretch };
+        window.Content = outer;
+        Wait(50);
+        window.MouseMove(outer.TranslatePoint(new Point(10, outer.Bounds.Height / 2), window)!.Value);
+        Wait(50);
+        Assert.Equal(ColorOf(outer.FindResource("AccentBorderBrush") as IBrush), ColorOf(Part<Border>(outer, "Path_Border").BorderBrush));
+        Assert.Equal(ColorOf(inner.BorderBrush), ColorOf(Part<Border>(inner, "Path_Border").BorderBrush));
     }
 
     [AvaloniaFact]
@@ -88,7 +109,11 @@ public class ButtonsTests
     {
         var toggle = new ToggleButton { Content = "Toggle" };
         var expander = new ToggleButton { Content = "Head", Classes = { "Expander" } };
-        Show(new StackPanel { Children = { toggle, expander } });
+        var inner = new Button { Content = "Inner" };
+        var holder = new ToggleButton { Content = inner, IsChecked = true };
+        Show(new StackPanel { Children = { toggle, expander, holder } });
+        // A checked toggle paints its own border, not that of a button in its content.
+        Assert.Equal(ColorOf(inner.Background), ColorOf(Part<Border>(inner, "Path_Border").Background));
         var border = Part<Border>(toggle, "Path_Border");
         var head = Part<Border>(expander, "HeadButton");
         Assert.Equal(Color.Parse("#2D2D2D"), ColorOf(border.Background));
@@ -106,7 +131,11 @@ public class ButtonsTests
     public void ToggleSwitch_knob_moves_when_checked()
     {
         var toggle = new ToggleSwitch { OnContent = "On", OffContent = "Off" };
-        Show(toggle);
+        var inner = new Button { Content = "Inner" };
+        var labelled = new ToggleSwitch { Content = inner, IsChecked = true };
+        Show(new StackPanel { Children = { toggle, labelled } });
+        // A checked switch paints its own track, not the layer of a button in its content.
+        Assert.NotEqual(Colors.Orange, ColorOf(Part<Border>(inner, "Path_Background").Background));
         var knobs = Part<Panel>(toggle, "PART_MovingKnobs");
         Assert.Equal(0, Canvas.GetLeft(knobs));
 
@@ -121,7 +150,11 @@ public class ButtonsTests
     public void CheckBox_shows_its_check_only_when_checked()
     {
         var box = new CheckBox { Content = "Check" };
-        Show(box);
+        var field = new TextBox();
+        var other = new CheckBox { Content = field, IsChecked = true };
+        Show(new StackPanel { Children = { box, other } });
+        // A checked box paints its own frame, not that of a text box in its content.
+        Assert.Equal(ColorOf(field.Background), ColorOf(Part<Border>(field, "Path_BackgroundBorder").Background));
         var check = Part<FontIcon>(box, "Path_Check");
         var glyph = check.GetTemplateChildren().OfType<TextBlock>().Single();
         Assert.Equal("\u2713", glyph.Text);

@@ -120,6 +120,8 @@ public class ListsTests
             Assert.True(pipe.IsVisible);
             Assert.False(Part<Rectangle>(first, "PART_SelectedPipe").IsVisible);
             Assert.Equal(3d, side is Dock.Top or Dock.Bottom ? pipe.Bounds.Height : pipe.Bounds.Width);
+            // The state styles reach the same bar as the placement styles: its transition is set.
+            Assert.NotNull(pipe.Transitions);
             window.Close();
         }
     }
