@@ -63,11 +63,11 @@ public partial class ControlStyleLoader
             root.Child = presenter;
             presenter.Name = "PART_ContentPresenter";
             context.AvaloniaNameScope.Register("PART_ContentPresenter", presenter);
-            presenter.Bind(ContentPresenter.ContentProperty, new TemplateBinding(ContentControl.ContentProperty).ProvideValue());
-            presenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty).ProvideValue());
-            presenter.Bind(ContentPresenter.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
-            presenter.Bind(ContentPresenter.HorizontalContentAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty).ProvideValue());
-            presenter.Bind(ContentPresenter.VerticalContentAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty).ProvideValue());
+            BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
+            BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
+            BindTemplate(presenter, ContentPresenter.PaddingProperty, TemplatedControl.PaddingProperty);
+            BindTemplate(presenter, ContentPresenter.HorizontalContentAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
+            BindTemplate(presenter, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
             return root;
         }
     }

@@ -117,19 +117,19 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)root).BeginInit();
                 root.Name = "DayBackground";
                 context.AvaloniaNameScope.Register("DayBackground", root);
-                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
-                root.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindTemplate(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                BindTemplate(root, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
 
                 var presenter = new ContentPresenter();
                 ((ISupportInitialize)presenter).BeginInit();
                 root.Child = presenter;
                 presenter.Name = "DayPresenter";
                 context.AvaloniaNameScope.Register("DayPresenter", presenter);
-                presenter.Bind(ContentPresenter.ContentProperty, new TemplateBinding(ContentControl.ContentProperty).ProvideValue());
-                presenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty).ProvideValue());
-                presenter.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty).ProvideValue());
-                presenter.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty).ProvideValue());
-                presenter.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
+                BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
+                BindTemplate(presenter, Layoutable.HorizontalAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
+                BindTemplate(presenter, Layoutable.VerticalAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
+                BindTemplate(presenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 ((ISupportInitialize)presenter).EndInit();
 
                 ((ISupportInitialize)root).EndInit();

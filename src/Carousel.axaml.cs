@@ -46,8 +46,8 @@ namespace CompiledAvaloniaXaml
                 scrollViewer.Content = itemsPresenter;
                 itemsPresenter.Name = "PART_ItemsPresenter";
                 context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
-                itemsPresenter.Bind(ItemsPresenter.ItemsPanelProperty, new TemplateBinding(ItemsControl.ItemsPanelProperty).ProvideValue());
-                itemsPresenter.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
+                BindTemplate(itemsPresenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 ((ISupportInitialize)itemsPresenter).EndInit();
                 ((ISupportInitialize)scrollViewer).EndInit();
 

@@ -22,10 +22,10 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)root).BeginInit();
                 context.PushParent(root);
                 BindFrame(root);
-                root.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
-                root.Bind(Layoutable.MaxWidthProperty, new TemplateBinding(Layoutable.MaxWidthProperty).ProvideValue());
-                root.Bind(Layoutable.MinHeightProperty, new TemplateBinding(Layoutable.MinHeightProperty).ProvideValue());
-                root.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(Layoutable.HorizontalAlignmentProperty).ProvideValue());
+                BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
+                BindTemplate(root, Layoutable.MaxWidthProperty, Layoutable.MaxWidthProperty);
+                BindTemplate(root, Layoutable.MinHeightProperty, Layoutable.MinHeightProperty);
+                BindTemplate(root, Layoutable.HorizontalAlignmentProperty, Layoutable.HorizontalAlignmentProperty);
                 root.SetValue(Layoutable.MinWidthProperty, 120d, BindingPriority.Template);
                 root.Child = CreateMenuItemsScroller(context);
                 context.PopParent();

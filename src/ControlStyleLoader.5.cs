@@ -318,7 +318,7 @@ namespace CompiledAvaloniaXaml
                 Place(track, 1);
                 BindTemplate(track, Track.MinimumProperty, RangeBase.MinimumProperty);
                 BindTemplate(track, Track.MaximumProperty, RangeBase.MaximumProperty);
-                track.Bind(Track.ValueProperty, new TemplateBinding(RangeBase.ValueProperty) { Mode = BindingMode.TwoWay }.ProvideValue());
+                BindTemplate(track, Track.ValueProperty, RangeBase.ValueProperty, BindingMode.TwoWay);
                 BindTemplate(track, Track.ViewportSizeProperty, ScrollBar.ViewportSizeProperty);
                 BindTemplate(track, Track.OrientationProperty, ScrollBar.OrientationProperty);
                 BindTemplate(track, Track.DeferThumbDragProperty, ScrollViewer.IsDeferredScrollingEnabledProperty);

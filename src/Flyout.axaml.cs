@@ -104,8 +104,8 @@ namespace CompiledAvaloniaXaml
                 var scrollViewer = new ScrollViewer();
                 ((ISupportInitialize)scrollViewer).BeginInit();
                 root.Child = scrollViewer;
-                scrollViewer.Bind(ScrollViewer.HorizontalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.HorizontalScrollBarVisibilityProperty).ProvideValue());
-                scrollViewer.Bind(ScrollViewer.VerticalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.VerticalScrollBarVisibilityProperty).ProvideValue());
+                BindTemplate(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
+                BindTemplate(scrollViewer, ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollViewer.VerticalScrollBarVisibilityProperty);
 
                 // PART_ContentPresenter: the name ContentControl takes its presenter by.
                 var presenter = new ContentPresenter();
@@ -113,11 +113,11 @@ namespace CompiledAvaloniaXaml
                 scrollViewer.Content = presenter;
                 presenter.Name = "PART_ContentPresenter";
                 context.AvaloniaNameScope.Register("PART_ContentPresenter", presenter);
-                presenter.Bind(ContentPresenter.ContentProperty, new TemplateBinding(ContentControl.ContentProperty).ProvideValue());
-                presenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty).ProvideValue());
-                presenter.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
-                presenter.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(ContentControl.HorizontalContentAlignmentProperty).ProvideValue());
-                presenter.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(ContentControl.VerticalContentAlignmentProperty).ProvideValue());
+                BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
+                BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
+                BindTemplate(presenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
+                BindTemplate(presenter, Layoutable.HorizontalAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
+                BindTemplate(presenter, Layoutable.VerticalAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
                 ((ISupportInitialize)presenter).EndInit();
                 ((ISupportInitialize)scrollViewer).EndInit();
 
@@ -133,7 +133,7 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
                 var root = CreateFlyoutCard(context);
-                root.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
                 root.Child = CreateMenuItemsScroller(context);
                 context.PopParent();
                 ((ISupportInitialize)root).EndInit();

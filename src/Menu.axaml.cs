@@ -35,7 +35,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)root).BeginInit();
                 context.PushParent(root);
                 BindFrame(root);
-                root.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
                 root.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
 
                 var itemsPresenter = new ItemsPresenter();
@@ -43,7 +43,7 @@ namespace CompiledAvaloniaXaml
                 root.Child = itemsPresenter;
                 itemsPresenter.Name = "PART_ItemsPresenter";
                 context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
-                itemsPresenter.Bind(ItemsPresenter.ItemsPanelProperty, new TemplateBinding(ItemsControl.ItemsPanelProperty).ProvideValue());
+                BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
                 itemsPresenter.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
                 itemsPresenter.SetValue(KeyboardNavigation.TabNavigationProperty, KeyboardNavigationMode.Continue, BindingPriority.Template);
                 ((ISupportInitialize)itemsPresenter).EndInit();
@@ -128,7 +128,7 @@ namespace CompiledAvaloniaXaml
                 grid.Children.Add(icon);
                 icon.Name = "PART_IconPresenter";
                 context.AvaloniaNameScope.Register("PART_IconPresenter", icon);
-                icon.Bind(ContentPresenter.ContentProperty, new TemplateBinding(MenuItem.IconProperty).ProvideValue());
+                BindTemplate(icon, ContentPresenter.ContentProperty, MenuItem.IconProperty);
                 icon.Bind(Visual.IsVisibleProperty, new TemplateBinding(MenuItem.IconProperty) { Converter = ObjectConverters.IsNotNull }.ProvideValue());
                 icon.SetValue(Layoutable.WidthProperty, 16d, BindingPriority.Template);
                 icon.SetValue(Layoutable.HeightProperty, 16d, BindingPriority.Template);
@@ -161,7 +161,7 @@ namespace CompiledAvaloniaXaml
                 chevron.Name = "PART_ChevronPath";
                 context.AvaloniaNameScope.Register("PART_ChevronPath", chevron);
                 chevron.SetValue(Path.DataProperty, StreamGeometry.Parse("M 0,0 L 4,4 L 0,8"), BindingPriority.Template);
-                chevron.Bind(Shape.StrokeProperty, new TemplateBinding(TemplatedControl.ForegroundProperty).ProvideValue());
+                BindTemplate(chevron, Shape.StrokeProperty, TemplatedControl.ForegroundProperty);
                 chevron.SetValue(Shape.StrokeThicknessProperty, 1.5d, BindingPriority.Template);
                 chevron.SetValue(Layoutable.MarginProperty, new Thickness(12, 0, 0, 0), BindingPriority.Template);
                 chevron.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
@@ -186,7 +186,7 @@ namespace CompiledAvaloniaXaml
             private static void BindItemFrame(Border border)
             {
                 BindFrame(border);
-                border.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                BindTemplate(border, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
             }
 
             // PART_HeaderPresenter: HeaderedSelectingItemsControl takes the header's logical
@@ -197,8 +197,8 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)presenter).BeginInit();
                 presenter.Name = "PART_HeaderPresenter";
                 context.AvaloniaNameScope.Register("PART_HeaderPresenter", presenter);
-                presenter.Bind(ContentPresenter.ContentProperty, new TemplateBinding(HeaderedSelectingItemsControl.HeaderProperty).ProvideValue());
-                presenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(HeaderedSelectingItemsControl.HeaderTemplateProperty).ProvideValue());
+                BindTemplate(presenter, ContentPresenter.ContentProperty, HeaderedSelectingItemsControl.HeaderProperty);
+                BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, HeaderedSelectingItemsControl.HeaderTemplateProperty);
                 presenter.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
                 presenter.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
                 presenter.SetValue(ContentPresenter.RecognizesAccessKeyProperty, true, BindingPriority.Template);
@@ -216,7 +216,7 @@ namespace CompiledAvaloniaXaml
                 popup.SetValue(Popup.PlacementProperty, placement, BindingPriority.Template);
                 popup.SetValue(Popup.IsLightDismissEnabledProperty, lightDismiss, BindingPriority.Template);
                 popup.SetValue(Popup.WindowManagerAddShadowHintProperty, false, BindingPriority.Template);
-                popup.Bind(Popup.IsOpenProperty, new TemplateBinding(MenuItem.IsSubMenuOpenProperty) { Mode = BindingMode.TwoWay }.ProvideValue());
+                BindTemplate(popup, Popup.IsOpenProperty, MenuItem.IsSubMenuOpenProperty, BindingMode.TwoWay);
                 popup.Child = CreateItemsCard(context);
                 ((ISupportInitialize)popup).EndInit();
                 return popup;
@@ -247,15 +247,15 @@ namespace CompiledAvaloniaXaml
         {
             var scrollViewer = new ScrollViewer();
             ((ISupportInitialize)scrollViewer).BeginInit();
-            scrollViewer.Bind(ScrollViewer.HorizontalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.HorizontalScrollBarVisibilityProperty).ProvideValue());
-            scrollViewer.Bind(ScrollViewer.VerticalScrollBarVisibilityProperty, new TemplateBinding(ScrollViewer.VerticalScrollBarVisibilityProperty).ProvideValue());
+            BindTemplate(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
+            BindTemplate(scrollViewer, ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollViewer.VerticalScrollBarVisibilityProperty);
 
             var itemsPresenter = new ItemsPresenter();
             ((ISupportInitialize)itemsPresenter).BeginInit();
             scrollViewer.Content = itemsPresenter;
             itemsPresenter.Name = "PART_ItemsPresenter";
             context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
-            itemsPresenter.Bind(ItemsPresenter.ItemsPanelProperty, new TemplateBinding(ItemsControl.ItemsPanelProperty).ProvideValue());
+            BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
             itemsPresenter.SetValue(Grid.IsSharedSizeScopeProperty, true, BindingPriority.Template);
             itemsPresenter.SetValue(KeyboardNavigation.TabNavigationProperty, KeyboardNavigationMode.Continue, BindingPriority.Template);
             ((ISupportInitialize)itemsPresenter).EndInit();

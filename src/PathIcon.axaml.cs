@@ -22,19 +22,19 @@ namespace CompiledAvaloniaXaml
                 var root = new Border();
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
-                root.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.BackgroundProperty).ProvideValue());
+                BindTemplate(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
 
                 var viewbox = new Viewbox();
                 ((ISupportInitialize)viewbox).BeginInit();
                 root.Child = viewbox;
-                viewbox.Bind(Layoutable.WidthProperty, new TemplateBinding(Layoutable.WidthProperty).ProvideValue());
-                viewbox.Bind(Layoutable.HeightProperty, new TemplateBinding(Layoutable.HeightProperty).ProvideValue());
+                BindTemplate(viewbox, Layoutable.WidthProperty, Layoutable.WidthProperty);
+                BindTemplate(viewbox, Layoutable.HeightProperty, Layoutable.HeightProperty);
 
                 var path = new Path();
                 ((ISupportInitialize)path).BeginInit();
                 viewbox.Child = path;
-                path.Bind(Shape.FillProperty, new TemplateBinding(TemplatedControl.ForegroundProperty).ProvideValue());
-                path.Bind(Path.DataProperty, new TemplateBinding(PathIcon.DataProperty).ProvideValue());
+                BindTemplate(path, Shape.FillProperty, TemplatedControl.ForegroundProperty);
+                BindTemplate(path, Path.DataProperty, PathIcon.DataProperty);
                 path.SetValue(Shape.StretchProperty, Stretch.Uniform, BindingPriority.Template);
                 ((ISupportInitialize)path).EndInit();
                 ((ISupportInitialize)viewbox).EndInit();

@@ -201,7 +201,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)track).BeginInit();
                 panel.Children.Add(track);
                 context.PushParent(track);
-                track.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindTemplate(track, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
                 BindResource(context, track, Border.BackgroundProperty, "PrimaryBorderBrush");
                 context.PopParent();
                 ((ISupportInitialize)track).EndInit();
@@ -225,7 +225,7 @@ namespace CompiledAvaloniaXaml
                 context.AvaloniaNameScope.Register("PART_LayoutTransformControl", layoutTransform);
                 layoutTransform.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center, BindingPriority.Template);
                 layoutTransform.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
-                layoutTransform.Bind(Visual.IsVisibleProperty, new TemplateBinding(ProgressBar.ShowProgressTextProperty).ProvideValue());
+                BindTemplate(layoutTransform, Visual.IsVisibleProperty, ProgressBar.ShowProgressTextProperty);
 
                 var text = new TextBlock();
                 ((ISupportInitialize)text).BeginInit();
@@ -272,9 +272,9 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)indicator).BeginInit();
                 indicator.Name = name;
                 context.AvaloniaNameScope.Register(name, indicator);
-                indicator.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
-                indicator.Bind(Border.BackgroundProperty, new TemplateBinding(TemplatedControl.ForegroundProperty).ProvideValue());
-                indicator.Bind(Border.CornerRadiusProperty, new TemplateBinding(TemplatedControl.CornerRadiusProperty).ProvideValue());
+                BindTemplate(indicator, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
+                BindTemplate(indicator, Border.BackgroundProperty, TemplatedControl.ForegroundProperty);
+                BindTemplate(indicator, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
                 ((ISupportInitialize)indicator).EndInit();
                 return indicator;
             }

@@ -35,10 +35,10 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(track);
                 track.Name = "PART_Track";
                 context.AvaloniaNameScope.Register("PART_Track", track);
-                track.Bind(Track.MinimumProperty, new TemplateBinding(RangeBase.MinimumProperty).ProvideValue());
-                track.Bind(Track.MaximumProperty, new TemplateBinding(RangeBase.MaximumProperty).ProvideValue());
-                track.Bind(Track.ValueProperty, new TemplateBinding(RangeBase.ValueProperty) { Mode = BindingMode.TwoWay }.ProvideValue());
-                track.Bind(Track.IsDirectionReversedProperty, new TemplateBinding(Slider.IsDirectionReversedProperty).ProvideValue());
+                BindTemplate(track, Track.MinimumProperty, RangeBase.MinimumProperty);
+                BindTemplate(track, Track.MaximumProperty, RangeBase.MaximumProperty);
+                BindTemplate(track, Track.ValueProperty, RangeBase.ValueProperty, BindingMode.TwoWay);
+                BindTemplate(track, Track.IsDirectionReversedProperty, Slider.IsDirectionReversedProperty);
                 track.SetValue(Track.OrientationProperty, Orientation.Horizontal, BindingPriority.Template);
 
                 // Each button spans the full height of its side of the track: the area that a click hits.
@@ -99,7 +99,7 @@ namespace CompiledAvaloniaXaml
                 root.Content = grid;
                 context.PushParent(grid);
                 grid.SetValue(Layoutable.MinHeightProperty, 32d, BindingPriority.Template);
-                grid.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                BindTemplate(grid, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 grid.Children.Add(BuildTrack(context));
                 context.PopParent();
                 ((ISupportInitialize)grid).EndInit();
@@ -149,7 +149,7 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(grid);
                 grid.ColumnDefinitions = ColumnDefinitions.Parse("*,Auto");
                 grid.SetValue(Layoutable.MinHeightProperty, 32d, BindingPriority.Template);
-                grid.Bind(Layoutable.MarginProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                BindTemplate(grid, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 grid.Children.Add(BuildTrack(context));
 
                 var number = new TextBlock();

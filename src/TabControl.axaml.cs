@@ -7,7 +7,6 @@ using Avalonia.Controls.Primitives;
 using Avalonia.Controls.Shapes;
 using Avalonia.Data;
 using Avalonia.Layout;
-using Avalonia.Markup.Xaml.MarkupExtensions;
 
 namespace CompiledAvaloniaXaml
 {
@@ -108,10 +107,7 @@ namespace CompiledAvaloniaXaml
                 context.AvaloniaNameScope.Register("PART_SelectedPipe", pipe);
                 pipe.SetValue(Rectangle.RadiusXProperty, 1.5, BindingPriority.Template);
                 pipe.SetValue(Rectangle.RadiusYProperty, 1.5, BindingPriority.Template);
-                context.ProvideTargetProperty = Shape.FillProperty;
-                var fill = new DynamicResourceExtension("AccentBackgroundBrush").ProvideValue(context);
-                context.ProvideTargetProperty = null;
-                pipe.Bind(Shape.FillProperty, fill);
+                BindResource(context, pipe, Shape.FillProperty, "AccentBackgroundBrush");
                 BindTemplate(pipe, Visual.IsVisibleProperty, TabItem.IsSelectedProperty);
                 context.PopParent();
                 ((ISupportInitialize)pipe).EndInit();

@@ -25,7 +25,7 @@ namespace CompiledAvaloniaXaml
                 root.Name = "PART_LayoutRoot";
                 context.AvaloniaNameScope.Register("PART_LayoutRoot", root);
                 BindFrame(root);
-                root.Bind(Decorator.PaddingProperty, new TemplateBinding(TemplatedControl.PaddingProperty).ProvideValue());
+                BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
 
                 // PART_ContentPresenter: the name ContentControl takes its presenter by.
                 var presenter = new ContentPresenter();
@@ -33,9 +33,9 @@ namespace CompiledAvaloniaXaml
                 root.Child = presenter;
                 presenter.Name = "PART_ContentPresenter";
                 context.AvaloniaNameScope.Register("PART_ContentPresenter", presenter);
-                presenter.Bind(ContentPresenter.ContentProperty, new TemplateBinding(ContentControl.ContentProperty).ProvideValue());
-                presenter.Bind(ContentPresenter.ContentTemplateProperty, new TemplateBinding(ContentControl.ContentTemplateProperty).ProvideValue());
-                presenter.Bind(Layoutable.MaxWidthProperty, new TemplateBinding(Layoutable.MaxWidthProperty).ProvideValue());
+                BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
+                BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
+                BindTemplate(presenter, Layoutable.MaxWidthProperty, Layoutable.MaxWidthProperty);
                 presenter.SetValue(TextBlock.TextWrappingProperty, TextWrapping.Wrap, BindingPriority.Template);
                 ((ISupportInitialize)presenter).EndInit();
 

@@ -7,7 +7,6 @@ using Avalonia.Controls.Primitives;
 using Avalonia.Data;
 using Avalonia.Data.Converters;
 using Avalonia.Layout;
-using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Media;
 using Avalonia.Media.Transformation;
 using Avalonia.Animation;
@@ -54,10 +53,7 @@ namespace CompiledAvaloniaXaml
                 chevron.SetValue(Shape.StrokeJoinProperty, PenLineJoin.Round, BindingPriority.Template);
                 chevron.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center, BindingPriority.Template);
                 chevron.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
-                context.ProvideTargetProperty = Shape.StrokeProperty;
-                var stroke = new DynamicResourceExtension("PrimaryForegroundBrush").ProvideValue(context);
-                context.ProvideTargetProperty = null;
-                chevron.Bind(Shape.StrokeProperty, stroke);
+                BindResource(context, chevron, Shape.StrokeProperty, "PrimaryForegroundBrush");
                 chevron.Bind(Visual.RenderTransformProperty, new TemplateBinding(ToggleButton.IsCheckedProperty)
                 {
                     Converter = new FuncValueConverter<bool?, ITransform>(isChecked => TransformOperations.Parse(isChecked == true ? "rotate(90deg)" : "rotate(0deg)"))
