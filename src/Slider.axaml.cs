@@ -42,25 +42,21 @@ namespace CompiledAvaloniaXaml
                 track.SetValue(Track.OrientationProperty, Orientation.Horizontal, BindingPriority.Template);
 
                 // Each button spans the full height of its side of the track: the area that a click hits.
-                var decrease = new RepeatButton();
-                ((ISupportInitialize)decrease).BeginInit();
-                track.DecreaseButton = decrease;
-                decrease.Name = "PART_DecreaseButton";
-                context.AvaloniaNameScope.Register("PART_DecreaseButton", decrease);
-                decrease.SetValue(InputElement.FocusableProperty, false, BindingPriority.Template);
-                decrease.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
-                decrease.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
-                ((ISupportInitialize)decrease).EndInit();
+                RepeatButton TrackButton(string name)
+                {
+                    var button = new RepeatButton();
+                    ((ISupportInitialize)button).BeginInit();
+                    button.Name = name;
+                    context.AvaloniaNameScope.Register(name, button);
+                    button.SetValue(InputElement.FocusableProperty, false, BindingPriority.Template);
+                    button.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
+                    button.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
+                    ((ISupportInitialize)button).EndInit();
+                    return button;
+                }
 
-                var increase = new RepeatButton();
-                ((ISupportInitialize)increase).BeginInit();
-                track.IncreaseButton = increase;
-                increase.Name = "PART_IncreaseButton";
-                context.AvaloniaNameScope.Register("PART_IncreaseButton", increase);
-                increase.SetValue(InputElement.FocusableProperty, false, BindingPriority.Template);
-                increase.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
-                increase.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
-                ((ISupportInitialize)increase).EndInit();
+                track.DecreaseButton = TrackButton("PART_DecreaseButton");
+                track.IncreaseButton = TrackButton("PART_IncreaseButton");
 
                 var thumb = new Thumb();
                 ((ISupportInitialize)thumb).BeginInit();
