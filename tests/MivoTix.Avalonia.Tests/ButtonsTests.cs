@@ -34,9 +34,6 @@ public class ButtonsTests
         }
     }
 
-    private static Point Center(Visual visual, Window window) =>
-        visual.TranslatePoint(new Point(visual.Bounds.Width / 2, visual.Bounds.Height / 2), window)!.Value;
-
     [AvaloniaFact]
     public void Button_classes_take_their_templates_and_state_styles()
     {

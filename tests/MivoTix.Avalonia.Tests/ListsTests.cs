@@ -22,12 +22,10 @@ public class ListsTests
 {
     private static Window Show(Control content) => Ui.Show(content, 400, 500);
 
-    private static Point Center(Window window, Visual v) => v.TranslatePoint(new Point(v.Bounds.Width / 2, v.Bounds.Height / 2), window)!.Value;
-
     private static void Click(Window window, Visual v)
     {
-        window.MouseDown(Center(window, v), MouseButton.Left);
-        window.MouseUp(Center(window, v), MouseButton.Left);
+        window.MouseDown(Center(v, window), MouseButton.Left);
+        window.MouseUp(Center(v, window), MouseButton.Left);
         Dispatcher.UIThread.RunJobs();
     }
 
@@ -73,12 +71,12 @@ public class ListsTests
         var (window, items, segments) = ShowLists();
         items[2].IsEnabled = false;
         segments[2].IsEnabled = false;
-        window.MouseMove(Center(window, items[0]));
+        window.MouseMove(Center(items[0], window));
         Dispatcher.UIThread.RunJobs();
         Assert.Equal(0.3, Part<Grid>(items[0], "PART_Background").GetBaseValue(Visual.OpacityProperty));
         Assert.True(Part<Rectangle>(items[0], "SelectionIndicator").IsVisible);
 
-        window.MouseMove(Center(window, segments[0]));
+        window.MouseMove(Center(segments[0], window));
         Dispatcher.UIThread.RunJobs();
         Assert.Equal(0.8, Part<Border>(segments[0], "PART_Background").GetBaseValue(Visual.OpacityProperty));
         Assert.Equal(8d, Part<Border>(segments[0], "PART_SelectedBorder").GetBaseValue(Layoutable.WidthProperty));
@@ -95,7 +93,7 @@ public class ListsTests
         var viewer = Part<ScrollViewer>(list, "PART_ScrollViewer");
         Assert.True(viewer.Extent.Height > viewer.Viewport.Height);
 
-        window.MouseWheel(Center(window, list), new Vector(0, -3));
+        window.MouseWheel(Center(list, window), new Vector(0, -3));
         Dispatcher.UIThread.RunJobs();
         Assert.True(viewer.Offset.Y > 0);
     }
@@ -174,7 +172,7 @@ public class ListsTests
         var grid = new Grid { ColumnDefinitions = new ColumnDefinitions("*,6,*"), Children = { splitter } };
         var window = Show(grid);
         var before = grid.ColumnDefinitions[0].ActualWidth;
-        var start = Center(window, splitter);
+        var start = Center(splitter, window);
 
         window.MouseDown(start, MouseButton.Left);
         window.MouseMove(start + new Point(60, 0), RawInputModifiers.LeftMouseButton);

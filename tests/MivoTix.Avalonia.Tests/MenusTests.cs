@@ -30,7 +30,7 @@ public class MenusTests
     private static void Click(Control control, MouseButton button = MouseButton.Left)
     {
         var top = TopLevel.GetTopLevel(control)!;
-        var point = control.TranslatePoint(new Point(control.Bounds.Width / 2, control.Bounds.Height / 2), top)!.Value;
+        var point = Center(control, top);
         top.MouseDown(point, button);
         top.MouseUp(point, button);
         Dispatcher.UIThread.RunJobs();
