@@ -9,7 +9,7 @@ namespace CompiledAvaloniaXaml;
 
 public partial class ControlStyleLoader
 {
-    // SettingExpander: its template is TemplateClosure2.BuildContent (ListBoxItemSettingExpander.axaml.cs).
+    // SettingExpander: its template is TemplateClosure2.BuildContent (SettingExpander.Template.axaml.cs).
     public static unsafe void PopulateSettingExpanderStyles(IServiceProvider sp, Styles obj)
     {
         var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/QuaraNixControls/Items/SettingExpander.axaml", obj);

@@ -1,164 +1,185 @@
-using System;
-using System.ComponentModel;
 using Avalonia;
+using Avalonia.Animation;
+using Avalonia.Animation.Easings;
 using Avalonia.Controls;
-using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
-using Avalonia.Data;
 using Avalonia.Input;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Markup.Xaml.XamlIl.Runtime;
 using Avalonia.Media;
 using Avalonia.Styling;
-
+using System;
 namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
     {
-        private static class ContentTemplateBuilder
+        public static Avalonia.Styling.Styles BuildStyles3(global::System.IServiceProvider e)
         {
-            /// <summary>
-            /// Builds the TextBox template: a framed border (Path_BackgroundBorder) holding the
-            /// hover and focus fill (Path_Background), and the scroll viewer with the watermark
-            /// under the text presenter.
-            /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            var p = new Avalonia.Styling.Styles();
+            BuildTabControlStyles(e, p);
+            return p;
+        }
+        /// <summary>
+        /// Fills the given Styles with the TextBox look. Every PushParent on the context must be
+        /// matched by a PopParent so that resource lookups resolve against the right parent.
+        /// </summary>
+        public unsafe static void PopulateStyles6(global::System.IServiceProvider e, Avalonia.Styling.Styles p)
+        {
+            var context = new XamlIlContext.Context<Avalonia.Styling.Styles>(e, new object[]{
+                        SharedServices.Singleton,
+                    }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TextBox.axaml");
+            context.RootObject = p;
+            context.IntermediateRoot = p;
+
+            // Resolves the key as a dynamic resource, so the brush follows theme changes at run
+            // time instead of being copied once.
+            void AddResourceSetter(StyleBase style, AvaloniaProperty property, string key)
             {
-                var context = CreateContext(serviceProvider);
-
-                var root = new DataValidationErrors();
-                context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
-                context.PushParent(root);
-
-                var panel = new Panel();
-                ((ISupportInitialize)panel).BeginInit();
-                root.Content = panel;
-                context.PushParent(panel);
-
-                // Frame: the focus style turns its bottom edge to 3 in the accent brush.
-                var frame = new Border();
-                ((ISupportInitialize)frame).BeginInit();
-                panel.Children.Add(frame);
-                context.PushParent(frame);
-                frame.Name = "Path_BackgroundBorder";
-                context.AvaloniaNameScope.Register("Path_BackgroundBorder", frame);
-                BindTemplate(frame, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
-                BindTemplate(frame, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
-                BindTemplate(frame, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
-                BindResource(context, frame, Border.BorderBrushProperty, "PrimaryBorderBrush");
-
-                // Fill shown at 0.30 under the pointer and fully while focused; its key is the one
-                // that a host (the editable ComboBox) overrides with a transparent brush.
-                var fill = new Border();
-                ((ISupportInitialize)fill).BeginInit();
-                frame.Child = fill;
-                context.PushParent(fill);
-                fill.Name = "Path_Background";
-                context.AvaloniaNameScope.Register("Path_Background", fill);
-                BindTemplate(fill, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
-                BindResource(context, fill, Border.BackgroundProperty, "TextControlBackgroundFocused");
-                fill.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
+                var setter = new Setter();
+                context.PushParent(setter);
+                setter.Property = property;
+                var resource = new DynamicResourceExtension(key);
+                // The target property must be set before ProvideValue so the extension yields a
+                // value fit for a Setter. It is cleared afterwards so that later lookups do not
+                // see a stale target.
+                context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
+                setter.Value = resource.ProvideValue(context);
+                context.ProvideTargetProperty = null;
                 context.PopParent();
-                ((ISupportInitialize)fill).EndInit();
-                context.PopParent();
-                ((ISupportInitialize)frame).EndInit();
-
-                var grid = new Grid();
-                ((ISupportInitialize)grid).BeginInit();
-                panel.Children.Add(grid);
-                context.PushParent(grid);
-                grid.ColumnDefinitions = ColumnDefinitions.Parse("Auto,*,Auto");
-                BindTemplate(grid, Layoutable.MarginProperty, TemplatedControl.BorderThicknessProperty);
-
-                var leftContent = new ContentPresenter();
-                ((ISupportInitialize)leftContent).BeginInit();
-                grid.Children.Add(leftContent);
-                BindTemplate(leftContent, ContentPresenter.ContentProperty, TextBox.InnerLeftContentProperty);
-                BindTemplate(leftContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
-                ((ISupportInitialize)leftContent).EndInit();
-
-                var scrollViewer = new ScrollViewer();
-                ((ISupportInitialize)scrollViewer).BeginInit();
-                grid.Children.Add(scrollViewer);
-                context.PushParent(scrollViewer);
-                scrollViewer.Name = "PART_ScrollViewer";
-                context.AvaloniaNameScope.Register("PART_ScrollViewer", scrollViewer);
-                scrollViewer.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
-                BindTemplate(scrollViewer, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
-                BindTemplate(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
-                BindTemplate(scrollViewer, ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollViewer.VerticalScrollBarVisibilityProperty);
-                BindTemplate(scrollViewer, ScrollViewer.IsScrollChainingEnabledProperty, ScrollViewer.IsScrollChainingEnabledProperty);
-                BindTemplate(scrollViewer, ScrollViewer.AllowAutoHideProperty, ScrollViewer.AllowAutoHideProperty);
-                BindTemplate(scrollViewer, ScrollViewer.BringIntoViewOnFocusChangeProperty, ScrollViewer.BringIntoViewOnFocusChangeProperty);
-
-                var textPanel = new Panel();
-                ((ISupportInitialize)textPanel).BeginInit();
-                scrollViewer.Content = textPanel;
-                context.PushParent(textPanel);
-
-                // Hidden by default; the TextBox style's :empty state raises its opacity to 1.
-                var watermark = new TextBlock();
-                ((ISupportInitialize)watermark).BeginInit();
-                textPanel.Children.Add(watermark);
-                context.PushParent(watermark);
-                watermark.Name = "PART_Watermark";
-                context.AvaloniaNameScope.Register("PART_Watermark", watermark);
-                BindTemplate(watermark, TextBlock.TextProperty, TextBox.WatermarkProperty);
-                BindTemplate(watermark, TextBlock.TextAlignmentProperty, TextBox.TextAlignmentProperty);
-                BindTemplate(watermark, TextBlock.TextWrappingProperty, TextBox.TextWrappingProperty);
-                BindTemplate(watermark, Layoutable.HorizontalAlignmentProperty, TextBox.HorizontalContentAlignmentProperty);
-                BindTemplate(watermark, Layoutable.VerticalAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
-                BindResource(context, watermark, TextBlock.ForegroundProperty, "PrimaryForegroundSecondaryBrush");
-                watermark.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
-                watermark.SetValue(InputElement.IsHitTestVisibleProperty, false, BindingPriority.Template);
-                context.PopParent();
-                ((ISupportInitialize)watermark).EndInit();
-
-                var presenter = new TextPresenter();
-                ((ISupportInitialize)presenter).BeginInit();
-                textPanel.Children.Add(presenter);
-                presenter.Name = "PART_TextPresenter";
-                context.AvaloniaNameScope.Register("PART_TextPresenter", presenter);
-                BindTemplate(presenter, TextPresenter.TextProperty, TextBox.TextProperty, BindingMode.TwoWay);
-                BindTemplate(presenter, TextPresenter.CaretBlinkIntervalProperty, TextBox.CaretBlinkIntervalProperty);
-                BindTemplate(presenter, TextPresenter.CaretIndexProperty, TextBox.CaretIndexProperty);
-                BindTemplate(presenter, TextPresenter.SelectionStartProperty, TextBox.SelectionStartProperty);
-                BindTemplate(presenter, TextPresenter.SelectionEndProperty, TextBox.SelectionEndProperty);
-                BindTemplate(presenter, TextPresenter.TextAlignmentProperty, TextBox.TextAlignmentProperty);
-                BindTemplate(presenter, TextPresenter.TextWrappingProperty, TextBox.TextWrappingProperty);
-                BindTemplate(presenter, TextPresenter.LineHeightProperty, TextBox.LineHeightProperty);
-                BindTemplate(presenter, TextPresenter.LetterSpacingProperty, TextBox.LetterSpacingProperty);
-                BindTemplate(presenter, TextPresenter.PasswordCharProperty, TextBox.PasswordCharProperty);
-                BindTemplate(presenter, TextPresenter.RevealPasswordProperty, TextBox.RevealPasswordProperty);
-                BindTemplate(presenter, TextPresenter.SelectionBrushProperty, TextBox.SelectionBrushProperty);
-                BindTemplate(presenter, TextPresenter.SelectionForegroundBrushProperty, TextBox.SelectionForegroundBrushProperty);
-                BindTemplate(presenter, TextPresenter.CaretBrushProperty, TextBox.CaretBrushProperty);
-                BindTemplate(presenter, Layoutable.HorizontalAlignmentProperty, TextBox.HorizontalContentAlignmentProperty);
-                BindTemplate(presenter, Layoutable.VerticalAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
-                ((ISupportInitialize)presenter).EndInit();
-
-                context.PopParent();
-                ((ISupportInitialize)textPanel).EndInit();
-                context.PopParent();
-                ((ISupportInitialize)scrollViewer).EndInit();
-
-                var rightContent = new ContentPresenter();
-                ((ISupportInitialize)rightContent).BeginInit();
-                grid.Children.Add(rightContent);
-                rightContent.SetValue(Grid.ColumnProperty, 2, BindingPriority.Template);
-                BindTemplate(rightContent, ContentPresenter.ContentProperty, TextBox.InnerRightContentProperty);
-                BindTemplate(rightContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
-                ((ISupportInitialize)rightContent).EndInit();
-
-                context.PopParent();
-                ((ISupportInitialize)grid).EndInit();
-                context.PopParent();
-                ((ISupportInitialize)panel).EndInit();
-                context.PopParent();
-                ((ISupportInitialize)root).EndInit();
-                return root;
+                style.Add(setter);
             }
+
+            // Matched by the PopParent just before the name scope is attached.
+            context.PushParent(p);
+
+            var textBoxStyle = new Style();
+            context.PushParent(textBoxStyle);
+            textBoxStyle.Selector = Selectors.OfType(null, typeof(TextBox));
+            textBoxStyle.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(6.00, 6.00, 6.00, 6.00) });
+            textBoxStyle.Add(new Setter { Property = Layoutable.HeightProperty, Value = 32.00 });
+            AddResourceSetter(textBoxStyle, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush");
+            AddResourceSetter(textBoxStyle, TemplatedControl.BackgroundProperty, "PrimaryBackgroundBrush");
+            AddResourceSetter(textBoxStyle, TextBox.CaretBrushProperty, "PrimaryForegroundBrush");
+            AddResourceSetter(textBoxStyle, TextBox.SelectionBrushProperty, "AccentBackgroundBrush");
+            textBoxStyle.Add(new Setter { Property = TextBox.HorizontalContentAlignmentProperty, Value = HorizontalAlignment.Left });
+            textBoxStyle.Add(new Setter { Property = TextBox.VerticalContentAlignmentProperty, Value = VerticalAlignment.Center });
+            AddResourceSetter(textBoxStyle, TextBox.SelectionForegroundBrushProperty, "PrimaryForegroundBrush");
+            textBoxStyle.Add(new Setter { Property = InputElement.CursorProperty, Value = new Cursor(StandardCursorType.Ibeam) });
+            textBoxStyle.Add(new Setter { Property = TextBox.TextWrappingProperty, Value = TextWrapping.NoWrap });
+
+            var templateSetter = new Setter();
+            context.PushParent(templateSetter);
+            templateSetter.Property = TemplatedControl.TemplateProperty;
+            var template = new Avalonia.Markup.Xaml.Templates.ControlTemplate();
+            context.PushParent(template);
+            // The template tree is built through Build_1 only when a TextBox applies the template,
+            // not while the styles load.
+            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ContentTemplateBuilder.Build_1, context);
+            context.PopParent();
+            templateSetter.Value = template;
+            context.PopParent();
+            textBoxStyle.Add(templateSetter);
+
+            var disabledStyle = new Style();
+            context.PushParent(disabledStyle);
+            disabledStyle.Selector = Selectors.Class(Selectors.Nesting(null), ":disabled");
+            AddResourceSetter(disabledStyle, TemplatedControl.ForegroundProperty, "PrimaryDisabledForegroundBrush");
+            context.PopParent();
+            textBoxStyle.Add(disabledStyle);
+
+            var disabledBackgroundStyle = new Style
+            {
+                Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting(null), ":disabled")), typeof(Border)), "Path_Background")
+            };
+            // Nested under the TextBox style, so this 0.30 opacity applies only inside a disabled
+            // TextBox.
+            disabledBackgroundStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.30 });
+            textBoxStyle.Add(disabledBackgroundStyle);
+
+            var focusBorderStyle = new Style();
+            context.PushParent(focusBorderStyle);
+            focusBorderStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting(null), ":focus")), typeof(Border)), "Path_BackgroundBorder");
+            // The bottom edge is 3 against 1 elsewhere. The BackEaseOut transition on
+            // Path_BackgroundBorder animates this change.
+            focusBorderStyle.Add(new Setter { Property = Border.BorderThicknessProperty, Value = new Thickness(1.00, 1.00, 1.00, 3.00) });
+            AddResourceSetter(focusBorderStyle, Border.BorderBrushProperty, "AccentBorderBrush");
+            context.PopParent();
+            textBoxStyle.Add(focusBorderStyle);
+
+            var watermarkStyle = new Style
+            {
+                Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting(null), ":empty")), typeof(TextBlock)), "PART_Watermark")
+            };
+            // The watermark becomes fully visible only while the box is empty.
+            watermarkStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 1.00 });
+            textBoxStyle.Add(watermarkStyle);
+
+            context.PopParent();
+            p.Add(textBoxStyle);
+
+            // The transition styles sit outside the TextBox style, so they match any Border with
+            // these names, not only those inside a TextBox.
+            var backgroundStyle = new Style
+            {
+                Selector = Selectors.Name(Selectors.OfType(null, typeof(Border)), "Path_Background")
+            };
+            var backgroundTransitions = new Transitions();
+            backgroundTransitions.Add(new DoubleTransition
+            {
+                Property = Visual.OpacityProperty,
+                Duration = TimeSpan.FromTicks(1800000L),
+                Easing = Easing.Parse("QuinticEaseOut")
+            });
+            backgroundStyle.Add(new Setter { Property = Animatable.TransitionsProperty, Value = backgroundTransitions });
+            p.Add(backgroundStyle);
+
+            var backgroundBorderStyle = new Style
+            {
+                Selector = Selectors.Name(Selectors.OfType(null, typeof(Border)), "Path_BackgroundBorder")
+            };
+            var borderTransitions = new Transitions();
+            borderTransitions.Add(new ThicknessTransition
+            {
+                Property = Border.BorderThicknessProperty,
+                Duration = TimeSpan.FromTicks(1800000L),
+                Easing = Easing.Parse("BackEaseOut")
+            });
+            backgroundBorderStyle.Add(new Setter { Property = Animatable.TransitionsProperty, Value = borderTransitions });
+            p.Add(backgroundBorderStyle);
+
+            var pointerOverStyle = new Style
+            {
+                Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.OfType(null, typeof(TextBox)), ":pointerover")), typeof(Border)), "Path_Background")
+            };
+            pointerOverStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.30 });
+            p.Add(pointerOverStyle);
+
+            // Added after the pointer-over style, so a focused box under the pointer keeps opacity
+            // 1.00 rather than 0.30.
+            var focusBackgroundStyle = new Style
+            {
+                Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.OfType(null, typeof(TextBox)), ":focus")), typeof(Border)), "Path_Background")
+            };
+            focusBackgroundStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 1.00 });
+            p.Add(focusBackgroundStyle);
+
+            context.PopParent();
+            if (((object)p) is StyledElement element)
+            {
+                NameScope.SetNameScope(element, context.AvaloniaNameScope);
+            }
+            // Seals the name scope. It must come after every element has been registered.
+            context.AvaloniaNameScope.Complete();
+        }
+        /// <summary>
+        /// Returns a new Styles on each call, so callers never share one instance.
+        /// </summary>
+        public static Avalonia.Styling.Styles LoadStyles(global::System.IServiceProvider e0)
+        {
+            var p1 = new Avalonia.Styling.Styles();
+            PopulateStyles6(e0, p1);
+            return p1;
         }
     }
 }

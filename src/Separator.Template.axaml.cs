@@ -5,7 +5,7 @@ namespace CompiledAvaloniaXaml
     public partial class ControlStyleLoader
     {
         /// <summary>
-        /// Separator (style in ControlStyleLoader.6.cs).
+        /// Separator (style in RepeatButtonToolTipPathIconSeparator.axaml.cs).
         /// </summary>
         private static class SeparatorTemplateClosure
         {

@@ -12,7 +12,7 @@ namespace CompiledAvaloniaXaml
     public partial class ControlStyleLoader
     {
         /// <summary>
-        /// Carousel (style in MivoTix.Avalonia_Styling_Controls_BasicControls_axaml.cs).
+        /// Carousel (style in BasicControls.axaml.cs).
         /// </summary>
         private static class CarouselControlTemplate
         {

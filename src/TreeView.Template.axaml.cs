@@ -17,7 +17,7 @@ namespace CompiledAvaloniaXaml
     public partial class ControlStyleLoader
     {
         /// <summary>
-        /// TreeView (style in MivoTix.Avalonia_Styling_Controls_BasicControls_axaml.cs). Its items keep
+        /// TreeView (style in BasicControls.axaml.cs). Its items keep
         /// FluentTheme's TreeViewItem template, restyled by the theme's TreeViewItem style.
         /// </summary>
         private static class TreeViewControlTemplate

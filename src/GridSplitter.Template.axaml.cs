@@ -10,7 +10,7 @@ namespace CompiledAvaloniaXaml
     public partial class ControlStyleLoader
     {
         /// <summary>
-        /// GridSplitter (style in MivoTix.Avalonia_Styling_Controls_BasicControls_axaml.cs).
+        /// GridSplitter (style in BasicControls.axaml.cs).
         /// </summary>
         private static class GridSplitterControlTemplate
         {

@@ -1,0 +1,164 @@
+using System;
+using System.ComponentModel;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Presenters;
+using Avalonia.Controls.Primitives;
+using Avalonia.Data;
+using Avalonia.Input;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Media;
+using Avalonia.Styling;
+
+namespace CompiledAvaloniaXaml
+{
+    public partial class ControlStyleLoader
+    {
+        private static class ContentTemplateBuilder
+        {
+            /// <summary>
+            /// Builds the TextBox template: a framed border (Path_BackgroundBorder) holding the
+            /// hover and focus fill (Path_Background), and the scroll viewer with the watermark
+            /// under the text presenter.
+            /// </summary>
+            public static object Build_1(IServiceProvider serviceProvider)
+            {
+                var context = CreateContext(serviceProvider);
+
+                var root = new DataValidationErrors();
+                context.IntermediateRoot = root;
+                ((ISupportInitialize)root).BeginInit();
+                context.PushParent(root);
+
+                var panel = new Panel();
+                ((ISupportInitialize)panel).BeginInit();
+                root.Content = panel;
+                context.PushParent(panel);
+
+                // Frame: the focus style turns its bottom edge to 3 in the accent brush.
+                var frame = new Border();
+                ((ISupportInitialize)frame).BeginInit();
+                panel.Children.Add(frame);
+                context.PushParent(frame);
+                frame.Name = "Path_BackgroundBorder";
+                context.AvaloniaNameScope.Register("Path_BackgroundBorder", frame);
+                BindTemplate(frame, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
+                BindTemplate(frame, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
+                BindTemplate(frame, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindResource(context, frame, Border.BorderBrushProperty, "PrimaryBorderBrush");
+
+                // Fill shown at 0.30 under the pointer and fully while focused; its key is the one
+                // that a host (the editable ComboBox) overrides with a transparent brush.
+                var fill = new Border();
+                ((ISupportInitialize)fill).BeginInit();
+                frame.Child = fill;
+                context.PushParent(fill);
+                fill.Name = "Path_Background";
+                context.AvaloniaNameScope.Register("Path_Background", fill);
+                BindTemplate(fill, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
+                BindResource(context, fill, Border.BackgroundProperty, "TextControlBackgroundFocused");
+                fill.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
+                context.PopParent();
+                ((ISupportInitialize)fill).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)frame).EndInit();
+
+                var grid = new Grid();
+                ((ISupportInitialize)grid).BeginInit();
+                panel.Children.Add(grid);
+                context.PushParent(grid);
+                grid.ColumnDefinitions = ColumnDefinitions.Parse("Auto,*,Auto");
+                BindTemplate(grid, Layoutable.MarginProperty, TemplatedControl.BorderThicknessProperty);
+
+                var leftContent = new ContentPresenter();
+                ((ISupportInitialize)leftContent).BeginInit();
+                grid.Children.Add(leftContent);
+                BindTemplate(leftContent, ContentPresenter.ContentProperty, TextBox.InnerLeftContentProperty);
+                BindTemplate(leftContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
+                ((ISupportInitialize)leftContent).EndInit();
+
+                var scrollViewer = new ScrollViewer();
+                ((ISupportInitialize)scrollViewer).BeginInit();
+                grid.Children.Add(scrollViewer);
+                context.PushParent(scrollViewer);
+                scrollViewer.Name = "PART_ScrollViewer";
+                context.AvaloniaNameScope.Register("PART_ScrollViewer", scrollViewer);
+                scrollViewer.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
+                BindTemplate(scrollViewer, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
+                BindTemplate(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
+                BindTemplate(scrollViewer, ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollViewer.VerticalScrollBarVisibilityProperty);
+                BindTemplate(scrollViewer, ScrollViewer.IsScrollChainingEnabledProperty, ScrollViewer.IsScrollChainingEnabledProperty);
+                BindTemplate(scrollViewer, ScrollViewer.AllowAutoHideProperty, ScrollViewer.AllowAutoHideProperty);
+                BindTemplate(scrollViewer, ScrollViewer.BringIntoViewOnFocusChangeProperty, ScrollViewer.BringIntoViewOnFocusChangeProperty);
+
+                var textPanel = new Panel();
+                ((ISupportInitialize)textPanel).BeginInit();
+                scrollViewer.Content = textPanel;
+                context.PushParent(textPanel);
+
+                // Hidden by default; the TextBox style's :empty state raises its opacity to 1.
+                var watermark = new TextBlock();
+                ((ISupportInitialize)watermark).BeginInit();
+                textPanel.Children.Add(watermark);
+                context.PushParent(watermark);
+                watermark.Name = "PART_Watermark";
+                context.AvaloniaNameScope.Register("PART_Watermark", watermark);
+                BindTemplate(watermark, TextBlock.TextProperty, TextBox.WatermarkProperty);
+                BindTemplate(watermark, TextBlock.TextAlignmentProperty, TextBox.TextAlignmentProperty);
+                BindTemplate(watermark, TextBlock.TextWrappingProperty, TextBox.TextWrappingProperty);
+                BindTemplate(watermark, Layoutable.HorizontalAlignmentProperty, TextBox.HorizontalContentAlignmentProperty);
+                BindTemplate(watermark, Layoutable.VerticalAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
+                BindResource(context, watermark, TextBlock.ForegroundProperty, "PrimaryForegroundSecondaryBrush");
+                watermark.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
+                watermark.SetValue(InputElement.IsHitTestVisibleProperty, false, BindingPriority.Template);
+                context.PopParent();
+                ((ISupportInitialize)watermark).EndInit();
+
+                var presenter = new TextPresenter();
+                ((ISupportInitialize)presenter).BeginInit();
+                textPanel.Children.Add(presenter);
+                presenter.Name = "PART_TextPresenter";
+                context.AvaloniaNameScope.Register("PART_TextPresenter", presenter);
+                BindTemplate(presenter, TextPresenter.TextProperty, TextBox.TextProperty, BindingMode.TwoWay);
+                BindTemplate(presenter, TextPresenter.CaretBlinkIntervalProperty, TextBox.CaretBlinkIntervalProperty);
+                BindTemplate(presenter, TextPresenter.CaretIndexProperty, TextBox.CaretIndexProperty);
+                BindTemplate(presenter, TextPresenter.SelectionStartProperty, TextBox.SelectionStartProperty);
+                BindTemplate(presenter, TextPresenter.SelectionEndProperty, TextBox.SelectionEndProperty);
+                BindTemplate(presenter, TextPresenter.TextAlignmentProperty, TextBox.TextAlignmentProperty);
+                BindTemplate(presenter, TextPresenter.TextWrappingProperty, TextBox.TextWrappingProperty);
+                BindTemplate(presenter, TextPresenter.LineHeightProperty, TextBox.LineHeightProperty);
+                BindTemplate(presenter, TextPresenter.LetterSpacingProperty, TextBox.LetterSpacingProperty);
+                BindTemplate(presenter, TextPresenter.PasswordCharProperty, TextBox.PasswordCharProperty);
+                BindTemplate(presenter, TextPresenter.RevealPasswordProperty, TextBox.RevealPasswordProperty);
+                BindTemplate(presenter, TextPresenter.SelectionBrushProperty, TextBox.SelectionBrushProperty);
+                BindTemplate(presenter, TextPresenter.SelectionForegroundBrushProperty, TextBox.SelectionForegroundBrushProperty);
+                BindTemplate(presenter, TextPresenter.CaretBrushProperty, TextBox.CaretBrushProperty);
+                BindTemplate(presenter, Layoutable.HorizontalAlignmentProperty, TextBox.HorizontalContentAlignmentProperty);
+                BindTemplate(presenter, Layoutable.VerticalAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
+                ((ISupportInitialize)presenter).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)textPanel).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)scrollViewer).EndInit();
+
+                var rightContent = new ContentPresenter();
+                ((ISupportInitialize)rightContent).BeginInit();
+                grid.Children.Add(rightContent);
+                rightContent.SetValue(Grid.ColumnProperty, 2, BindingPriority.Template);
+                BindTemplate(rightContent, ContentPresenter.ContentProperty, TextBox.InnerRightContentProperty);
+                BindTemplate(rightContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
+                ((ISupportInitialize)rightContent).EndInit();
+
+                context.PopParent();
+                ((ISupportInitialize)grid).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)panel).EndInit();
+                context.PopParent();
+                ((ISupportInitialize)root).EndInit();
+                return root;
+            }
+        }
+    }
+}
