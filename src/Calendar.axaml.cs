@@ -16,7 +16,7 @@ namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
     {
-        public static void PopulateStyles4(IServiceProvider serviceProvider, Styles styles)
+        public static void PopulateCalendarStyles(IServiceProvider serviceProvider, Styles styles)
         {
             /* Calendar */
             var calendarStyle = new Style();
@@ -93,13 +93,13 @@ namespace CompiledAvaloniaXaml
         }
 
         /// <summary>
-        /// Returns a fresh Styles collection on every call, filled in the order PopulateStyles4
+        /// Returns a fresh Styles collection on every call, filled in the order PopulateCalendarStyles
         /// adds the styles.
         /// </summary>
-        public static Styles CreateStyles4(IServiceProvider serviceProvider)
+        public static Styles CreateCalendarStyles(IServiceProvider serviceProvider)
         {
             var instance = new Styles();
-            PopulateStyles4(serviceProvider, instance);
+            PopulateCalendarStyles(serviceProvider, instance);
             return instance;
         }
 

@@ -17,7 +17,7 @@ namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
     {
-        public static void PopulateStyles5(IServiceProvider serviceProvider, Styles styles)
+        public static void PopulateCalendarDatePickerStyles(IServiceProvider serviceProvider, Styles styles)
         {
             styles.Add(CalendarDatePickerStyle(
                 CalendarDatePickerSelector(),
@@ -74,10 +74,10 @@ namespace CompiledAvaloniaXaml
                 new Setter(Decorator.PaddingProperty, new Thickness(6.0, 6.0, 6.0, 6.0))));
         }
 
-        public static Styles CreateStyles5(IServiceProvider serviceProvider)
+        public static Styles CreateCalendarDatePickerStyles(IServiceProvider serviceProvider)
         {
             Styles styles = new Styles();
-            PopulateStyles5(serviceProvider, styles);
+            PopulateCalendarDatePickerStyles(serviceProvider, styles);
             return styles;
         }
 

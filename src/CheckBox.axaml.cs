@@ -20,7 +20,7 @@ namespace CompiledAvaloniaXaml
         /// The parts are found by name, so the template must contain Path_Background,
         /// Path_BackgroundBorder and Path_Check.
         /// </summary>
-        public static unsafe void PopulateStyles(global::System.IServiceProvider e, global::Avalonia.Styling.Styles p)
+        public static unsafe void PopulateCheckBoxStyles(global::System.IServiceProvider e, global::Avalonia.Styling.Styles p)
         {
             // The context carries the service provider and the resource URI. Its parent stack must
             // be balanced, since every PushParent below is matched by a PopParent.
@@ -242,10 +242,10 @@ namespace CompiledAvaloniaXaml
         /// Returns a new Styles each time it is called, so each call builds a separate set of
         /// styles and setters.
         /// </summary>
-        public static global::Avalonia.Styling.Styles CreateStyles(global::System.IServiceProvider e)
+        public static global::Avalonia.Styling.Styles CreateCheckBoxStyles(global::System.IServiceProvider e)
         {
             var p = new global::Avalonia.Styling.Styles();
-            PopulateStyles(e, p);
+            PopulateCheckBoxStyles(e, p);
             return p;
         }
     }

@@ -11,7 +11,7 @@ namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
     {
-        public static void PopulateStyles3(IServiceProvider? nameScopeServiceProvider, Styles ret)
+        public static void PopulateDatePickerStyles(IServiceProvider? nameScopeServiceProvider, Styles styles)
         {
             var datePickerStyle = new Style();
             datePickerStyle.Selector = Selectors.OfType(null, typeof(DatePicker));
@@ -21,7 +21,7 @@ namespace CompiledAvaloniaXaml
             datePickerStyle.Add(new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6d, 6d, 6d, 6d)));
             datePickerStyle.Add(new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundBrush")));
             datePickerStyle.Add(new Setter(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Left));
-            ret.Add(datePickerStyle);
+            styles.Add(datePickerStyle);
 
             var flyoutButtonStyle = new Style();
             flyoutButtonStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.OfType(null, typeof(DatePicker))), typeof(Button)), "PART_FlyoutButton");
@@ -31,23 +31,23 @@ namespace CompiledAvaloniaXaml
             flyoutButtonStyle.Add(new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6d, 6d, 6d, 6d)));
             flyoutButtonStyle.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(10d, 4d, 10d, 4d)));
             flyoutButtonStyle.Add(new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundBrush")));
-            ret.Add(flyoutButtonStyle);
+            styles.Add(flyoutButtonStyle);
 
             var flyoutButtonPointerOverStyle = new Style();
             flyoutButtonPointerOverStyle.Selector = Selectors.Class(Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.OfType(null, typeof(DatePicker))), typeof(Button)), "PART_FlyoutButton"), ":pointerover");
             flyoutButtonPointerOverStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryBackgroundOverBrush")));
             flyoutButtonPointerOverStyle.Add(new Setter(TemplatedControl.BorderBrushProperty, new DynamicResourceExtension("AccentBorderBrush")));
-            ret.Add(flyoutButtonPointerOverStyle);
+            styles.Add(flyoutButtonPointerOverStyle);
 
             var flyoutButtonFocusStyle = new Style();
             flyoutButtonFocusStyle.Selector = Selectors.Class(Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.OfType(null, typeof(DatePicker))), typeof(Button)), "PART_FlyoutButton"), ":focus");
             flyoutButtonFocusStyle.Add(new Setter(TemplatedControl.BorderBrushProperty, new DynamicResourceExtension("AccentBorderBrush")));
-            ret.Add(flyoutButtonFocusStyle);
+            styles.Add(flyoutButtonFocusStyle);
 
             var disabledStyle = new Style();
             disabledStyle.Selector = Selectors.Class(Selectors.OfType(null, typeof(DatePicker)), ":disabled");
             disabledStyle.Add(new Setter(Visual.OpacityProperty, 0.55d));
-            ret.Add(disabledStyle);
+            styles.Add(disabledStyle);
 
             var popupBorderStyle = new Style();
             popupBorderStyle.Selector = Selectors.OfType(Selectors.Child(Selectors.OfType(Selectors.Template(Selectors.OfType(null, typeof(DatePicker))), typeof(Popup))), typeof(Border));
@@ -56,14 +56,14 @@ namespace CompiledAvaloniaXaml
             popupBorderStyle.Add(new Setter(Border.BorderThicknessProperty, new Thickness(1d, 1d, 1d, 1d)));
             popupBorderStyle.Add(new Setter(Border.CornerRadiusProperty, new CornerRadius(6d, 6d, 6d, 6d)));
             popupBorderStyle.Add(new Setter(Decorator.PaddingProperty, new Thickness(6d, 6d, 6d, 6d)));
-            ret.Add(popupBorderStyle);
+            styles.Add(popupBorderStyle);
         }
 
-        public static Styles CreateStyles3(IServiceProvider nameScopeServiceProvider)
+        public static Styles CreateDatePickerStyles(IServiceProvider nameScopeServiceProvider)
         {
-            var ret = new Styles();
-            PopulateStyles3(nameScopeServiceProvider, ret);
-            return ret;
+            var styles = new Styles();
+            PopulateDatePickerStyles(nameScopeServiceProvider, styles);
+            return styles;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace CompiledAvaloniaXaml {
         /// and their own templates. The method is unsafe because the templates are passed as
         /// function pointers.
         /// </summary>
-        public static unsafe void Populate(global::System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles root) {
+        public static unsafe void PopulateListBoxStyles(global::System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles root) {
             // The avares URI is the base for resolving relative resource references, and the
             // shared services are what markup extensions see through this context.
             global::XamlIlContext.Context<global::Avalonia.Styling.Styles> context =

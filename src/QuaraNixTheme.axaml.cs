@@ -48,12 +48,12 @@ namespace CompiledAvaloniaXaml
             Action<IServiceProvider, Styles>[] loaders =
             {
                 PopulateWindowStyles, BuildTextBlockStyles, PopulateButtonStyles, PopulateRepeatButtonStyles,
-                BuildToggleButtonStyles, PopulateStyles, PopulateStyles2, PopulateScrollBarStyles,
-                PopulateStyles6, PopulateComboBoxStyles, PopulateNumericUpDownStyles, PopulateAutoCompleteBoxStyles,
-                PopulateSliderStyles, Populate, BuildTabControlStyles, PopulateTreeViewStyles, PopulateTreeViewItemStyles,
+                BuildToggleButtonStyles, PopulateCheckBoxStyles, PopulateToggleSwitchStyles, PopulateScrollBarStyles,
+                PopulateTextBoxStyles, PopulateComboBoxStyles, PopulateNumericUpDownStyles, PopulateAutoCompleteBoxStyles,
+                PopulateSliderStyles, PopulateListBoxStyles, BuildTabControlStyles, PopulateTreeViewStyles, PopulateTreeViewItemStyles,
                 PopulateCarouselStyles, PopulateGridSplitterStyles, PopulateSplitViewStyles, PopulateSeparatorStyles,
                 PopulateMenuStyles, PopulateContextMenuStyles, PopulateFlyoutStyles, PopulateToolTipStyles,
-                PopulatePathIconStyles, PopulateProgressBarStyles, PopulateStyles4, PopulateStyles5, PopulateStyles3,
+                PopulatePathIconStyles, PopulateProgressBarStyles, PopulateCalendarStyles, PopulateCalendarDatePickerStyles, PopulateDatePickerStyles,
                 PopulateTimePickerStyles,
                 PopulateFontIconStyles,
                 PopulateBorderCardStyles,

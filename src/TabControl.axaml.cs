@@ -279,5 +279,12 @@ namespace CompiledAvaloniaXaml
             // see the finished set.
             __context.AvaloniaNameScope.Complete();
         }
+
+        public static Avalonia.Styling.Styles CreateTabControlStyles(global::System.IServiceProvider serviceProvider)
+        {
+            var styles = new Avalonia.Styling.Styles();
+            BuildTabControlStyles(serviceProvider, styles);
+            return styles;
+        }
     }
 }

@@ -14,23 +14,17 @@ namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
     {
-        public static Avalonia.Styling.Styles BuildStyles3(global::System.IServiceProvider e)
-        {
-            var p = new Avalonia.Styling.Styles();
-            BuildTabControlStyles(e, p);
-            return p;
-        }
         /// <summary>
         /// Fills the given Styles with the TextBox look. Every PushParent on the context must be
         /// matched by a PopParent so that resource lookups resolve against the right parent.
         /// </summary>
-        public unsafe static void PopulateStyles6(global::System.IServiceProvider e, Avalonia.Styling.Styles p)
+        public unsafe static void PopulateTextBoxStyles(global::System.IServiceProvider serviceProvider, Avalonia.Styling.Styles styles)
         {
-            var context = new XamlIlContext.Context<Avalonia.Styling.Styles>(e, new object[]{
+            var context = new XamlIlContext.Context<Avalonia.Styling.Styles>(serviceProvider, new object[]{
                         SharedServices.Singleton,
                     }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TextBox.axaml");
-            context.RootObject = p;
-            context.IntermediateRoot = p;
+            context.RootObject = styles;
+            context.IntermediateRoot = styles;
 
             // Resolves the key as a dynamic resource, so the brush follows theme changes at run
             // time instead of being copied once.
@@ -51,7 +45,7 @@ namespace CompiledAvaloniaXaml
             }
 
             // Matched by the PopParent just before the name scope is attached.
-            context.PushParent(p);
+            context.PushParent(styles);
 
             var textBoxStyle = new Style();
             context.PushParent(textBoxStyle);
@@ -116,7 +110,7 @@ namespace CompiledAvaloniaXaml
             textBoxStyle.Add(watermarkStyle);
 
             context.PopParent();
-            p.Add(textBoxStyle);
+            styles.Add(textBoxStyle);
 
             // The transition styles sit outside the TextBox style, so they match any Border with
             // these names, not only those inside a TextBox.
@@ -132,7 +126,7 @@ namespace CompiledAvaloniaXaml
                 Easing = Easing.Parse("QuinticEaseOut")
             });
             backgroundStyle.Add(new Setter { Property = Animatable.TransitionsProperty, Value = backgroundTransitions });
-            p.Add(backgroundStyle);
+            styles.Add(backgroundStyle);
 
             var backgroundBorderStyle = new Style
             {
@@ -146,14 +140,14 @@ namespace CompiledAvaloniaXaml
                 Easing = Easing.Parse("BackEaseOut")
             });
             backgroundBorderStyle.Add(new Setter { Property = Animatable.TransitionsProperty, Value = borderTransitions });
-            p.Add(backgroundBorderStyle);
+            styles.Add(backgroundBorderStyle);
 
             var pointerOverStyle = new Style
             {
                 Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.OfType(null, typeof(TextBox)), ":pointerover")), typeof(Border)), "Path_Background")
             };
             pointerOverStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.30 });
-            p.Add(pointerOverStyle);
+            styles.Add(pointerOverStyle);
 
             // Added after the pointer-over style, so a focused box under the pointer keeps opacity
             // 1.00 rather than 0.30.
@@ -162,10 +156,10 @@ namespace CompiledAvaloniaXaml
                 Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.OfType(null, typeof(TextBox)), ":focus")), typeof(Border)), "Path_Background")
             };
             focusBackgroundStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 1.00 });
-            p.Add(focusBackgroundStyle);
+            styles.Add(focusBackgroundStyle);
 
             context.PopParent();
-            if (((object)p) is StyledElement element)
+            if (((object)styles) is StyledElement element)
             {
                 NameScope.SetNameScope(element, context.AvaloniaNameScope);
             }
@@ -175,11 +169,11 @@ namespace CompiledAvaloniaXaml
         /// <summary>
         /// Returns a new Styles on each call, so callers never share one instance.
         /// </summary>
-        public static Avalonia.Styling.Styles LoadStyles(global::System.IServiceProvider e0)
+        public static Avalonia.Styling.Styles CreateTextBoxStyles(global::System.IServiceProvider serviceProvider)
         {
-            var p1 = new Avalonia.Styling.Styles();
-            PopulateStyles6(e0, p1);
-            return p1;
+            var styles = new Avalonia.Styling.Styles();
+            PopulateTextBoxStyles(serviceProvider, styles);
+            return styles;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace CompiledAvaloniaXaml;
 
 public partial class ControlStyleLoader
 {
-    public static void PopulateStyles2(IServiceProvider serviceProvider, Styles styles)
+    public static void PopulateToggleSwitchStyles(IServiceProvider serviceProvider, Styles styles)
     {
         var toggleSwitchStyle = new Style
         {
@@ -151,10 +151,10 @@ public partial class ControlStyleLoader
     /// Returns a new Styles collection on each call, so separate callers never share style
     /// instances.
     /// </summary>
-    public static Styles CreateStyles2(IServiceProvider serviceProvider)
+    public static Styles CreateToggleSwitchStyles(IServiceProvider serviceProvider)
     {
         var styles = new Styles();
-        PopulateStyles2(serviceProvider, styles);
+        PopulateToggleSwitchStyles(serviceProvider, styles);
         return styles;
     }
 
