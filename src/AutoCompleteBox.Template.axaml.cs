@@ -20,7 +20,7 @@ namespace CompiledAvaloniaXaml
             /// Builds the AutoCompleteBox template: PART_RootBorder around PART_TextBox, and
             /// PART_Popup holding the suggestions in PART_SelectingItemsControl.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildAutoCompleteBoxTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
 

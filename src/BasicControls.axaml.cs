@@ -27,11 +27,11 @@ namespace CompiledAvaloniaXaml {
             treeViewStyle.Add(new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(1d, 1d, 1d, 1d)));
             treeViewStyle.Add(new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6d, 6d, 6d, 6d)));
             treeViewStyle.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(4d, 4d, 4d, 4d)));
-            // The template content is built lazily through a function pointer to Build_1, so each
+            // The template content is built lazily through a function pointer to BuildTreeViewTemplate, so each
             // templated TreeView gets a fresh visual tree instead of sharing one instance.
             treeViewStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
-                    (nint)(delegate*<IServiceProvider, object>)&TreeViewControlTemplate.Build_1, serviceProvider)
+                    (nint)(delegate*<IServiceProvider, object>)&TreeViewControlTemplate.BuildTreeViewTemplate, serviceProvider)
             }));
             styles.Add(treeViewStyle);
         }
@@ -62,7 +62,7 @@ namespace CompiledAvaloniaXaml {
             var chevronStyle = new Style { Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Nesting(null)), typeof(ToggleButton)), "PART_ExpandCollapseChevron") };
             chevronStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
-                    (nint)(delegate*<IServiceProvider, object>)&TreeViewControlTemplate.Build_2, serviceProvider)
+                    (nint)(delegate*<IServiceProvider, object>)&TreeViewControlTemplate.BuildExpandChevronTemplate, serviceProvider)
             }));
             treeViewItemStyle.Add((IStyle)chevronStyle);
             styles.Add(treeViewItemStyle);
@@ -79,7 +79,7 @@ namespace CompiledAvaloniaXaml {
             gridSplitterStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryBorderBrush")));
             gridSplitterStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
-                    (nint)(delegate*<IServiceProvider, object>)&GridSplitterControlTemplate.Build_1, serviceProvider)
+                    (nint)(delegate*<IServiceProvider, object>)&GridSplitterControlTemplate.BuildGridSplitterTemplate, serviceProvider)
             }));
 
             // Nesting(null) makes this selector relative to the enclosing GridSplitter style, so
@@ -139,7 +139,7 @@ namespace CompiledAvaloniaXaml {
             }));
             carouselStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
-                    (nint)(delegate*<IServiceProvider, object>)&CarouselControlTemplate.Build_1, serviceProvider)
+                    (nint)(delegate*<IServiceProvider, object>)&CarouselControlTemplate.BuildCarouselTemplate, serviceProvider)
             }));
             styles.Add(carouselStyle);
         }

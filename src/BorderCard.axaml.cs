@@ -28,7 +28,7 @@ public partial class ControlStyleLoader
         style.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(6d) });
         style.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(12d) });
         style.Add(new Setter { Property = Layoutable.MinHeightProperty, Value = 40d });
-        style.Add(CreateDeferredTemplateSetter(context, &BorderCardTemplateClosure.Build_1));
+        style.Add(CreateDeferredTemplateSetter(context, &BorderCardTemplateClosure.BuildBorderCardTemplate));
         context.PopParent();
 
         obj.Add(style);
@@ -48,7 +48,7 @@ public partial class ControlStyleLoader
         /// <summary>
         /// Builds the BorderCard template: a Border drawing the card around the content presenter.
         /// </summary>
-        public static object Build_1(IServiceProvider serviceProvider)
+        public static object BuildBorderCardTemplate(IServiceProvider serviceProvider)
         {
             XamlIlContext.Context<Styles> context = CreateContext(serviceProvider);
 

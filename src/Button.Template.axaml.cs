@@ -152,26 +152,26 @@ namespace CompiledAvaloniaXaml
             }
         }
 
-        private static class XamlClosure_3
+        private static class ButtonTemplateClosure
         {
             // Button: hover shows the grey layer at 0.3, pressed fills it with AccentSubtleBrush.
-            public static object Build_1(IServiceProvider serviceProvider) =>
+            public static object BuildButtonTemplate(IServiceProvider serviceProvider) =>
                 ButtonParts.BorderedButton(serviceProvider, null, "PrimaryBackgroundOverBrush");
 
             // Button.Accent: hover lightens the accent with a white layer.
-            public static object Build_2(IServiceProvider serviceProvider) =>
+            public static object BuildAccentTemplate(IServiceProvider serviceProvider) =>
                 ButtonParts.BorderedButton(serviceProvider, new ImmutableSolidColorBrush(0x26FFFFFFu), null);
 
             // Button.Subtle: hover doubles the subtle accent tint.
-            public static object Build_3(IServiceProvider serviceProvider) =>
+            public static object BuildSubtleTemplate(IServiceProvider serviceProvider) =>
                 ButtonParts.BorderedButton(serviceProvider, null, "AccentSubtleBrush");
 
             // Button.NoBorder: pressing shows a layer of its own Foreground.
-            public static object Build_4(IServiceProvider serviceProvider) =>
+            public static object BuildNoBorderTemplate(IServiceProvider serviceProvider) =>
                 ButtonParts.BorderlessButton(serviceProvider, TemplatedControl.ForegroundProperty);
 
             // Button.NoBorderAccent: pressing shows a layer of its Background (PrimaryForegroundBrush).
-            public static object Build_5(IServiceProvider serviceProvider) =>
+            public static object BuildNoBorderAccentTemplate(IServiceProvider serviceProvider) =>
                 ButtonParts.BorderlessButton(serviceProvider, TemplatedControl.BackgroundProperty);
         }
     }

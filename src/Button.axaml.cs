@@ -117,7 +117,7 @@ namespace CompiledAvaloniaXaml
             buttonStyle.Add(ResourceSetter(TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
             buttonStyle.Add(ValueSetter(ContentControl.HorizontalContentAlignmentProperty, HorizontalAlignment.Center));
             buttonStyle.Add(ValueSetter(ContentControl.VerticalContentAlignmentProperty, VerticalAlignment.Center));
-            buttonStyle.Add(TemplateSetter(&XamlClosure_3.Build_1));
+            buttonStyle.Add(TemplateSetter(&ButtonTemplateClosure.BuildButtonTemplate));
             // The whole button fades to 0.6 when disabled. The background part then drops to 0.3
             // on top of that, so the two opacities multiply to about 0.18.
             buttonStyle.Add(NestedStyle(Disabled(), ValueSetter(Visual.OpacityProperty, 0.6d)));
@@ -165,7 +165,7 @@ namespace CompiledAvaloniaXaml
             accentStyle.Add(ResourceSetter(TemplatedControl.BorderBrushProperty, "AccentBorderBrush"));
             accentStyle.Add(ValueSetter(ContentControl.HorizontalContentAlignmentProperty, HorizontalAlignment.Center));
             accentStyle.Add(ValueSetter(ContentControl.VerticalContentAlignmentProperty, VerticalAlignment.Center));
-            accentStyle.Add(TemplateSetter(&XamlClosure_3.Build_2));
+            accentStyle.Add(TemplateSetter(&ButtonTemplateClosure.BuildAccentTemplate));
             accentStyle.Add(ValueSetter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6d, 6d, 6d, 6d)));
             accentStyle.Add(ResourceSetter(TemplatedControl.ForegroundProperty, "AccentForegroundBrush"));
             // Accent fades to 0.55 when disabled, slightly more than the 0.6 used for the default
@@ -214,7 +214,7 @@ namespace CompiledAvaloniaXaml
             subtleStyle.Add(ValueSetter(ContentControl.HorizontalContentAlignmentProperty, HorizontalAlignment.Center));
             subtleStyle.Add(ValueSetter(ContentControl.VerticalContentAlignmentProperty, VerticalAlignment.Center));
             subtleStyle.Add(ValueSetter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6d, 6d, 6d, 6d)));
-            subtleStyle.Add(TemplateSetter(&XamlClosure_3.Build_3));
+            subtleStyle.Add(TemplateSetter(&ButtonTemplateClosure.BuildSubtleTemplate));
             subtleStyle.Add(NestedStyle(Disabled(), ValueSetter(Visual.OpacityProperty, 0.5d)));
             // Subtle has no hover border rule. Only the background part goes fully opaque on
             // hover.
@@ -241,7 +241,7 @@ namespace CompiledAvaloniaXaml
             noBorderStyle.Add(ValueSetter(ContentControl.HorizontalContentAlignmentProperty, HorizontalAlignment.Center));
             noBorderStyle.Add(ValueSetter(ContentControl.VerticalContentAlignmentProperty, VerticalAlignment.Center));
             noBorderStyle.Add(ValueSetter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215U)));
-            noBorderStyle.Add(TemplateSetter(&XamlClosure_3.Build_4));
+            noBorderStyle.Add(TemplateSetter(&ButtonTemplateClosure.BuildNoBorderTemplate));
             // Borderless variants target "PATH_Background" in upper case, unlike "Path_Background"
             // in the other variants. Name matching is exact, so these selectors depend on the part
             // name used by their own templates.
@@ -267,7 +267,7 @@ namespace CompiledAvaloniaXaml
             // The background comes from the primary foreground brush, which gives the inverted
             // look for the accent borderless button.
             noBorderAccentStyle.Add(ResourceSetter(TemplatedControl.BackgroundProperty, "PrimaryForegroundBrush"));
-            noBorderAccentStyle.Add(TemplateSetter(&XamlClosure_3.Build_5));
+            noBorderAccentStyle.Add(TemplateSetter(&ButtonTemplateClosure.BuildNoBorderAccentTemplate));
             noBorderAccentStyle.Add(NestedStyle(TemplatePart("PATH_Background"), ValueSetter(Animatable.TransitionsProperty, new Transitions
             {
                 new DoubleTransition { Property = Visual.OpacityProperty, Duration = duration, Easing = Easing.Parse("QuinticEaseOut") }

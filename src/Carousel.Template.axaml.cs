@@ -21,7 +21,7 @@ namespace CompiledAvaloniaXaml
             /// Carousel looks up) around the items (PART_ItemsPresenter, a VirtualizingCarouselPanel that
             /// shows the selected page and plays PageTransition).
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildCarouselTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var frame = new Border();

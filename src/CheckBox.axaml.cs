@@ -77,10 +77,10 @@ namespace CompiledAvaloniaXaml
             templateSetter.Property = TemplatedControl.TemplateProperty;
             ControlTemplate template = new ControlTemplate();
             q.PushParent(template);
-            // The template body is built lazily by TemplateClosure3.Build_1 each time the template
+            // The template body is built lazily by CheckBoxTemplateClosure.BuildCheckBoxTemplate each time the template
             // is applied, rather than once here.
             template.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
-                (nint)(delegate*<global::System.IServiceProvider, object>)&TemplateClosure3.Build_1,
+                (nint)(delegate*<global::System.IServiceProvider, object>)&CheckBoxTemplateClosure.BuildCheckBoxTemplate,
                 q);
             q.PopParent();
             templateSetter.Value = template;
@@ -174,7 +174,7 @@ namespace CompiledAvaloniaXaml
             q.AvaloniaNameScope.Complete();
         }
 
-        private static class TemplateClosure3
+        private static class CheckBoxTemplateClosure
         {
             /// <summary>
             /// A 20x20 box, Path_BackgroundBorder (accent while checked) with Path_Background, the
@@ -182,7 +182,7 @@ namespace CompiledAvaloniaXaml
             /// Path_Check, a FontIcon drawn transparent until the checked style colours it; then the
             /// content.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildCheckBoxTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Grid();

@@ -28,7 +28,7 @@ namespace CompiledAvaloniaXaml
             /// Builds the drop-down template tree, with a DataValidationErrors wrapper as the root.
             /// Each element goes through BeginInit, then properties, then EndInit.
             /// </summary>
-            public static unsafe object BuildValidationErrors(IServiceProvider e)
+            public static unsafe object BuildComboBoxTemplate(IServiceProvider e)
             {
                 var context = CreateContext(e);
 
@@ -253,8 +253,8 @@ namespace CompiledAvaloniaXaml
                 var textBoxResources = (ResourceDictionary)editableTextBox.Resources;
                 // Deferred entries are built on first lookup rather than while the template is
                 // created.
-                textBoxResources.AddDeferred("TextControlBackgroundFocused", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((nint)(delegate*<IServiceProvider, object>)&Build_2, context));
-                textBoxResources.AddDeferred("TextControlBackgroundPointerOver", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((nint)(delegate*<IServiceProvider, object>)&Build_3, context));
+                textBoxResources.AddDeferred("TextControlBackgroundFocused", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((nint)(delegate*<IServiceProvider, object>)&BuildFocusedTextBoxBackground, context));
+                textBoxResources.AddDeferred("TextControlBackgroundPointerOver", XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<object>((nint)(delegate*<IServiceProvider, object>)&BuildPointerOverTextBoxBackground, context));
                 // A focused border thickness of zero keeps focus from drawing a frame inside the
                 // outer border.
                 editableTextBox.Resources.Add("TextControlBorderThemeThicknessFocused", new Thickness(0));
@@ -388,7 +388,7 @@ namespace CompiledAvaloniaXaml
             /// The editable text box's focused fill: transparent, so the ComboBox frame and arrow
             /// show through the text box's Path_Background.
             /// </summary>
-            public static object Build_2(IServiceProvider e)
+            public static object BuildFocusedTextBoxBackground(IServiceProvider e)
             {
                 var context = CreateContext(e);
                 var brush = new SolidColorBrush();
@@ -400,7 +400,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// The editable text box's pointer-over fill: transparent as well.
             /// </summary>
-            public static object Build_3(IServiceProvider e) => Build_2(e);
+            public static object BuildPointerOverTextBoxBackground(IServiceProvider e) => BuildFocusedTextBoxBackground(e);
         }
     }
 }

@@ -124,7 +124,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(style_1_setter_16_value);
             // The template body is built lazily by the factory, once per templated ComboBox. The
             // captured context lets it resolve dynamic resources and names later.
-            style_1_setter_16_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&ComboBoxTemplateClosure.BuildValidationErrors), context);
+            style_1_setter_16_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&ComboBoxTemplateClosure.BuildComboBoxTemplate), context);
             context.PopParent();
             style_1_setter_16.Value = style_1_setter_16_value;
             context.PopParent();
@@ -228,7 +228,7 @@ namespace CompiledAvaloniaXaml
             // The template tree is built lazily through the factory each time a slider is
             // templated. The context passed here lets that later build resolve resources and the
             // name scope.
-            style_1_setter_0_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&SliderTemplateClosure.Build_1), context);
+            style_1_setter_0_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&SliderTemplateClosure.BuildSliderTemplate), context);
             context.PopParent();
             style_1_setter_0.Value = style_1_setter_0_value;
             context.PopParent();
@@ -245,7 +245,7 @@ namespace CompiledAvaloniaXaml
             style_2_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty;
             var style_2_setter_0_value = new global::Avalonia.Markup.Xaml.Templates.ControlTemplate();
             context.PushParent(style_2_setter_0_value);
-            style_2_setter_0_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&SliderTemplateClosure.Build_3), context);
+            style_2_setter_0_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&SliderTemplateClosure.BuildNumberSliderTemplate), context);
             context.PopParent();
             style_2_setter_0.Value = style_2_setter_0_value;
             context.PopParent();
@@ -353,7 +353,7 @@ namespace CompiledAvaloniaXaml
             style_8_setter_1.Property = global::Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty;
             var style_8_setter_1_value = new global::Avalonia.Markup.Xaml.Templates.ControlTemplate();
             context.PushParent(style_8_setter_1_value);
-            style_8_setter_1_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&SliderTemplateClosure.Build_5), context);
+            style_8_setter_1_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&SliderTemplateClosure.BuildDecreaseButtonTemplate), context);
             context.PopParent();
             style_8_setter_1.Value = style_8_setter_1_value;
             context.PopParent();
@@ -373,7 +373,7 @@ namespace CompiledAvaloniaXaml
             style_9_setter_1.Property = global::Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty;
             var style_9_setter_1_value = new global::Avalonia.Markup.Xaml.Templates.ControlTemplate();
             context.PushParent(style_9_setter_1_value);
-            style_9_setter_1_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&SliderTemplateClosure.Build_6), context);
+            style_9_setter_1_value.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)(&SliderTemplateClosure.BuildIncreaseButtonTemplate), context);
             context.PopParent();
             style_9_setter_1.Value = style_9_setter_1_value;
             context.PopParent();

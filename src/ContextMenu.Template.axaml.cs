@@ -14,7 +14,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// ContextMenu: a rounded card (its style's brushes) around the scrolling items.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildContextMenuTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Border();

@@ -46,7 +46,7 @@ namespace CompiledAvaloniaXaml
             // presenters never share template parts.
             flyoutPresenterStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(FlyoutTemplateClosure.Build_1, e)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(FlyoutTemplateClosure.BuildFlyoutPresenterTemplate, e)
             }));
             p.Add(flyoutPresenterStyle);
 
@@ -68,7 +68,7 @@ namespace CompiledAvaloniaXaml
             menuFlyoutPresenterStyle.Add(new Setter(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Auto));
             menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(FlyoutTemplateClosure.Build_2, e)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(FlyoutTemplateClosure.BuildMenuFlyoutPresenterTemplate, e)
             }));
             p.Add(menuFlyoutPresenterStyle);
         }
@@ -97,7 +97,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// FlyoutPresenter: a rounded card (its style's brushes) around the scrolling content.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildFlyoutPresenterTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = CreateFlyoutCard(context);
@@ -129,7 +129,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// MenuFlyoutPresenter: the same card around the scrolling menu items.
             /// </summary>
-            public static object Build_2(IServiceProvider serviceProvider)
+            public static object BuildMenuFlyoutPresenterTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = CreateFlyoutCard(context);

@@ -23,7 +23,7 @@ namespace CompiledAvaloniaXaml
             // The Windows icon fonts; elsewhere the glyph falls back to a system font.
             style.Add(new Setter(TemplatedControl.FontFamilyProperty, FontFamily.Parse("Segoe Fluent Icons, Segoe MDL2 Assets")));
             style.Add(new Setter(TemplatedControl.FontSizeProperty, 16d));
-            style.Add(CreateDeferredTemplateSetter(context, &FontIconTemplateClosure.Build_1));
+            style.Add(CreateDeferredTemplateSetter(context, &FontIconTemplateClosure.BuildFontIconTemplate));
             context.PopParent();
             styles.Add(style);
 
@@ -34,7 +34,7 @@ namespace CompiledAvaloniaXaml
         private static class FontIconTemplateClosure
         {
             // The glyph as text, in the icon's Foreground, FontSize and FontFamily.
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildFontIconTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var text = new TextBlock();

@@ -18,7 +18,7 @@ namespace CompiledAvaloniaXaml
             /// One Border painted with the splitter's Background, which the hover and pressed styles change;
             /// the whole area takes the pointer, so the splitter can be dragged anywhere on it.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildGridSplitterTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var border = new Border();

@@ -27,7 +27,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// Menu: a rounded bar around the items presenter.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildMenuTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
@@ -57,7 +57,7 @@ namespace CompiledAvaloniaXaml
             /// A MenuItem directly in a Menu: the header Border PART_Header and, below it, the
             /// popup PART_Popup with the sub-items.
             /// </summary>
-            public static object Build_2(IServiceProvider serviceProvider)
+            public static object BuildMenuBarItemTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Panel();
@@ -96,7 +96,7 @@ namespace CompiledAvaloniaXaml
             /// Other MenuItems: the row Border PART_Root (icon, header, input gesture, chevron)
             /// and the submenu popup PART_Popup at its right.
             /// </summary>
-            public static object Build_3(IServiceProvider serviceProvider)
+            public static object BuildMenuItemTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Panel();

@@ -32,7 +32,7 @@ namespace CompiledAvaloniaXaml {
             menuStyle.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(4d, 4d, 4d, 4d) });
             // FluentTheme fixes the bar at 32 high; this padding needs the bar to size to its items.
             menuStyle.Add(new Setter { Property = Avalonia.Layout.Layoutable.HeightProperty, Value = double.NaN });
-            menuStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = CreateDeferredTemplate(&MenuTemplateClosure.Build_1, context) });
+            menuStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = CreateDeferredTemplate(&MenuTemplateClosure.BuildMenuTemplate, context) });
             context.PopParent();
             styles.Add(menuStyle);
 
@@ -47,12 +47,12 @@ namespace CompiledAvaloniaXaml {
             // taller than its content.
             menuBarItemStyle.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(10d, 6d, 10d, 6d) });
             menuBarItemStyle.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(4d, 4d, 4d, 4d) });
-            menuBarItemStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = CreateDeferredTemplate(&MenuTemplateClosure.Build_2, context) });
+            menuBarItemStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = CreateDeferredTemplate(&MenuTemplateClosure.BuildMenuBarItemTemplate, context) });
 
             var headerHoverStyle = new Style();
             context.PushParent(headerHoverStyle);
             // The nested selector reads as "this item while hovered, then any descendant Border
-            // named PART_Header". It depends on the template from Build_2 containing a Border with
+            // named PART_Header". It depends on the template from BuildMenuBarItemTemplate containing a Border with
             // that name.
             headerHoverStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting((Selector?)null), ":pointerover")), typeof(Border)), "PART_Header");
             headerHoverStyle.Add(CreateDynamicResourceSetter(context, Border.BackgroundProperty, "AccentSubtleBrush"));
@@ -90,7 +90,7 @@ namespace CompiledAvaloniaXaml {
             context.PushParent(menuItemTemplate);
             // This is the same deferral as CreateDeferredTemplate, but the ControlTemplate is
             // pushed as parent while the factory is created.
-            menuItemTemplate.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&MenuTemplateClosure.Build_3, context);
+            menuItemTemplate.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&MenuTemplateClosure.BuildMenuItemTemplate, context);
             context.PopParent();
             templateSetter.Value = menuItemTemplate;
             context.PopParent();
@@ -99,7 +99,7 @@ namespace CompiledAvaloniaXaml {
             var rootHoverStyle = new Style();
             context.PushParent(rootHoverStyle);
             // "^:pointerover /template/ Border#PART_Root": only the hovered item's own row, not the
-            // rows of its open submenu (its descendants). The template built by Build_3 must contain
+            // rows of its open submenu (its descendants). The template built by BuildMenuItemTemplate must contain
             // a Border with that name, or hovering shows no highlight.
             rootHoverStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(Selectors.Nesting((Selector?)null), ":pointerover")), typeof(Border)), "PART_Root");
             rootHoverStyle.Add(CreateDynamicResourceSetter(context, Border.BackgroundProperty, "AccentSubtleBrush"));
@@ -111,7 +111,7 @@ namespace CompiledAvaloniaXaml {
             menuItemStyle.Add(menuItemDisabledStyle);
             context.PopParent();
             styles.Add(menuItemStyle);
-            // After the MenuItem style, so that its template (Build_2) wins for the top items.
+            // After the MenuItem style, so that its template (BuildMenuBarItemTemplate) wins for the top items.
             styles.Add(menuBarItemStyle);
 
             var popupBorderStyle = new Style();
@@ -162,7 +162,7 @@ namespace CompiledAvaloniaXaml {
             contextMenuStyle.Add(new Setter { Property = TemplatedControl.BorderThicknessProperty, Value = new Thickness(1d, 1d, 1d, 1d) });
             contextMenuStyle.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(6d, 6d, 6d, 6d) });
             contextMenuStyle.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(4d, 4d, 4d, 4d) });
-            contextMenuStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = CreateDeferredTemplate(&ContextMenuTemplateClosure.Build_1, context) });
+            contextMenuStyle.Add(new Setter { Property = TemplatedControl.TemplateProperty, Value = CreateDeferredTemplate(&ContextMenuTemplateClosure.BuildContextMenuTemplate, context) });
             context.PopParent();
             styles.Add(contextMenuStyle);
             context.PopParent();

@@ -19,7 +19,7 @@ namespace CompiledAvaloniaXaml
             /// Builds the NumericUpDown template: PART_RootBorder (its brush turns to the accent
             /// while focus is within) around PART_Spinner, whose content is PART_TextBox.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildNumericUpDownTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
 

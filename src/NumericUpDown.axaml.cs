@@ -114,7 +114,7 @@ namespace CompiledAvaloniaXaml
                     // The template content is not built here. The factory defers it, and the
                     // context is passed along so resource lookups inside the template can still
                     // reach this style's parents.
-                    template.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)&ControlStyleLoader.NumericUpDownTemplateClosure.Build_1, context);
+                    template.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)&ControlStyleLoader.NumericUpDownTemplateClosure.BuildNumericUpDownTemplate, context);
                     context.PopParent();
                     setter.Value = template;
                     context.PopParent();
@@ -266,7 +266,7 @@ namespace CompiledAvaloniaXaml
                     {
                         // The template content is built later by the factory, as with
                         // NumericUpDown.
-                        Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)&ControlStyleLoader.AutoCompleteBoxTemplateClosure.Build_1, context)
+                        Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<global::Avalonia.Controls.Control>((nint)(delegate*<global::System.IServiceProvider, object>)&ControlStyleLoader.AutoCompleteBoxTemplateClosure.BuildAutoCompleteBoxTemplate, context)
                     }
                 });
                 global::Avalonia.Styling.Style disabledStyle;

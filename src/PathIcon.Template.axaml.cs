@@ -16,7 +16,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// PathIcon: its Data filled with its Foreground, scaled to the icon's size.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildPathIconTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Border();

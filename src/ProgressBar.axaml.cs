@@ -37,7 +37,7 @@ namespace CompiledAvaloniaXaml
             progressBarStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
                 TargetType = typeof(ProgressBar),
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(ProgressBarTemplateClosure.Build_1, serviceProvider)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(ProgressBarTemplateClosure.BuildProgressBarTemplate, serviceProvider)
             }));
 
             // Determinate fill grows from the left edge in horizontal mode.
@@ -179,7 +179,7 @@ namespace CompiledAvaloniaXaml
             /// control from Value), IndeterminateRoot (the two sliding indicators that the style
             /// animates) and the progress text in PART_LayoutTransformControl.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildProgressBarTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Border();

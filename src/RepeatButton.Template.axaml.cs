@@ -8,7 +8,7 @@ namespace CompiledAvaloniaXaml
         {
             // Path_Border and Path_Background as a Button's: hover shows the grey layer at 0.3,
             // pressed fills it with AccentSubtlePressedBrush.
-            public static object Build_1(IServiceProvider serviceProvider) =>
+            public static object BuildRepeatButtonTemplate(IServiceProvider serviceProvider) =>
                 ButtonParts.BorderedButton(serviceProvider, null, "PrimaryBackgroundOverBrush");
         }
     }

@@ -80,8 +80,8 @@ namespace CompiledAvaloniaXaml
             context.PushParent(templateSetter);
             var template = new ControlTemplate();
             context.PushParent(template);
-            // Build_1 runs once for each button that applies the template, not here.
-            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((IntPtr)(delegate*<IServiceProvider, object>)&RepeatButtonTemplateClosure.Build_1, context);
+            // BuildRepeatButtonTemplate runs once for each button that applies the template, not here.
+            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((IntPtr)(delegate*<IServiceProvider, object>)&RepeatButtonTemplateClosure.BuildRepeatButtonTemplate, context);
             context.PopParent();
             templateSetter.Value = template;
             context.PopParent();
@@ -98,7 +98,7 @@ namespace CompiledAvaloniaXaml
             var pointerOverBorderStyle = new Style();
             context.PushParent(pointerOverBorderStyle);
             // Path_Border and Path_Background must be element names inside the template from
-            // Build_1. If a name changes there, these styles simply match nothing.
+            // BuildRepeatButtonTemplate. If a name changes there, these styles simply match nothing.
             pointerOverBorderStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(Selectors.Nesting(null), ":pointerover")), typeof(Border)), "Path_Border");
             pointerOverBorderStyle.Add(CreateDynamicResourceSetter(context, Border.BorderBrushProperty, "AccentBorderBrush"));
             context.PopParent();
@@ -157,7 +157,7 @@ namespace CompiledAvaloniaXaml
             style.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(8.0, 4.0, 8.0, 4.0) });
             style.Add(CreateDynamicResourceSetter(context, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
             style.Add(new Setter { Property = TemplatedControl.FontSizeProperty, Value = 12.0 });
-            style.Add(CreateDeferredTemplateSetter(context, &ToolTipTemplateClosure.Build_1));
+            style.Add(CreateDeferredTemplateSetter(context, &ToolTipTemplateClosure.BuildToolTipTemplate));
             context.PopParent();
 
             obj.Add(style);
@@ -181,7 +181,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(style);
             style.Selector = Selectors.OfType(null, typeof(PathIcon));
             style.Add(CreateDynamicResourceSetter(context, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
-            style.Add(CreateDeferredTemplateSetter(context, &PathIconTemplateClosure.Build_1));
+            style.Add(CreateDeferredTemplateSetter(context, &PathIconTemplateClosure.BuildPathIconTemplate));
             context.PopParent();
 
             obj.Add(style);
@@ -209,7 +209,7 @@ namespace CompiledAvaloniaXaml
             // space. The 1-unit line is drawn with the border brush as its background.
             style.Add(new Setter { Property = Layoutable.MarginProperty, Value = new Thickness(2.0, 4.0, 2.0, 4.0) });
             style.Add(new Setter { Property = Layoutable.HeightProperty, Value = 1.0 });
-            style.Add(CreateDeferredTemplateSetter(context, &SeparatorTemplateClosure.Build_1));
+            style.Add(CreateDeferredTemplateSetter(context, &SeparatorTemplateClosure.BuildSeparatorTemplate));
             context.PopParent();
 
             obj.Add(style);

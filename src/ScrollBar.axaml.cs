@@ -44,7 +44,7 @@ namespace CompiledAvaloniaXaml
             // own visual tree.
             thumb.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_1, context)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildThumbTemplate, context)
             }));
             context.PopParent();
             p.Add(thumb);
@@ -78,7 +78,7 @@ namespace CompiledAvaloniaXaml
             pageButton.Setters.Add(new Setter(Visual.OpacityProperty, 0d));
             pageButton.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_2, context)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildPageButtonTemplate, context)
             }));
             p.Add(pageButton);
 
@@ -89,7 +89,7 @@ namespace CompiledAvaloniaXaml
             lineButton.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4284900966u)));
             lineButton.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_3, context)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildLineButtonTemplate, context)
             }));
             p.Add(lineButton);
 
@@ -141,7 +141,7 @@ namespace CompiledAvaloniaXaml
             vertical.Setters.Add(new Setter(Layoutable.MinWidthProperty, 6d));
             vertical.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_4, context)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildVerticalTemplate, context)
             }));
             p.Add(vertical);
 
@@ -151,7 +151,7 @@ namespace CompiledAvaloniaXaml
             horizontal.Setters.Add(new Setter(Layoutable.HeightProperty, 12d));
             horizontal.Setters.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TemplateClosure.Build_5, context)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildHorizontalTemplate, context)
             }));
             p.Add(horizontal);
 
@@ -190,10 +190,10 @@ namespace CompiledAvaloniaXaml
             context.AvaloniaNameScope.Complete();
         }
 
-        private static class TemplateClosure
+        private static class ScrollBarTemplateClosure
         {
             // Thumb.scrollbar: a rounded bar in the thumb's Background.
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildThumbTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var border = new Border();
@@ -206,7 +206,7 @@ namespace CompiledAvaloniaXaml
             }
 
             // RepeatButton.scrollbar-page: the track on either side of the thumb.
-            public static object Build_2(IServiceProvider serviceProvider)
+            public static object BuildPageButtonTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var border = new Border();
@@ -218,7 +218,7 @@ namespace CompiledAvaloniaXaml
             }
 
             // RepeatButton.scrollbar-line: its arrow in a ContentPresenter that the state styles colour.
-            public static object Build_3(IServiceProvider serviceProvider)
+            public static object BuildLineButtonTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var presenter = new ContentPresenter();
@@ -235,10 +235,10 @@ namespace CompiledAvaloniaXaml
             }
 
             // ScrollBar:vertical
-            public static object Build_4(IServiceProvider serviceProvider) => Bar(serviceProvider, Orientation.Vertical);
+            public static object BuildVerticalTemplate(IServiceProvider serviceProvider) => Bar(serviceProvider, Orientation.Vertical);
 
             // ScrollBar:horizontal
-            public static object Build_5(IServiceProvider serviceProvider) => Bar(serviceProvider, Orientation.Horizontal);
+            public static object BuildHorizontalTemplate(IServiceProvider serviceProvider) => Bar(serviceProvider, Orientation.Horizontal);
 
             /// <summary>
             /// The bar: TrackRect under a line button, the Track (page buttons and thumb) and the

@@ -21,7 +21,7 @@ public partial class ControlStyleLoader
     /// <summary>
     ///     SettingExpander
     /// </summary>
-    private partial class TemplateClosure2
+    private partial class SettingExpanderTemplateClosure
     {
         /// <summary>
         /// Builds the SettingExpander template tree: row 0 holds the header toggle button, row 1

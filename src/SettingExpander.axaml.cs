@@ -9,7 +9,7 @@ namespace CompiledAvaloniaXaml;
 
 public partial class ControlStyleLoader
 {
-    // SettingExpander: its template is TemplateClosure2.BuildContent (SettingExpander.Template.axaml.cs).
+    // SettingExpander: its template is SettingExpanderTemplateClosure.BuildContent (SettingExpander.Template.axaml.cs).
     public static unsafe void PopulateSettingExpanderStyles(IServiceProvider sp, Styles obj)
     {
         var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/QuaraNixControls/Items/SettingExpander.axaml", obj);
@@ -21,7 +21,7 @@ public partial class ControlStyleLoader
         style.Add(CreateDynamicResourceSetter(context, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
         style.Add(new Setter { Property = Layoutable.MinHeightProperty, Value = 64d });
         style.Add(new Setter { Property = Layoutable.MarginProperty, Value = new Thickness(0d, 2d, 0d, 2d) });
-        style.Add(CreateDeferredTemplateSetter(context, &TemplateClosure2.BuildContent));
+        style.Add(CreateDeferredTemplateSetter(context, &SettingExpanderTemplateClosure.BuildContent));
 
         // Fluent aligns buttons left: the header button spans the whole entry.
         var headerStyle = new Style { Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Nesting(null)), typeof(ToggleButton)), "HeardBtn") };

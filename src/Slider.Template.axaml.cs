@@ -68,7 +68,7 @@ namespace CompiledAvaloniaXaml
                 thumb.SetValue(Layoutable.HeightProperty, 20d, BindingPriority.Template);
                 var thumbTemplate = new ControlTemplate();
                 context.PushParent(thumbTemplate);
-                thumbTemplate.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&Build_2, context);
+                thumbTemplate.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&BuildThumbTemplate, context);
                 context.PopParent();
                 thumb.SetValue(TemplatedControl.TemplateProperty, thumbTemplate, BindingPriority.Template);
                 context.PopParent();
@@ -82,7 +82,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// The Slider template: the track in a 32 high grid.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildSliderTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new DataValidationErrors();
@@ -109,7 +109,7 @@ namespace CompiledAvaloniaXaml
             /// The thumb: a round accent dot in a ring; the Slider styles thicken or thin the ring
             /// (pointer over, pressed) and grey it while disabled.
             /// </summary>
-            public static object Build_2(IServiceProvider serviceProvider)
+            public static object BuildThumbTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var border = new Border();
@@ -131,7 +131,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// The Slider.Number template: the track, and the value as a whole number at its right.
             /// </summary>
-            public static object Build_3(IServiceProvider serviceProvider)
+            public static object BuildNumberSliderTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new DataValidationErrors();
@@ -206,13 +206,13 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// PART_DecreaseButton's template: the filled part of the track, in the accent brush.
             /// </summary>
-            public static object Build_5(IServiceProvider serviceProvider) =>
+            public static object BuildDecreaseButtonTemplate(IServiceProvider serviceProvider) =>
                 BuildTrackButton(serviceProvider, "PART_DecreaseButton_Border", "AccentBackgroundBrush");
 
             /// <summary>
             /// PART_IncreaseButton's template: the rest of the track.
             /// </summary>
-            public static object Build_6(IServiceProvider serviceProvider) =>
+            public static object BuildIncreaseButtonTemplate(IServiceProvider serviceProvider) =>
                 BuildTrackButton(serviceProvider, "PART_IncreaseButton_Border", "PrimaryBackgroundOverBrush");
         }
     }

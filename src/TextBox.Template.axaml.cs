@@ -15,14 +15,14 @@ namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
     {
-        private static class ContentTemplateBuilder
+        private static class TextBoxTemplateClosure
         {
             /// <summary>
             /// Builds the TextBox template: a framed border (Path_BackgroundBorder) holding the
             /// hover and focus fill (Path_Background), and the scroll viewer with the watermark
             /// under the text presenter.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildTextBoxTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
 

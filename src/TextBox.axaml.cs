@@ -67,9 +67,9 @@ namespace CompiledAvaloniaXaml
             templateSetter.Property = TemplatedControl.TemplateProperty;
             var template = new Avalonia.Markup.Xaml.Templates.ControlTemplate();
             context.PushParent(template);
-            // The template tree is built through Build_1 only when a TextBox applies the template,
+            // The template tree is built through BuildTextBoxTemplate only when a TextBox applies the template,
             // not while the styles load.
-            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ContentTemplateBuilder.Build_1, context);
+            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&TextBoxTemplateClosure.BuildTextBoxTemplate, context);
             context.PopParent();
             templateSetter.Value = template;
             context.PopParent();

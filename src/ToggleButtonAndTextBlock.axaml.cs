@@ -36,9 +36,9 @@ namespace CompiledAvaloniaXaml
             var template = new ControlTemplate();
             context.PushParent(template);
             // The template body is not built here. The factory keeps the context and runs the
-            // static Build_1 each time a ToggleButton applies the template, so every control gets
+            // static BuildToggleButtonTemplate each time a ToggleButton applies the template, so every control gets
             // its own tree.
-            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ToggleButtonTemplateClosure.Build_1, context);
+            template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ToggleButtonTemplateClosure.BuildToggleButtonTemplate, context);
             context.PopParent();
             templateSetter.Value = template;
             context.PopParent();
@@ -133,7 +133,7 @@ namespace CompiledAvaloniaXaml
                 Property = TemplatedControl.TemplateProperty,
                 Value = new ControlTemplate
                 {
-                    Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ToggleButtonTemplateClosure.Build_2, context)
+                    Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ToggleButtonTemplateClosure.BuildExpanderTemplate, context)
                 }
             });
 
@@ -205,14 +205,14 @@ namespace CompiledAvaloniaXaml
         {
             // ToggleButton: Path_Border (accent when checked) over which Path_Background, a grey
             // layer, shows at 0.3 on hover and takes the pressed brushes.
-            public static object Build_1(IServiceProvider serviceProvider) =>
+            public static object BuildToggleButtonTemplate(IServiceProvider serviceProvider) =>
                 ButtonParts.BorderedButton(serviceProvider, null, "PrimaryBackgroundOverBrush");
 
             /// <summary>
             /// ToggleButton.Expander: the head of an expander, a Border "HeadButton" whose bottom
             /// corners square off while checked, holding its content (a card) without padding.
             /// </summary>
-            public static object Build_2(IServiceProvider serviceProvider)
+            public static object BuildExpanderTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var head = new Border();

@@ -28,7 +28,7 @@ public partial class ControlStyleLoader
         toggleSwitchStyle.Add(new Setter
         {
             Property = TemplatedControl.TemplateProperty,
-            Value = new global::Avalonia.Markup.Xaml.Templates.ControlTemplate { Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(TemplateBuilderClosure.Build_1, serviceProvider) }
+            Value = new global::Avalonia.Markup.Xaml.Templates.ControlTemplate { Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(ToggleSwitchTemplateClosure.BuildToggleSwitchTemplate, serviceProvider) }
         });
         toggleSwitchStyle.Add(new Setter
         {
@@ -158,7 +158,7 @@ public partial class ControlStyleLoader
         return styles;
     }
 
-    private static class TemplateBuilderClosure
+    private static class ToggleSwitchTemplateClosure
     {
         private static readonly FuncValueConverter<bool?, bool> IsTrue = new(v => v == true);
         private static readonly FuncValueConverter<bool?, bool> IsNotTrue = new(v => v != true);
@@ -169,7 +169,7 @@ public partial class ControlStyleLoader
         /// to the canvas width (20) when checked; in it the knob PART_Knob and its disc
         /// PART_Knob_Net, 12 wide off, 20 on. The on and off contents sit right of the track.
         /// </summary>
-        public static object Build_1(IServiceProvider serviceProvider)
+        public static object BuildToggleSwitchTemplate(IServiceProvider serviceProvider)
         {
             var context = CreateContext(serviceProvider);
             var root = new Grid();

@@ -16,7 +16,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// ToolTip: a rounded card (its style's brushes and padding) around the wrapped content.
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider)
+            public static object BuildToolTipTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Border();

@@ -25,13 +25,13 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// The ListBox's template: a rounded frame holding a scroll viewer and the items (PART_ItemsPresenter).
             /// </summary>
-            public static object Build_1(IServiceProvider serviceProvider) => ListBoxTemplateClosure.BuildListBoxTemplate(serviceProvider);
+            public static object BuildTreeViewTemplate(IServiceProvider serviceProvider) => ListBoxTemplateClosure.BuildListBoxTemplate(serviceProvider);
 
             /// <summary>
             /// The expand chevron of a TreeViewItem (its ToggleButton PART_ExpandCollapseChevron): a stroked
             /// chevron that turns from pointing right to pointing down while checked (expanded).
             /// </summary>
-            public static object Build_2(IServiceProvider serviceProvider)
+            public static object BuildExpandChevronTemplate(IServiceProvider serviceProvider)
             {
                 var context = CreateContext(serviceProvider);
                 var hitArea = new Border();
