@@ -13,10 +13,10 @@ namespace CompiledAvaloniaXaml;
 public partial class ControlStyleLoader
 {
     // BorderCard: a card with the theme's secondary background, border and rounded corners.
-    public static unsafe void PopulateBorderCardStyles(IServiceProvider sp, Styles obj)
+    public static unsafe void PopulateBorderCardStyles(IServiceProvider serviceProvider, Styles styles)
     {
-        var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/QuaraNixControls/BorderCard.axaml", obj);
-        context.PushParent(obj);
+        var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/QuaraNixControls/BorderCard.axaml", styles);
+        context.PushParent(styles);
 
         var style = new Style();
         context.PushParent(style);
@@ -31,16 +31,16 @@ public partial class ControlStyleLoader
         style.Add(CreateDeferredTemplateSetter(context, &BorderCardTemplateClosure.BuildBorderCardTemplate));
         context.PopParent();
 
-        obj.Add(style);
+        styles.Add(style);
         context.PopParent();
         context.AvaloniaNameScope.Complete();
     }
 
-    public static Styles CreateBorderCardStyles(IServiceProvider sp)
+    public static Styles CreateBorderCardStyles(IServiceProvider serviceProvider)
     {
-        var obj = new Styles();
-        PopulateBorderCardStyles(sp, obj);
-        return obj;
+        var styles = new Styles();
+        PopulateBorderCardStyles(serviceProvider, styles);
+        return styles;
     }
 
     private static class BorderCardTemplateClosure

@@ -20,14 +20,14 @@ namespace CompiledAvaloniaXaml
         /// The parts are found by name, so the template must contain Path_Background,
         /// Path_BackgroundBorder and Path_Check.
         /// </summary>
-        public static unsafe void PopulateCheckBoxStyles(global::System.IServiceProvider e, global::Avalonia.Styling.Styles p)
+        public static unsafe void PopulateCheckBoxStyles(global::System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles styles)
         {
             // The context carries the service provider and the resource URI. Its parent stack must
             // be balanced, since every PushParent below is matched by a PopParent.
-            XamlIlContext.Context<global::Avalonia.Styling.Styles> q = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(e, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/CheckBox.axaml");
-            q.RootObject = p;
-            q.IntermediateRoot = p;
-            q.PushParent(p);
+            XamlIlContext.Context<global::Avalonia.Styling.Styles> context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/CheckBox.axaml");
+            context.RootObject = styles;
+            context.IntermediateRoot = styles;
+            context.PushParent(styles);
 
             // Each setter is pushed as the current parent while its DynamicResourceExtension
             // provides a value, so the resource lookup resolves against this setter. The value
@@ -35,14 +35,14 @@ namespace CompiledAvaloniaXaml
             void AddResourceSetter(Style style, AvaloniaProperty property, string resourceKey)
             {
                 Setter setter = new Setter();
-                q.PushParent(setter);
+                context.PushParent(setter);
                 setter.Property = property;
-                q.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
-                setter.Value = new DynamicResourceExtension((object)resourceKey).ProvideValue(q);
+                context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
+                setter.Value = new DynamicResourceExtension(resourceKey).ProvideValue(context);
                 // The target property is cleared so it does not leak into the next setter that
                 // provides a value.
-                q.ProvideTargetProperty = null;
-                q.PopParent();
+                context.ProvideTargetProperty = null;
+                context.PopParent();
                 style.Add(setter);
             }
 
@@ -62,7 +62,7 @@ namespace CompiledAvaloniaXaml
             }
 
             Style checkBoxStyle = new Style();
-            q.PushParent(checkBoxStyle);
+            context.PushParent(checkBoxStyle);
             checkBoxStyle.Selector = Selectors.OfType(null, typeof(CheckBox));
 
             AddResourceSetter(checkBoxStyle, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush");
@@ -73,18 +73,18 @@ namespace CompiledAvaloniaXaml
             checkBoxStyle.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(6D, 6D, 6D, 6D) });
 
             Setter templateSetter = new Setter();
-            q.PushParent(templateSetter);
+            context.PushParent(templateSetter);
             templateSetter.Property = TemplatedControl.TemplateProperty;
             ControlTemplate template = new ControlTemplate();
-            q.PushParent(template);
+            context.PushParent(template);
             // The template body is built lazily by CheckBoxTemplateClosure.BuildCheckBoxTemplate each time the template
             // is applied, rather than once here.
             template.Content = global::Avalonia.Markup.Xaml.XamlIl.Runtime.XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
                 (nint)(delegate*<global::System.IServiceProvider, object>)&CheckBoxTemplateClosure.BuildCheckBoxTemplate,
-                q);
-            q.PopParent();
+                context);
+            context.PopParent();
             templateSetter.Value = template;
-            q.PopParent();
+            context.PopParent();
             checkBoxStyle.Add(templateSetter);
 
             // The hover, checked, pressed and disabled styles are added in this order. When
@@ -107,16 +107,16 @@ namespace CompiledAvaloniaXaml
             checkBoxStyle.Add(checkedBackground);
 
             Style checkedBorder = NestedStyle(":checked", typeof(Border), "Path_BackgroundBorder");
-            q.PushParent(checkedBorder);
+            context.PushParent(checkedBorder);
             AddResourceSetter(checkedBorder, Border.BackgroundProperty, "AccentBackgroundBrush");
             AddResourceSetter(checkedBorder, Border.BorderBrushProperty, "AccentBorderBrush");
-            q.PopParent();
+            context.PopParent();
             checkBoxStyle.Add(checkedBorder);
 
             Style checkedIcon = NestedStyle(":checked", typeof(global::MivoTix.Avalonia.Styling.Controls.QuaraNixControls.FontIcon), "Path_Check");
-            q.PushParent(checkedIcon);
+            context.PushParent(checkedIcon);
             AddResourceSetter(checkedIcon, TemplatedControl.ForegroundProperty, "AccentForegroundBrush");
-            q.PopParent();
+            context.PopParent();
             checkBoxStyle.Add(checkedIcon);
 
             // Path_Check is styled twice, once as a FontIcon and once as a Grid. Each selector
@@ -138,13 +138,13 @@ namespace CompiledAvaloniaXaml
             checkBoxStyle.Add(disabledBackground);
 
             Style disabledBorder = NestedStyle(":disabled", typeof(Border), "Path_BackgroundBorder");
-            q.PushParent(disabledBorder);
+            context.PushParent(disabledBorder);
             AddResourceSetter(disabledBorder, Border.BackgroundProperty, "PrimaryDisabledForegroundBrush");
-            q.PopParent();
+            context.PopParent();
             checkBoxStyle.Add(disabledBorder);
 
-            q.PopParent();
-            p.Add(checkBoxStyle);
+            context.PopParent();
+            styles.Add(checkBoxStyle);
 
             // This style sits outside the CheckBox style, so it matches every Border named
             // Path_BackgroundBorder that these styles reach. It is not limited to check boxes.
@@ -162,16 +162,15 @@ namespace CompiledAvaloniaXaml
                 Easing = Easing.Parse("QuinticEaseOut")
             });
             borderTransitionStyle.Add(new Setter { Property = Animatable.TransitionsProperty, Value = transitions });
-            p.Add(borderTransitionStyle);
+            styles.Add(borderTransitionStyle);
 
-            q.PopParent();
-            global::Avalonia.StyledElement rj;
-            // Styles is not a StyledElement, so this branch is skipped when p is a plain Styles.
-            if ((object)(rj = (object)p as global::Avalonia.StyledElement) != null)
+            context.PopParent();
+            // Styles is not a StyledElement, so this branch is skipped when styles is a plain Styles collection.
+            if ((object)styles is global::Avalonia.StyledElement styledElement)
             {
-                global::Avalonia.Controls.NameScope.SetNameScope(rj, q.AvaloniaNameScope);
+                global::Avalonia.Controls.NameScope.SetNameScope(styledElement, context.AvaloniaNameScope);
             }
-            q.AvaloniaNameScope.Complete();
+            context.AvaloniaNameScope.Complete();
         }
 
         private static class CheckBoxTemplateClosure
@@ -242,11 +241,11 @@ namespace CompiledAvaloniaXaml
         /// Returns a new Styles each time it is called, so each call builds a separate set of
         /// styles and setters.
         /// </summary>
-        public static global::Avalonia.Styling.Styles CreateCheckBoxStyles(global::System.IServiceProvider e)
+        public static global::Avalonia.Styling.Styles CreateCheckBoxStyles(global::System.IServiceProvider serviceProvider)
         {
-            var p = new global::Avalonia.Styling.Styles();
-            PopulateCheckBoxStyles(e, p);
-            return p;
+            var styles = new global::Avalonia.Styling.Styles();
+            PopulateCheckBoxStyles(serviceProvider, styles);
+            return styles;
         }
     }
 }

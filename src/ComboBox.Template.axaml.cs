@@ -28,9 +28,9 @@ namespace CompiledAvaloniaXaml
             /// Builds the drop-down template tree, with a DataValidationErrors wrapper as the root.
             /// Each element goes through BeginInit, then properties, then EndInit.
             /// </summary>
-            public static unsafe object BuildComboBoxTemplate(IServiceProvider e)
+            public static unsafe object BuildComboBoxTemplate(IServiceProvider serviceProvider)
             {
-                var context = CreateContext(e);
+                var context = CreateContext(serviceProvider);
 
                 void BindResource(AvaloniaObject target, AvaloniaProperty property, string key)
                 {
@@ -388,9 +388,9 @@ namespace CompiledAvaloniaXaml
             /// The editable text box's focused fill: transparent, so the ComboBox frame and arrow
             /// show through the text box's Path_Background.
             /// </summary>
-            public static object BuildFocusedTextBoxBackground(IServiceProvider e)
+            public static object BuildFocusedTextBoxBackground(IServiceProvider serviceProvider)
             {
-                var context = CreateContext(e);
+                var context = CreateContext(serviceProvider);
                 var brush = new SolidColorBrush();
                 context.IntermediateRoot = brush;
                 brush.Color = Colors.Transparent;
@@ -400,7 +400,7 @@ namespace CompiledAvaloniaXaml
             /// <summary>
             /// The editable text box's pointer-over fill: transparent as well.
             /// </summary>
-            public static object BuildPointerOverTextBoxBackground(IServiceProvider e) => BuildFocusedTextBoxBackground(e);
+            public static object BuildPointerOverTextBoxBackground(IServiceProvider serviceProvider) => BuildFocusedTextBoxBackground(serviceProvider);
         }
     }
 }

@@ -22,65 +22,65 @@ namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
     {
-        public static void PopulateFlyoutStyles(global::System.IServiceProvider e, global::Avalonia.Styling.Styles p)
+        public static void PopulateFlyoutStyles(global::System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles styles)
         {
             // OfType matches the exact type only, so a subclass of FlyoutPresenter does not pick
             // up this style unless it is styled by its own type.
             var flyoutPresenterStyle = new Style(selector => selector.OfType<FlyoutPresenter>());
             flyoutPresenterStyle.Add(new Setter(ContentControl.HorizontalContentAlignmentProperty, HorizontalAlignment.Stretch));
             flyoutPresenterStyle.Add(new Setter(ContentControl.VerticalContentAlignmentProperty, VerticalAlignment.Stretch));
-            flyoutPresenterStyle.Add(new Setter(TemplatedControl.BackgroundProperty, FlyoutResource(e, "FlyoutPresenterBackground")));
-            flyoutPresenterStyle.Add(new Setter(TemplatedControl.BorderBrushProperty, FlyoutResource(e, "FlyoutBorderThemeBrush")));
-            flyoutPresenterStyle.Add(new Setter(TemplatedControl.BorderThicknessProperty, FlyoutResource(e, "FlyoutBorderThemeThickness")));
-            flyoutPresenterStyle.Add(new Setter(TemplatedControl.PaddingProperty, FlyoutResource(e, "FlyoutContentThemePadding")));
-            flyoutPresenterStyle.Add(new Setter(Layoutable.MinWidthProperty, FlyoutResource(e, "FlyoutThemeMinWidth")));
-            flyoutPresenterStyle.Add(new Setter(Layoutable.MaxWidthProperty, FlyoutResource(e, "FlyoutThemeMaxWidth")));
-            flyoutPresenterStyle.Add(new Setter(Layoutable.MinHeightProperty, FlyoutResource(e, "FlyoutThemeMinHeight")));
-            flyoutPresenterStyle.Add(new Setter(Layoutable.MaxHeightProperty, FlyoutResource(e, "FlyoutThemeMaxHeight")));
+            flyoutPresenterStyle.Add(new Setter(TemplatedControl.BackgroundProperty, FlyoutResource(serviceProvider, "FlyoutPresenterBackground")));
+            flyoutPresenterStyle.Add(new Setter(TemplatedControl.BorderBrushProperty, FlyoutResource(serviceProvider, "FlyoutBorderThemeBrush")));
+            flyoutPresenterStyle.Add(new Setter(TemplatedControl.BorderThicknessProperty, FlyoutResource(serviceProvider, "FlyoutBorderThemeThickness")));
+            flyoutPresenterStyle.Add(new Setter(TemplatedControl.PaddingProperty, FlyoutResource(serviceProvider, "FlyoutContentThemePadding")));
+            flyoutPresenterStyle.Add(new Setter(Layoutable.MinWidthProperty, FlyoutResource(serviceProvider, "FlyoutThemeMinWidth")));
+            flyoutPresenterStyle.Add(new Setter(Layoutable.MaxWidthProperty, FlyoutResource(serviceProvider, "FlyoutThemeMaxWidth")));
+            flyoutPresenterStyle.Add(new Setter(Layoutable.MinHeightProperty, FlyoutResource(serviceProvider, "FlyoutThemeMinHeight")));
+            flyoutPresenterStyle.Add(new Setter(Layoutable.MaxHeightProperty, FlyoutResource(serviceProvider, "FlyoutThemeMaxHeight")));
             // Auto shows a scrollbar only when the content exceeds the Max width or height set
             // above.
             flyoutPresenterStyle.Add(new Setter(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Auto));
             flyoutPresenterStyle.Add(new Setter(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Auto));
-            flyoutPresenterStyle.Add(new Setter(TemplatedControl.CornerRadiusProperty, FlyoutResource(e, "OverlayCornerRadius")));
+            flyoutPresenterStyle.Add(new Setter(TemplatedControl.CornerRadiusProperty, FlyoutResource(serviceProvider, "OverlayCornerRadius")));
             // The factory builds a fresh control tree each time the template is applied, so
             // presenters never share template parts.
             flyoutPresenterStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(FlyoutTemplateClosure.BuildFlyoutPresenterTemplate, e)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(FlyoutTemplateClosure.BuildFlyoutPresenterTemplate, serviceProvider)
             }));
-            p.Add(flyoutPresenterStyle);
+            styles.Add(flyoutPresenterStyle);
 
             // Unlike the plain flyout, this style sets no content alignment, so menu items keep
             // the control's default alignment.
             var menuFlyoutPresenterStyle = new Style(selector => selector.OfType<MenuFlyoutPresenter>());
-            menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.BackgroundProperty, FlyoutResource(e, "BackgroundTertiaryBrush")));
-            menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.BorderBrushProperty, FlyoutResource(e, "PrimaryBorderBrush")));
+            menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.BackgroundProperty, FlyoutResource(serviceProvider, "BackgroundTertiaryBrush")));
+            menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.BorderBrushProperty, FlyoutResource(serviceProvider, "PrimaryBorderBrush")));
             // Border and padding are fixed numbers here, not resources, so theme changes leave the
             // menu's 1-pixel border and 4-pixel padding unchanged.
             menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(1d, 1d, 1d, 1d)));
-            menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.CornerRadiusProperty, FlyoutResource(e, "OverlayCornerRadius")));
+            menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.CornerRadiusProperty, FlyoutResource(serviceProvider, "OverlayCornerRadius")));
             menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(4d, 4d, 4d, 4d)));
-            menuFlyoutPresenterStyle.Add(new Setter(Layoutable.MinWidthProperty, FlyoutResource(e, "FlyoutThemeMinWidth")));
-            menuFlyoutPresenterStyle.Add(new Setter(Layoutable.MaxWidthProperty, FlyoutResource(e, "FlyoutThemeMaxWidth")));
-            menuFlyoutPresenterStyle.Add(new Setter(Layoutable.MinHeightProperty, FlyoutResource(e, "FlyoutThemeMinHeight")));
-            menuFlyoutPresenterStyle.Add(new Setter(Layoutable.MaxHeightProperty, FlyoutResource(e, "FlyoutThemeMaxHeight")));
+            menuFlyoutPresenterStyle.Add(new Setter(Layoutable.MinWidthProperty, FlyoutResource(serviceProvider, "FlyoutThemeMinWidth")));
+            menuFlyoutPresenterStyle.Add(new Setter(Layoutable.MaxWidthProperty, FlyoutResource(serviceProvider, "FlyoutThemeMaxWidth")));
+            menuFlyoutPresenterStyle.Add(new Setter(Layoutable.MinHeightProperty, FlyoutResource(serviceProvider, "FlyoutThemeMinHeight")));
+            menuFlyoutPresenterStyle.Add(new Setter(Layoutable.MaxHeightProperty, FlyoutResource(serviceProvider, "FlyoutThemeMaxHeight")));
             menuFlyoutPresenterStyle.Add(new Setter(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Auto));
             menuFlyoutPresenterStyle.Add(new Setter(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Auto));
             menuFlyoutPresenterStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate
             {
-                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(FlyoutTemplateClosure.BuildMenuFlyoutPresenterTemplate, e)
+                Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Control>(FlyoutTemplateClosure.BuildMenuFlyoutPresenterTemplate, serviceProvider)
             }));
-            p.Add(menuFlyoutPresenterStyle);
+            styles.Add(menuFlyoutPresenterStyle);
         }
 
         /// <summary>
         /// Each call returns a new, separate Styles collection that the caller owns.
         /// </summary>
-        public static global::Avalonia.Styling.Styles CreateFlyoutStyles(global::System.IServiceProvider e)
+        public static global::Avalonia.Styling.Styles CreateFlyoutStyles(global::System.IServiceProvider serviceProvider)
         {
-            var p = new Styles();
-            PopulateFlyoutStyles(e, p);
-            return p;
+            var styles = new Styles();
+            PopulateFlyoutStyles(serviceProvider, styles);
+            return styles;
         }
 
         /// <summary>

@@ -17,9 +17,9 @@ namespace CompiledAvaloniaXaml
         /// IntermediateRoot both point at the Styles being filled, so anything resolved while
         /// building sees that collection as its root.
         /// </summary>
-        private static XamlIlContext.Context<Styles> CreateBasicControlContext(IServiceProvider sp, object resources, string uri, Styles styles)
+        private static XamlIlContext.Context<Styles> CreateBasicControlContext(IServiceProvider serviceProvider, object resources, string uri, Styles styles)
         {
-            var context = new XamlIlContext.Context<Styles>(sp, new object[] { resources }, uri);
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { resources }, uri);
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             return context;
@@ -60,10 +60,10 @@ namespace CompiledAvaloniaXaml
             };
         }
 
-        public static unsafe void PopulateRepeatButtonStyles(IServiceProvider sp, Styles obj)
+        public static unsafe void PopulateRepeatButtonStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/RepeatButton.axaml", obj);
-            context.PushParent(obj);
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/RepeatButton.axaml", styles);
+            context.PushParent(styles);
 
             var style = new Style();
             context.PushParent(style);
@@ -122,10 +122,10 @@ namespace CompiledAvaloniaXaml
             context.PopParent();
             style.Add(pressedBackgroundStyle);
 
-            // These pops undo, in reverse, the pushes made for the style and for obj. The stack
+            // These pops undo, in reverse, the pushes made for the style and for the Styles. The stack
             // must be empty before the name scope completes.
             context.PopParent();
-            obj.Add(style);
+            styles.Add(style);
             context.PopParent();
             context.AvaloniaNameScope.Complete();
         }
@@ -133,17 +133,17 @@ namespace CompiledAvaloniaXaml
         /// <summary>
         /// Each call returns a new Styles, so callers never share one instance.
         /// </summary>
-        public static Styles CreateRepeatButtonStyles(IServiceProvider sp)
+        public static Styles CreateRepeatButtonStyles(IServiceProvider serviceProvider)
         {
-            var obj = new Styles();
-            PopulateRepeatButtonStyles(sp, obj);
-            return obj;
+            var styles = new Styles();
+            PopulateRepeatButtonStyles(serviceProvider, styles);
+            return styles;
         }
 
-        public static unsafe void PopulateToolTipStyles(IServiceProvider sp, Styles obj)
+        public static unsafe void PopulateToolTipStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ToolTip.axaml", obj);
-            context.PushParent(obj);
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ToolTip.axaml", styles);
+            context.PushParent(styles);
 
             var style = new Style();
             context.PushParent(style);
@@ -160,22 +160,22 @@ namespace CompiledAvaloniaXaml
             style.Add(CreateDeferredTemplateSetter(context, &ToolTipTemplateClosure.BuildToolTipTemplate));
             context.PopParent();
 
-            obj.Add(style);
+            styles.Add(style);
             context.PopParent();
             context.AvaloniaNameScope.Complete();
         }
 
-        public static Styles CreateToolTipStyles(IServiceProvider sp)
+        public static Styles CreateToolTipStyles(IServiceProvider serviceProvider)
         {
-            var obj = new Styles();
-            PopulateToolTipStyles(sp, obj);
-            return obj;
+            var styles = new Styles();
+            PopulateToolTipStyles(serviceProvider, styles);
+            return styles;
         }
 
-        public static unsafe void PopulatePathIconStyles(IServiceProvider sp, Styles obj)
+        public static unsafe void PopulatePathIconStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/PathIcon.axaml", obj);
-            context.PushParent(obj);
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/PathIcon.axaml", styles);
+            context.PushParent(styles);
 
             var style = new Style();
             context.PushParent(style);
@@ -184,22 +184,22 @@ namespace CompiledAvaloniaXaml
             style.Add(CreateDeferredTemplateSetter(context, &PathIconTemplateClosure.BuildPathIconTemplate));
             context.PopParent();
 
-            obj.Add(style);
+            styles.Add(style);
             context.PopParent();
             context.AvaloniaNameScope.Complete();
         }
 
-        public static Styles CreatePathIconStyles(IServiceProvider sp)
+        public static Styles CreatePathIconStyles(IServiceProvider serviceProvider)
         {
-            var obj = new Styles();
-            PopulatePathIconStyles(sp, obj);
-            return obj;
+            var styles = new Styles();
+            PopulatePathIconStyles(serviceProvider, styles);
+            return styles;
         }
 
-        public static unsafe void PopulateSeparatorStyles(IServiceProvider sp, Styles obj)
+        public static unsafe void PopulateSeparatorStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Separator.axaml", obj);
-            context.PushParent(obj);
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Separator.axaml", styles);
+            context.PushParent(styles);
 
             var style = new Style();
             context.PushParent(style);
@@ -212,16 +212,16 @@ namespace CompiledAvaloniaXaml
             style.Add(CreateDeferredTemplateSetter(context, &SeparatorTemplateClosure.BuildSeparatorTemplate));
             context.PopParent();
 
-            obj.Add(style);
+            styles.Add(style);
             context.PopParent();
             context.AvaloniaNameScope.Complete();
         }
 
-        public static Styles CreateSeparatorStyles(IServiceProvider sp)
+        public static Styles CreateSeparatorStyles(IServiceProvider serviceProvider)
         {
-            var obj = new Styles();
-            PopulateSeparatorStyles(sp, obj);
-            return obj;
+            var styles = new Styles();
+            PopulateSeparatorStyles(serviceProvider, styles);
+            return styles;
         }
     }
 }

@@ -23,16 +23,16 @@ namespace CompiledAvaloniaXaml
         /// collection override earlier ones on the same property, so the state rules must stay
         /// after the base rules they refine.
         /// </summary>
-        private static unsafe void PopulateScrollBarStyles(IServiceProvider e, Styles p)
+        private static unsafe void PopulateScrollBarStyles(IServiceProvider serviceProvider, Styles styles)
         {
             // The context carries the resource URI and the runtime services that dynamic resource
             // lookups and deferred templates resolve against.
-            var context = new XamlIlContext.Context<Styles>(e, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ScrollBar.axaml");
-            context.RootObject = p;
-            context.IntermediateRoot = p;
+            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ScrollBar.axaml");
+            context.RootObject = styles;
+            context.IntermediateRoot = styles;
             // The root stays on the parent stack for the whole method and is popped only at the
             // end.
-            context.PushParent(p);
+            context.PushParent(styles);
 
             var thumb = new Style(x => x.OfType<Thumb>().Class("scrollbar"));
             // Dynamic resources are resolved against the current parent stack, so each style that
@@ -47,7 +47,7 @@ namespace CompiledAvaloniaXaml
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildThumbTemplate, context)
             }));
             context.PopParent();
-            p.Add(thumb);
+            styles.Add(thumb);
 
             // Overrides the base thumb background only while the pointer is over it. The base rule
             // above must keep coming first.
@@ -55,19 +55,19 @@ namespace CompiledAvaloniaXaml
             context.PushParent(thumbPointerOver);
             thumbPointerOver.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryBackgroundOverBrush").ProvideValue(context)));
             context.PopParent();
-            p.Add(thumbPointerOver);
+            styles.Add(thumbPointerOver);
 
             var thumbPressed = new Style(x => x.OfType<Thumb>().Class("scrollbar").Class(":pressed"));
             // This uses a fixed brush rather than a theme resource, so the pressed colour does not
             // follow theme changes. No push is needed because no dynamic resource is resolved.
             thumbPressed.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(4290822336u)));
-            p.Add(thumbPressed);
+            styles.Add(thumbPressed);
 
             var thumbDisabled = new Style(x => x.OfType<Thumb>().Class("scrollbar").Class(":disabled"));
             context.PushParent(thumbDisabled);
             thumbDisabled.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryDisabledForegroundBrush").ProvideValue(context)));
             context.PopParent();
-            p.Add(thumbDisabled);
+            styles.Add(thumbDisabled);
 
             // Page buttons stretch over the whole track but are fully transparent, so they take
             // clicks without being seen.
@@ -80,7 +80,7 @@ namespace CompiledAvaloniaXaml
             {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildPageButtonTemplate, context)
             }));
-            p.Add(pageButton);
+            styles.Add(pageButton);
 
             // Line buttons start invisible. They are shown only by the rule for a scroll bar under
             // the pointer, near the end of this method.
@@ -91,38 +91,38 @@ namespace CompiledAvaloniaXaml
             {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildLineButtonTemplate, context)
             }));
-            p.Add(lineButton);
+            styles.Add(lineButton);
 
             var linePointerOver = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":pointerover"));
             linePointerOver.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4281545523u)));
-            p.Add(linePointerOver);
+            styles.Add(linePointerOver);
 
             // This reaches into the button's template to colour its ContentPresenter. It only
             // works if the line button template contains one.
             var linePointerOverPresenter = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":pointerover").Template().OfType<ContentPresenter>());
             linePointerOverPresenter.Setters.Add(new Setter(ContentPresenter.BackgroundProperty, new ImmutableSolidColorBrush(4293980400u)));
             linePointerOverPresenter.Setters.Add(new Setter(ContentPresenter.BorderBrushProperty, new ImmutableSolidColorBrush(4290493371u)));
-            p.Add(linePointerOverPresenter);
+            styles.Add(linePointerOverPresenter);
 
             var linePressed = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":pressed"));
             linePressed.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4278190080u)));
-            p.Add(linePressed);
+            styles.Add(linePressed);
 
             // Pressed and pointer-over can both match at once. This rule comes later, so its
             // colours win while the button is held.
             var linePressedPresenter = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":pressed").Template().OfType<ContentPresenter>());
             linePressedPresenter.Setters.Add(new Setter(ContentPresenter.BackgroundProperty, new ImmutableSolidColorBrush(4293454056u)));
             linePressedPresenter.Setters.Add(new Setter(ContentPresenter.BorderBrushProperty, new ImmutableSolidColorBrush(4289374890u)));
-            p.Add(linePressedPresenter);
+            styles.Add(linePressedPresenter);
 
             var lineDisabled = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":disabled"));
             lineDisabled.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4289374890u)));
-            p.Add(lineDisabled);
+            styles.Add(lineDisabled);
 
             var lineDisabledPresenter = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":disabled").Template().OfType<ContentPresenter>());
             lineDisabledPresenter.Setters.Add(new Setter(ContentPresenter.BackgroundProperty, new ImmutableSolidColorBrush(4294638330u)));
             lineDisabledPresenter.Setters.Add(new Setter(ContentPresenter.BorderBrushProperty, new ImmutableSolidColorBrush(4293848814u)));
-            p.Add(lineDisabledPresenter);
+            styles.Add(lineDisabledPresenter);
 
             // These are the base values for every scroll bar. The orientation and pointer-over
             // rules below override them.
@@ -132,7 +132,7 @@ namespace CompiledAvaloniaXaml
             scrollBar.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215u)));
             scrollBar.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4281545523u)));
             scrollBar.Setters.Add(new Setter(TemplatedControl.BorderBrushProperty, new ImmutableSolidColorBrush(16777215u)));
-            p.Add(scrollBar);
+            styles.Add(scrollBar);
 
             // Each orientation swaps in its own template and fixes only its cross-axis size. The
             // length along the axis comes from layout.
@@ -143,7 +143,7 @@ namespace CompiledAvaloniaXaml
             {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildVerticalTemplate, context)
             }));
-            p.Add(vertical);
+            styles.Add(vertical);
 
             // The height here is 12, while the vertical width is 6, so the two bars are not
             // symmetric.
@@ -153,13 +153,13 @@ namespace CompiledAvaloniaXaml
             {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)(delegate*<IServiceProvider, object>)&ScrollBarTemplateClosure.BuildHorizontalTemplate, context)
             }));
-            p.Add(horizontal);
+            styles.Add(horizontal);
 
             var scrollBarPointerOver = new Style(x => x.OfType<ScrollBar>().Class(":pointerover"));
             context.PushParent(scrollBarPointerOver);
             scrollBarPointerOver.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryBackgroundOverBrush").ProvideValue(context)));
             context.PopParent();
-            p.Add(scrollBarPointerOver);
+            styles.Add(scrollBarPointerOver);
 
             // This applies only to a Rectangle named TrackRect inside the scroll bar template.
             // Renaming that element in the template silently disables the rule. Opacity is forced
@@ -170,19 +170,19 @@ namespace CompiledAvaloniaXaml
             trackRect.Setters.Add(new Setter(Shape.StrokeProperty, new DynamicResourceExtension("PrimaryBackgroundOverBrush").ProvideValue(context)));
             trackRect.Setters.Add(new Setter(Visual.OpacityProperty, 1d));
             context.PopParent();
-            p.Add(trackRect);
+            styles.Add(trackRect);
 
             // This matches any Thumb in the template while the bar is under the pointer. It is
             // more specific than the plain thumb rule, so it takes precedence over the thumb's own
             // background.
             var pointerOverThumb = new Style(x => x.OfType<ScrollBar>().Class(":pointerover").Template().OfType<Thumb>());
             pointerOverThumb.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(4291875024u)));
-            p.Add(pointerOverThumb);
+            styles.Add(pointerOverThumb);
 
             // Reveals the line buttons that the lineButton rule hides at opacity 0.
             var pointerOverLine = new Style(x => x.OfType<ScrollBar>().Class(":pointerover").Template().OfType<RepeatButton>().Class("scrollbar-line"));
             pointerOverLine.Setters.Add(new Setter(Visual.OpacityProperty, 1d));
-            p.Add(pointerOverLine);
+            styles.Add(pointerOverLine);
 
             // Pops the root pushed at the start, so the parent stack is left balanced.
             context.PopParent();
@@ -347,11 +347,11 @@ namespace CompiledAvaloniaXaml
         /// <summary>
         /// Returns a new Styles instance on each call, so callers never share one collection.
         /// </summary>
-        internal static Styles CreateScrollBarStyles(IServiceProvider e)
+        internal static Styles CreateScrollBarStyles(IServiceProvider serviceProvider)
         {
-            Styles p = new Styles();
-            PopulateScrollBarStyles(e, p);
-            return p;
+            Styles styles = new Styles();
+            PopulateScrollBarStyles(serviceProvider, styles);
+            return styles;
         }
     }
 }

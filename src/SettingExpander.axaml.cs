@@ -10,10 +10,10 @@ namespace CompiledAvaloniaXaml;
 public partial class ControlStyleLoader
 {
     // SettingExpander: its template is SettingExpanderTemplateClosure.BuildContent (SettingExpander.Template.axaml.cs).
-    public static unsafe void PopulateSettingExpanderStyles(IServiceProvider sp, Styles obj)
+    public static unsafe void PopulateSettingExpanderStyles(IServiceProvider serviceProvider, Styles styles)
     {
-        var context = CreateBasicControlContext(sp, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/QuaraNixControls/Items/SettingExpander.axaml", obj);
-        context.PushParent(obj);
+        var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/QuaraNixControls/Items/SettingExpander.axaml", styles);
+        context.PushParent(styles);
 
         var style = new Style();
         context.PushParent(style);
@@ -34,15 +34,15 @@ public partial class ControlStyleLoader
         style.Add(pointerOverStyle);
         context.PopParent();
 
-        obj.Add(style);
+        styles.Add(style);
         context.PopParent();
         context.AvaloniaNameScope.Complete();
     }
 
-    public static Styles CreateSettingExpanderStyles(IServiceProvider sp)
+    public static Styles CreateSettingExpanderStyles(IServiceProvider serviceProvider)
     {
-        var obj = new Styles();
-        PopulateSettingExpanderStyles(sp, obj);
-        return obj;
+        var styles = new Styles();
+        PopulateSettingExpanderStyles(serviceProvider, styles);
+        return styles;
     }
 }
