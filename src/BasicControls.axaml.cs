@@ -64,7 +64,7 @@ namespace CompiledAvaloniaXaml {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
                     (nint)(delegate*<IServiceProvider, object>)&TreeViewControlTemplate.BuildExpandChevronTemplate, serviceProvider)
             }));
-            treeViewItemStyle.Add((IStyle)chevronStyle);
+            treeViewItemStyle.Add(chevronStyle);
             styles.Add(treeViewItemStyle);
         }
 
@@ -86,15 +86,13 @@ namespace CompiledAvaloniaXaml {
             // it matches a GridSplitter in the :pointerover state rather than any hovered control.
             var pointerOverStyle = new Style { Selector = Selectors.Class(Selectors.Nesting(null), ":pointerover") };
             pointerOverStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("AccentBackgroundBrush")));
-            // The cast selects the IStyle overload, which nests the child style; the other Add
-            // overloads on Style take setters.
-            gridSplitterStyle.Add((IStyle)pointerOverStyle);
+            gridSplitterStyle.Add(pointerOverStyle);
 
             // Added after the hover style so that, with equal selector weight, the pressed colour
             // takes precedence while the splitter is both hovered and pressed.
             var pressedStyle = new Style { Selector = Selectors.Class(Selectors.Nesting(null), ":pressed") };
             pressedStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("AccentBackgroundPressedBrush")));
-            gridSplitterStyle.Add((IStyle)pressedStyle);
+            gridSplitterStyle.Add(pressedStyle);
 
             styles.Add(gridSplitterStyle);
         }

@@ -39,7 +39,7 @@ namespace CompiledAvaloniaXaml
                 context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
                 // A dynamic resource keeps tracking the key, so a theme change that swaps the
                 // brush updates the button without reloading these styles.
-                setter.Value = resource.ProvideValue((IServiceProvider)context);
+                setter.Value = resource.ProvideValue(context);
                 context.ProvideTargetProperty = null;
                 context.PopParent();
                 return setter;
@@ -63,7 +63,7 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(template);
                 // The parent stack at this point (styles, style, setter, template) is captured for
                 // the deferred build, so the pushes must stay in this order.
-                template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)build, (IServiceProvider)context);
+                template.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>((nint)build, context);
                 context.PopParent();
                 setter.Value = template;
                 context.PopParent();

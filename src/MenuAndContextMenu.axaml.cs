@@ -24,7 +24,7 @@ namespace CompiledAvaloniaXaml {
 
             var menuStyle = new Style();
             context.PushParent(menuStyle);
-            menuStyle.Selector = Selectors.OfType((Selector?)null, typeof(Menu));
+            menuStyle.Selector = Selectors.OfType(null, typeof(Menu));
             menuStyle.Add(CreateDynamicResourceSetter(context, TemplatedControl.BackgroundProperty, "BackgroundSecondaryBrush"));
             menuStyle.Add(CreateDynamicResourceSetter(context, TemplatedControl.BorderBrushProperty, "PrimaryBorderBrush"));
             menuStyle.Add(new Setter { Property = TemplatedControl.BorderThicknessProperty, Value = new Thickness(1d, 1d, 1d, 1d) });
@@ -38,7 +38,7 @@ namespace CompiledAvaloniaXaml {
 
             var menuBarItemStyle = new Style();
             context.PushParent(menuBarItemStyle);
-            menuBarItemStyle.Selector = Selectors.OfType(Selectors.Child(Selectors.OfType((Selector?)null, typeof(Menu))), typeof(MenuItem));
+            menuBarItemStyle.Selector = Selectors.OfType(Selectors.Child(Selectors.OfType(null, typeof(Menu))), typeof(MenuItem));
             // 16777215 is 0x00FFFFFF, so the alpha byte is zero and this brush is fully
             // transparent. Only the hover and open states below paint a visible header.
             menuBarItemStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(16777215u) });
@@ -54,7 +54,7 @@ namespace CompiledAvaloniaXaml {
             // The nested selector reads as "this item while hovered, then any descendant Border
             // named PART_Header". It depends on the template from BuildMenuBarItemTemplate containing a Border with
             // that name.
-            headerHoverStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting((Selector?)null), ":pointerover")), typeof(Border)), "PART_Header");
+            headerHoverStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting(null), ":pointerover")), typeof(Border)), "PART_Header");
             headerHoverStyle.Add(CreateDynamicResourceSetter(context, Border.BackgroundProperty, "AccentSubtleBrush"));
             context.PopParent();
             menuBarItemStyle.Add(headerHoverStyle);
@@ -63,21 +63,21 @@ namespace CompiledAvaloniaXaml {
             context.PushParent(headerOpenStyle);
             // ":open" holds while the item's submenu is shown. It uses a separate brush so an open
             // header stays distinct from a merely hovered one.
-            headerOpenStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting((Selector?)null), ":open")), typeof(Border)), "PART_Header");
+            headerOpenStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Descendant(Selectors.Class(Selectors.Nesting(null), ":open")), typeof(Border)), "PART_Header");
             headerOpenStyle.Add(CreateDynamicResourceSetter(context, Border.BackgroundProperty, "AccentSubtlePressedBrush"));
             context.PopParent();
             menuBarItemStyle.Add(headerOpenStyle);
 
             // This style has no push or pop because it holds no resource lookups that read the
             // parent stack. 0.5 halves the opacity of the item and all of its content.
-            var menuBarItemDisabledStyle = new Style { Selector = Selectors.Class(Selectors.Nesting((Selector?)null), ":disabled") };
+            var menuBarItemDisabledStyle = new Style { Selector = Selectors.Class(Selectors.Nesting(null), ":disabled") };
             menuBarItemDisabledStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.5 });
             menuBarItemStyle.Add(menuBarItemDisabledStyle);
             context.PopParent();
 
             var menuItemStyle = new Style();
             context.PushParent(menuItemStyle);
-            menuItemStyle.Selector = Selectors.OfType((Selector?)null, typeof(MenuItem));
+            menuItemStyle.Selector = Selectors.OfType(null, typeof(MenuItem));
             menuItemStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(16777215u) });
             menuItemStyle.Add(CreateDynamicResourceSetter(context, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
             menuItemStyle.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(10d, 6d, 10d, 6d) });
@@ -101,12 +101,12 @@ namespace CompiledAvaloniaXaml {
             // "^:pointerover /template/ Border#PART_Root": only the hovered item's own row, not the
             // rows of its open submenu (its descendants). The template built by BuildMenuItemTemplate must contain
             // a Border with that name, or hovering shows no highlight.
-            rootHoverStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(Selectors.Nesting((Selector?)null), ":pointerover")), typeof(Border)), "PART_Root");
+            rootHoverStyle.Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Class(Selectors.Nesting(null), ":pointerover")), typeof(Border)), "PART_Root");
             rootHoverStyle.Add(CreateDynamicResourceSetter(context, Border.BackgroundProperty, "AccentSubtleBrush"));
             context.PopParent();
             menuItemStyle.Add(rootHoverStyle);
 
-            var menuItemDisabledStyle = new Style { Selector = Selectors.Class(Selectors.Nesting((Selector?)null), ":disabled") };
+            var menuItemDisabledStyle = new Style { Selector = Selectors.Class(Selectors.Nesting(null), ":disabled") };
             menuItemDisabledStyle.Add(new Setter { Property = Visual.OpacityProperty, Value = 0.5 });
             menuItemStyle.Add(menuItemDisabledStyle);
             context.PopParent();
@@ -118,7 +118,7 @@ namespace CompiledAvaloniaXaml {
             context.PushParent(popupBorderStyle);
             // Each step is a direct-child match, so only a Border that is the immediate child of a
             // Popup that is itself the immediate child of a MenuItem is styled.
-            popupBorderStyle.Selector = Selectors.OfType(Selectors.Child(Selectors.OfType(Selectors.Child(Selectors.OfType((Selector?)null, typeof(MenuItem))), typeof(Popup))), typeof(Border));
+            popupBorderStyle.Selector = Selectors.OfType(Selectors.Child(Selectors.OfType(Selectors.Child(Selectors.OfType(null, typeof(MenuItem))), typeof(Popup))), typeof(Border));
             popupBorderStyle.Add(CreateDynamicResourceSetter(context, Border.BackgroundProperty, "BackgroundTertiaryBrush"));
             popupBorderStyle.Add(CreateDynamicResourceSetter(context, Border.BorderBrushProperty, "PrimaryBorderBrush"));
             popupBorderStyle.Add(new Setter { Property = Border.BorderThicknessProperty, Value = new Thickness(1d, 1d, 1d, 1d) });
@@ -156,7 +156,7 @@ namespace CompiledAvaloniaXaml {
 
             var contextMenuStyle = new Style();
             context.PushParent(contextMenuStyle);
-            contextMenuStyle.Selector = Selectors.OfType((Selector?)null, typeof(ContextMenu));
+            contextMenuStyle.Selector = Selectors.OfType(null, typeof(ContextMenu));
             contextMenuStyle.Add(CreateDynamicResourceSetter(context, TemplatedControl.BackgroundProperty, "BackgroundTertiaryBrush"));
             contextMenuStyle.Add(CreateDynamicResourceSetter(context, TemplatedControl.BorderBrushProperty, "PrimaryBorderBrush"));
             contextMenuStyle.Add(new Setter { Property = TemplatedControl.BorderThicknessProperty, Value = new Thickness(1d, 1d, 1d, 1d) });

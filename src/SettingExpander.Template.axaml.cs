@@ -4,7 +4,6 @@ using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
 using Avalonia.Data;
-using Avalonia.Data.Core;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.MarkupExtensions.CompiledBindings;
@@ -38,13 +37,13 @@ public partial class ControlStyleLoader
                 // this helper is only used after that registration, so the lookup can resolve.
                 var binding = new CompiledBindingExtension(new CompiledBindingPathBuilder()
                     .ElementName(context.AvaloniaNameScope, "HeardBtn")
-                    .Property((IPropertyInfo)sourceProperty, PropertyInfoAccessorFactory.CreateAvaloniaPropertyAccessor)
+                    .Property(sourceProperty, PropertyInfoAccessorFactory.CreateAvaloniaPropertyAccessor)
                     .Build());
                 // ProvideTargetProperty must be set before ProvideValue so the compiled binding
                 // knows which property it targets, and cleared afterwards so a later extension on
                 // this shared context does not see a stale target.
                 context.ProvideTargetProperty = targetProperty;
-                var value = binding.ProvideValue((IServiceProvider)context);
+                var value = binding.ProvideValue(context);
                 context.ProvideTargetProperty = null;
                 target.Bind(targetProperty, value);
             }
@@ -53,9 +52,9 @@ public partial class ControlStyleLoader
             {
                 // A dynamic resource follows theme changes. The same set-then-clear rule for
                 // ProvideTargetProperty applies as in the binding helper.
-                var resource = new DynamicResourceExtension((object)resourceKey);
+                var resource = new DynamicResourceExtension(resourceKey);
                 context.ProvideTargetProperty = targetProperty;
-                var value = resource.ProvideValue((IServiceProvider)context);
+                var value = resource.ProvideValue(context);
                 context.ProvideTargetProperty = null;
                 target.Bind(targetProperty, value);
             }
