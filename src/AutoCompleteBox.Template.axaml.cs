@@ -46,7 +46,7 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(textBox);
                 textBox.Name = "PART_TextBox";
                 context.AvaloniaNameScope.Register("PART_TextBox", textBox);
-                textBox.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                textBox.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
                 // Sized by its text, not by the TextBox style's height, so that the box stays 32 high.
@@ -102,7 +102,7 @@ namespace CompiledAvaloniaXaml
                 list.Name = "PART_SelectingItemsControl";
                 context.AvaloniaNameScope.Register("PART_SelectingItemsControl", list);
                 list.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
-                list.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                list.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 list.SetValue(ScrollViewer.IsScrollChainingEnabledProperty, false, BindingPriority.Template);
                 BindTemplate(list, ItemsControl.ItemTemplateProperty, AutoCompleteBox.ItemTemplateProperty);
                 ((ISupportInitialize)list).EndInit();

@@ -7,6 +7,7 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
+using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
 
@@ -48,10 +49,10 @@ namespace CompiledAvaloniaXaml {
 
         public static unsafe void PopulateTreeViewItemStyles(IServiceProvider serviceProvider, Styles styles) {
             var treeViewItemStyle = new Style { Selector = Selectors.OfType(null, typeof(TreeViewItem)) };
-            // 0x00FFFFFF is ARGB with zero alpha: a fully transparent brush, so the item shows
-            // whatever is behind it. Setting a transparent brush rather than leaving it null keeps
-            // the item's background area hit-testable.
-            treeViewItemStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)));
+            // A fully transparent brush, so the item shows whatever is behind it. Setting a
+            // transparent brush rather than leaving it null keeps the item's background area
+            // hit-testable.
+            treeViewItemStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)));
             treeViewItemStyle.Add(new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundBrush")));
             treeViewItemStyle.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(4d, 4d, 4d, 4d)));
             // Keeps rows at least 30 device-independent pixels tall, even when the content is

@@ -136,7 +136,7 @@ namespace CompiledAvaloniaXaml
                 var grid = new Grid();
                 context.IntermediateRoot = grid;
                 Begin(context, grid);
-                Value(grid, Panel.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu));
+                Value(grid, Panel.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent));
 
                 var background = Begin(context, new Border());
                 grid.Children.Add(background);

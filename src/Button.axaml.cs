@@ -8,6 +8,7 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
+using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
 
@@ -240,7 +241,7 @@ namespace CompiledAvaloniaXaml
             noBorderStyle.Add(ResourceSetter(TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
             noBorderStyle.Add(ValueSetter(ContentControl.HorizontalContentAlignmentProperty, HorizontalAlignment.Center));
             noBorderStyle.Add(ValueSetter(ContentControl.VerticalContentAlignmentProperty, VerticalAlignment.Center));
-            noBorderStyle.Add(ValueSetter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215U)));
+            noBorderStyle.Add(ValueSetter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)));
             noBorderStyle.Add(TemplateSetter(&ButtonTemplateClosure.BuildNoBorderTemplate));
             // Borderless variants target "PATH_Background" in upper case, unlike "Path_Background"
             // in the other variants. Name matching is exact, so these selectors depend on the part

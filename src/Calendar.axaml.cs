@@ -9,6 +9,7 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
+using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
 
@@ -47,7 +48,7 @@ namespace CompiledAvaloniaXaml
             dayButtonStyle.Selector = Selectors.OfType(null, typeof(CalendarDayButton));
             // The day cell background is a fixed brush rather than a theme resource, so unlike the
             // other setters it does not follow a theme switch.
-            dayButtonStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215u)));
+            dayButtonStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)));
             dayButtonStyle.Add(new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundBrush").ProvideValue(serviceProvider)));
             // The 32 by 32 minimum plus the 1-pixel margin on each side gives each day cell at
             // least 34 pixels of space in the grid.

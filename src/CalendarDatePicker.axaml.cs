@@ -31,15 +31,15 @@ namespace CompiledAvaloniaXaml
 
             styles.Add(CalendarDatePickerStyle(
                 Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(TextBox)), "PART_TextBox"),
-                new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)),
-                new Setter(TemplatedControl.BorderBrushProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)),
+                new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)),
+                new Setter(TemplatedControl.BorderBrushProperty, new ImmutableSolidColorBrush(Colors.Transparent)),
                 new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(0.0, 0.0, 0.0, 0.0)),
                 new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6.0, 0.0, 0.0, 6.0)),
                 new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("PrimaryForegroundBrush"))));
 
             styles.Add(CalendarDatePickerStyle(
                 Selectors.Name(Selectors.OfType(Selectors.Template(CalendarDatePickerSelector()), typeof(Button)), "PART_Button"),
-                new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)),
+                new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)),
                 new Setter(TemplatedControl.BorderThicknessProperty, new Thickness(0.0, 0.0, 0.0, 0.0)),
                 new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(0.0, 6.0, 6.0, 0.0)),
                 new Setter(TemplatedControl.PaddingProperty, new Thickness(8.0, 0.0, 8.0, 0.0)),

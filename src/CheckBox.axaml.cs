@@ -189,7 +189,7 @@ namespace CompiledAvaloniaXaml
                 ButtonParts.Begin(context, root);
                 root.ColumnDefinitions = new ColumnDefinitions("Auto,*");
                 // Transparent, not null: the whole row takes the pointer.
-                ButtonParts.Value(root, Panel.BackgroundProperty, (global::Avalonia.Media.IBrush)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00FFFFFFu));
+                ButtonParts.Value(root, Panel.BackgroundProperty, new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Transparent));
 
                 var box = ButtonParts.Begin(context, new Grid());
                 root.Children.Add(box);
@@ -220,7 +220,7 @@ namespace CompiledAvaloniaXaml
                 // U+2713, a check mark that system fonts also draw where no icon font is installed.
                 ButtonParts.Value(check, global::MivoTix.Avalonia.Styling.Controls.QuaraNixControls.FontIcon.GlyphProperty, "\u2713");
                 ButtonParts.Value(check, TemplatedControl.FontSizeProperty, 12d);
-                ButtonParts.Value(check, TemplatedControl.ForegroundProperty, (global::Avalonia.Media.IBrush)new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00FFFFFFu));
+                ButtonParts.Value(check, TemplatedControl.ForegroundProperty, new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Transparent));
                 ButtonParts.Value(check, Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center);
                 ButtonParts.Value(check, Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center);
                 ButtonParts.Value(check, InputElement.IsHitTestVisibleProperty, false);

@@ -241,9 +241,9 @@ namespace CompiledAvaloniaXaml
                 editableTextBox.Bind(Layoutable.HorizontalAlignmentProperty, new TemplateBinding(ComboBox.HorizontalContentAlignmentProperty).ProvideValue());
                 editableTextBox.Bind(Layoutable.VerticalAlignmentProperty, new TemplateBinding(ComboBox.VerticalContentAlignmentProperty).ProvideValue());
                 editableTextBox.Bind(TemplatedControl.ForegroundProperty, new TemplateBinding(TemplatedControl.ForegroundProperty).ProvideValue());
-                // A zero alpha byte makes the brush fully transparent, so the outer frame shows
-                // through. The text box shows only while the ComboBox is editable.
-                editableTextBox.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                // A transparent brush, so the outer frame shows through. The text box shows only
+                // while the ComboBox is editable.
+                editableTextBox.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 editableTextBox.Bind(Visual.IsVisibleProperty, new TemplateBinding(ComboBox.IsEditableProperty).ProvideValue());
                 editableTextBox.Bind(TextBox.TextProperty, new TemplateBinding(ComboBox.TextProperty) { Mode = BindingMode.TwoWay }.ProvideValue());
                 editableTextBox.Bind(TextBox.WatermarkProperty, new TemplateBinding(ComboBox.PlaceholderTextProperty).ProvideValue());
@@ -269,7 +269,7 @@ namespace CompiledAvaloniaXaml
                 dropDownOverlay.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
                 // Transparent but non-null, so the border can still receive pointer input while
                 // visible. It starts hidden.
-                dropDownOverlay.SetValue(Border.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                dropDownOverlay.SetValue(Border.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 // The 1 px top, right and bottom inset keeps the frame's edge visible around the
                 // 30 px wide overlay.
                 dropDownOverlay.SetValue(Layoutable.MarginProperty, new Thickness(0, 1, 1, 1), BindingPriority.Template);

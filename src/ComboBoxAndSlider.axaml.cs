@@ -346,7 +346,7 @@ namespace CompiledAvaloniaXaml
             style_8_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty;
             // This brush value is fixed at load time, not resolved through a resource, so theme
             // changes do not affect it.
-            style_8_setter_0.Value = new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(16777215);
+            style_8_setter_0.Value = new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Transparent);
             ((global::Avalonia.Styling.StyleBase)style_8).Add(style_8_setter_0);
             var style_8_setter_1 = new global::Avalonia.Styling.Setter();
             context.PushParent(style_8_setter_1);
@@ -366,7 +366,7 @@ namespace CompiledAvaloniaXaml
             style_9.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider))), typeof(global::Avalonia.Controls.RepeatButton)), "PART_IncreaseButton");
             var style_9_setter_0 = new global::Avalonia.Styling.Setter();
             style_9_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty;
-            style_9_setter_0.Value = new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(16777215);
+            style_9_setter_0.Value = new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Transparent);
             ((global::Avalonia.Styling.StyleBase)style_9).Add(style_9_setter_0);
             var style_9_setter_1 = new global::Avalonia.Styling.Setter();
             context.PushParent(style_9_setter_1);

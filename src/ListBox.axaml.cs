@@ -444,10 +444,10 @@ namespace CompiledAvaloniaXaml {
             });
             ((global::Avalonia.Styling.StyleBase)segmentedItemStyle).Add(new global::Avalonia.Styling.Setter()
             {
-                // The alpha byte is zero, so nothing is drawn. The brush is still non-null, which
+                // Transparent, so nothing is drawn. The brush is still non-null, which
                 // gives the 80 ms background transition a start value to animate from.
                 Property = (global::Avalonia.AvaloniaProperty)global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty,
-                Value = new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00FFFFFFu)
+                Value = new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Transparent)
             });
             ((global::Avalonia.Styling.StyleBase)segmentedItemStyle).Add(new global::Avalonia.Styling.Setter()
             {

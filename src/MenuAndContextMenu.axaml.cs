@@ -5,6 +5,7 @@ using Avalonia.Controls.Primitives;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
+using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
 
@@ -39,9 +40,8 @@ namespace CompiledAvaloniaXaml {
             var menuBarItemStyle = new Style();
             context.PushParent(menuBarItemStyle);
             menuBarItemStyle.Selector = Selectors.OfType(Selectors.Child(Selectors.OfType(null, typeof(Menu))), typeof(MenuItem));
-            // 16777215 is 0x00FFFFFF, so the alpha byte is zero and this brush is fully
-            // transparent. Only the hover and open states below paint a visible header.
-            menuBarItemStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(16777215u) });
+            // A transparent brush: only the hover and open states below paint a visible header.
+            menuBarItemStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(Colors.Transparent) });
             menuBarItemStyle.Add(CreateDynamicResourceSetter(context, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
             // Left and right are 10 and top and bottom are 6, so the item is 20 wider and 12
             // taller than its content.
@@ -78,7 +78,7 @@ namespace CompiledAvaloniaXaml {
             var menuItemStyle = new Style();
             context.PushParent(menuItemStyle);
             menuItemStyle.Selector = Selectors.OfType(null, typeof(MenuItem));
-            menuItemStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(16777215u) });
+            menuItemStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(Colors.Transparent) });
             menuItemStyle.Add(CreateDynamicResourceSetter(context, TemplatedControl.ForegroundProperty, "PrimaryForegroundBrush"));
             menuItemStyle.Add(new Setter { Property = TemplatedControl.PaddingProperty, Value = new Thickness(10d, 6d, 10d, 6d) });
             menuItemStyle.Add(new Setter { Property = TemplatedControl.CornerRadiusProperty, Value = new CornerRadius(4d, 4d, 4d, 4d) });

@@ -44,7 +44,7 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(spinner);
                 spinner.Name = "PART_Spinner";
                 context.AvaloniaNameScope.Register("PART_Spinner", spinner);
-                spinner.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                spinner.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 spinner.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 spinner.SetValue(TemplatedControl.PaddingProperty, new Thickness(0), BindingPriority.Template);
                 spinner.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
@@ -62,7 +62,7 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(textBox);
                 textBox.Name = "PART_TextBox";
                 context.AvaloniaNameScope.Register("PART_TextBox", textBox);
-                textBox.SetValue(TemplatedControl.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu), BindingPriority.Template);
+                textBox.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
                 // Sized by its text, not by the TextBox style's height, so that the box stays 32 high.

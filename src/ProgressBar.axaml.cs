@@ -26,9 +26,7 @@ namespace CompiledAvaloniaXaml
             var progressBarStyle = new Style(x => x.OfType<ProgressBar>());
             progressBarStyle.Add(new Setter(TemplatedControl.CornerRadiusProperty, new CornerRadius(6)));
             progressBarStyle.Add(new Setter(TemplatedControl.ForegroundProperty, new DynamicResourceExtension("AccentBackgroundBrush")));
-            // The alpha byte is zero, so the background is fully transparent whatever the RGB
-            // value is.
-            progressBarStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(0x00FFFFFFu)));
+            progressBarStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)));
             progressBarStyle.Add(new Setter(TemplatedControl.BorderThicknessProperty, new DynamicResourceExtension("ProgressBarBorderThemeThickness")));
             progressBarStyle.Add(new Setter(TemplatedControl.BorderBrushProperty, new DynamicResourceExtension("SystemControlHighlightTransparentBrush")));
             progressBarStyle.Add(new Setter(Layoutable.MinHeightProperty, new DynamicResourceExtension("ProgressBarThemeMinHeight")));

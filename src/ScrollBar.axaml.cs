@@ -60,7 +60,7 @@ namespace CompiledAvaloniaXaml
             var thumbPressed = new Style(x => x.OfType<Thumb>().Class("scrollbar").Class(":pressed"));
             // This uses a fixed brush rather than a theme resource, so the pressed colour does not
             // follow theme changes. No push is needed because no dynamic resource is resolved.
-            thumbPressed.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(4290822336u)));
+            thumbPressed.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Silver)));
             styles.Add(thumbPressed);
 
             var thumbDisabled = new Style(x => x.OfType<Thumb>().Class("scrollbar").Class(":disabled"));
@@ -72,7 +72,7 @@ namespace CompiledAvaloniaXaml
             // Page buttons stretch over the whole track but are fully transparent, so they take
             // clicks without being seen.
             var pageButton = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-page"));
-            pageButton.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215u)));
+            pageButton.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)));
             pageButton.Setters.Add(new Setter(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch));
             pageButton.Setters.Add(new Setter(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch));
             pageButton.Setters.Add(new Setter(Visual.OpacityProperty, 0d));
@@ -105,7 +105,7 @@ namespace CompiledAvaloniaXaml
             styles.Add(linePointerOverPresenter);
 
             var linePressed = new Style(x => x.OfType<RepeatButton>().Class("scrollbar-line").Class(":pressed"));
-            linePressed.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4278190080u)));
+            linePressed.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(Colors.Black)));
             styles.Add(linePressed);
 
             // Pressed and pointer-over can both match at once. This rule comes later, so its
@@ -129,9 +129,9 @@ namespace CompiledAvaloniaXaml
             var scrollBar = new Style(x => x.OfType<ScrollBar>());
             scrollBar.Setters.Add(new Setter(Layoutable.MinWidthProperty, 12d));
             scrollBar.Setters.Add(new Setter(Layoutable.MinHeightProperty, 12d));
-            scrollBar.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(16777215u)));
+            scrollBar.Setters.Add(new Setter(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent)));
             scrollBar.Setters.Add(new Setter(TemplatedControl.ForegroundProperty, new ImmutableSolidColorBrush(4281545523u)));
-            scrollBar.Setters.Add(new Setter(TemplatedControl.BorderBrushProperty, new ImmutableSolidColorBrush(16777215u)));
+            scrollBar.Setters.Add(new Setter(TemplatedControl.BorderBrushProperty, new ImmutableSolidColorBrush(Colors.Transparent)));
             styles.Add(scrollBar);
 
             // Each orientation swaps in its own template and fixes only its cross-axis size. The
@@ -226,7 +226,7 @@ namespace CompiledAvaloniaXaml
                 ButtonParts.Begin(context, presenter);
                 ButtonParts.Name(context, presenter, "PART_ContentPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
-                ButtonParts.Value(presenter, ContentPresenter.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu));
+                ButtonParts.Value(presenter, ContentPresenter.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent));
                 ButtonParts.Value(presenter, ContentPresenter.CornerRadiusProperty, new CornerRadius(3));
                 ButtonParts.Value(presenter, ContentPresenter.HorizontalContentAlignmentProperty, HorizontalAlignment.Center);
                 ButtonParts.Value(presenter, ContentPresenter.VerticalContentAlignmentProperty, VerticalAlignment.Center);

@@ -199,7 +199,7 @@ public partial class ControlStyleLoader
             descriptionStyle.Add(new Setter
             {
                 Property = TextBlock.ForegroundProperty,
-                Value = new ImmutableSolidColorBrush(Color.FromArgb(255, 128, 128, 128))
+                Value = new ImmutableSolidColorBrush(Colors.Gray)
             });
             descriptionPresenter.Styles.Add(descriptionStyle);
 

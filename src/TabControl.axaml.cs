@@ -49,9 +49,9 @@ namespace CompiledAvaloniaXaml
             tabControlStyle.Selector = Avalonia.Styling.Selectors.OfType(null, typeof(Avalonia.Controls.TabControl));
             tabControlStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Layout.Layoutable.MarginProperty, Value = new Avalonia.Thickness(0.0, 0.0, 0.0, 0.0)});
             tabControlStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.PaddingProperty, Value = new Avalonia.Thickness(0.0, 0.0, 0.0, 0.0)});
-            // Alpha byte 0x00 makes the brush fully transparent. It still sets a non-null
-            // background, unlike leaving the property unset.
-            tabControlStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00ffffffu)});
+            // A transparent brush still sets a non-null background, unlike leaving the property
+            // unset.
+            tabControlStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(Avalonia.Media.Colors.Transparent)});
             tabControlStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty, Value = new Avalonia.Markup.Xaml.Templates.ControlTemplate() {
                     Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Avalonia.Controls.Control>(TabControlTemplateClosure.BuildTabControlTemplate, __context)}});
 
@@ -82,7 +82,7 @@ namespace CompiledAvaloniaXaml
             // Unselected tabs use ExtraLight and selected ones SemiBold, so selection shows in the
             // text weight as well as in the accent bar.
             tabItemStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.FontWeightProperty, Value = Avalonia.Media.FontWeight.ExtraLight});
-            tabItemStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00ffffffu)});
+            tabItemStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(Avalonia.Media.Colors.Transparent)});
 
             var foregroundSetter = new Avalonia.Styling.Setter();
             // The setter is pushed as parent so the dynamic resource below resolves against it and
@@ -140,7 +140,7 @@ namespace CompiledAvaloniaXaml
             // ":selected" is a pseudo-class. The nested selector means "a TabItem that is
             // selected".
             selectedStyle.Selector = Avalonia.Styling.Selectors.Class(Avalonia.Styling.Selectors.Nesting(null), ":selected");
-            selectedStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00ffffffu)});
+            selectedStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(Avalonia.Media.Colors.Transparent)});
             var selectedForegroundSetter = new Avalonia.Styling.Setter();
             __context.PushParent(selectedForegroundSetter);
             selectedForegroundSetter.Property = Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty;
@@ -173,7 +173,7 @@ namespace CompiledAvaloniaXaml
             pointerOverForegroundSetter.Value = pointerOverForegroundBinding;
             __context.PopParent();
             pointerOverStyle.Add(pointerOverForegroundSetter);
-            pointerOverStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(0x00ffffffu)});
+            pointerOverStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(Avalonia.Media.Colors.Transparent)});
             var pointerOverPipeStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Shapes.Rectangle)), "PART_SelectedPipe")};
             // Hover sets the accent bar to 4 pixels, so moving the pointer onto a tab also
             // animates the bar.

@@ -7,6 +7,7 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Templates;
 using Avalonia.Markup.Xaml.XamlIl.Runtime;
+using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
 
@@ -124,10 +125,10 @@ namespace CompiledAvaloniaXaml
             // style. For equal specificity, the later style wins, so its template and brushes
             // replace the base ones.
             var expanderStyle = new Style { Selector = Selectors.Class(Selectors.OfType(null, typeof(ToggleButton)), "Expander") };
-            // The colour uses the ARGB layout. The alpha byte is 00, so the brush is fully
-            // transparent, while a value is still set in place of the dynamic resource brushes.
-            expanderStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(0x00FFFFFFu) });
-            expanderStyle.Add(new Setter { Property = TemplatedControl.BorderBrushProperty, Value = new ImmutableSolidColorBrush(0x00FFFFFFu) });
+            // Transparent brushes, while a value is still set in place of the dynamic resource
+            // brushes.
+            expanderStyle.Add(new Setter { Property = TemplatedControl.BackgroundProperty, Value = new ImmutableSolidColorBrush(Colors.Transparent) });
+            expanderStyle.Add(new Setter { Property = TemplatedControl.BorderBrushProperty, Value = new ImmutableSolidColorBrush(Colors.Transparent) });
             expanderStyle.Add(new Setter
             {
                 Property = TemplatedControl.TemplateProperty,

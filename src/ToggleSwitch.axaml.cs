@@ -212,7 +212,7 @@ public partial class ControlStyleLoader
             ButtonParts.Value(moving, Layoutable.WidthProperty, 20d);
             ButtonParts.Value(moving, Layoutable.HeightProperty, 20d);
             // Transparent, not null: the knob takes the pointer for dragging.
-            ButtonParts.Value(moving, Panel.BackgroundProperty, (IBrush)new ImmutableSolidColorBrush(0x00FFFFFFu));
+            ButtonParts.Value(moving, Panel.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent));
 
             var knob = ButtonParts.Begin(context, new Border());
             moving.Children.Add(knob);
