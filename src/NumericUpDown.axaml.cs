@@ -10,7 +10,7 @@ namespace CompiledAvaloniaXaml
         /// Fills the given collection with one style for NumericUpDown: themed brushes, a 1-pixel
         /// border with 6-pixel rounded corners, a 32 minimum height, horizontal padding, clipping,
         /// the control template, and nested states for disabled and focused. The styles argument
-        /// must not be null, because target.Add at the end dereferences it.
+        /// must not be null, because styles.Add at the end dereferences it.
         /// </summary>
         public static unsafe void PopulateNumericUpDownStyles(global::System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles? styles)
         {
@@ -22,11 +22,9 @@ namespace CompiledAvaloniaXaml
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             global::Avalonia.Styling.Style style;
-            var target = styles;
-            context.PushParent(target);
+            context.PushParent(styles);
             {
-                var newStyle = new global::Avalonia.Styling.Style();
-                style = newStyle;
+                style = new global::Avalonia.Styling.Style();
                 context.PushParent(style);
                 // OfType matches NumericUpDown exactly, so controls derived from it do not get
                 // this style.
@@ -35,8 +33,7 @@ namespace CompiledAvaloniaXaml
                 // before the style.Add that follows, or a setter would be added twice.
                 global::Avalonia.Styling.Setter setter;
                 {
-                    var foregroundSetter = new global::Avalonia.Styling.Setter();
-                    setter = foregroundSetter;
+                    setter = new global::Avalonia.Styling.Setter();
                     context.PushParent(setter);
                     setter.Property = global::Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty;
                     var resource = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryForegroundBrush");
@@ -51,8 +48,7 @@ namespace CompiledAvaloniaXaml
                 }
                 style.Add(setter);
                 {
-                    var backgroundSetter = new global::Avalonia.Styling.Setter();
-                    setter = backgroundSetter;
+                    setter = new global::Avalonia.Styling.Setter();
                     context.PushParent(setter);
                     setter.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty;
                     var resource = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryBackgroundBrush");
@@ -64,8 +60,7 @@ namespace CompiledAvaloniaXaml
                 }
                 style.Add(setter);
                 {
-                    var borderBrushSetter = new global::Avalonia.Styling.Setter();
-                    setter = borderBrushSetter;
+                    setter = new global::Avalonia.Styling.Setter();
                     context.PushParent(setter);
                     setter.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BorderBrushProperty;
                     var resource = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryBorderBrush");
@@ -105,8 +100,7 @@ namespace CompiledAvaloniaXaml
                     Value = true
                 });
                 {
-                    var templateSetter = new global::Avalonia.Styling.Setter();
-                    setter = templateSetter;
+                    setter = new global::Avalonia.Styling.Setter();
                     context.PushParent(setter);
                     setter.Property = global::Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty;
                     var template = new global::Avalonia.Markup.Xaml.Templates.ControlTemplate();
@@ -134,8 +128,7 @@ namespace CompiledAvaloniaXaml
                 });
                 global::Avalonia.Styling.Style focusStyle;
                 {
-                    var newFocusStyle = new global::Avalonia.Styling.Style();
-                    focusStyle = newFocusStyle;
+                    focusStyle = new global::Avalonia.Styling.Style();
                     context.PushParent(focusStyle);
                     // Targets the Border named PART_RootBorder inside the control's template, and
                     // only while the control or any element within it has focus (:focus-within).
@@ -143,8 +136,7 @@ namespace CompiledAvaloniaXaml
                     // Renaming that part in the template stops this match.
                     focusStyle.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.Nesting(null), ":focus-within")), typeof(global::Avalonia.Controls.Border)), "PART_RootBorder");
                     {
-                        var borderSetter = new global::Avalonia.Styling.Setter();
-                        setter = borderSetter;
+                        setter = new global::Avalonia.Styling.Setter();
                         context.PushParent(setter);
                         setter.Property = global::Avalonia.Controls.Border.BorderBrushProperty;
                         // Resolved dynamically like the base brushes, so the focus accent follows
@@ -164,7 +156,7 @@ namespace CompiledAvaloniaXaml
             }
             // The style is added to the collection only after all its setters and nested styles
             // are complete.
-            target.Add(style);
+            styles.Add(style);
             context.PopParent();
             if ((object?)styles is global::Avalonia.StyledElement styledElement)
                 global::Avalonia.Controls.NameScope.SetNameScope(styledElement, context.AvaloniaNameScope);
@@ -191,18 +183,15 @@ namespace CompiledAvaloniaXaml
             context.RootObject = styles;
             context.IntermediateRoot = styles;
             global::Avalonia.Styling.Style style;
-            var target = styles;
-            context.PushParent(target);
+            context.PushParent(styles);
             {
-                var newStyle = new global::Avalonia.Styling.Style();
-                style = newStyle;
+                style = new global::Avalonia.Styling.Style();
                 context.PushParent(style);
                 // Exact-type match: controls derived from AutoCompleteBox are not styled.
                 style.Selector = global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.AutoCompleteBox));
                 global::Avalonia.Styling.Setter setter;
                 {
-                    var foregroundSetter = new global::Avalonia.Styling.Setter();
-                    setter = foregroundSetter;
+                    setter = new global::Avalonia.Styling.Setter();
                     context.PushParent(setter);
                     setter.Property = global::Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty;
                     var resource = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryForegroundBrush");
@@ -214,8 +203,7 @@ namespace CompiledAvaloniaXaml
                 }
                 style.Add(setter);
                 {
-                    var backgroundSetter = new global::Avalonia.Styling.Setter();
-                    setter = backgroundSetter;
+                    setter = new global::Avalonia.Styling.Setter();
                     context.PushParent(setter);
                     setter.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty;
                     var resource = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryBackgroundBrush");
@@ -227,8 +215,7 @@ namespace CompiledAvaloniaXaml
                 }
                 style.Add(setter);
                 {
-                    var borderBrushSetter = new global::Avalonia.Styling.Setter();
-                    setter = borderBrushSetter;
+                    setter = new global::Avalonia.Styling.Setter();
                     context.PushParent(setter);
                     setter.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BorderBrushProperty;
                     var resource = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryBorderBrush");
@@ -271,14 +258,12 @@ namespace CompiledAvaloniaXaml
                 });
                 global::Avalonia.Styling.Style disabledStyle;
                 {
-                    var newDisabledStyle = new global::Avalonia.Styling.Style();
-                    disabledStyle = newDisabledStyle;
+                    disabledStyle = new global::Avalonia.Styling.Style();
                     context.PushParent(disabledStyle);
                     // Same nested disabled state as the NumericUpDown style: the whole control
                     // drops to opacity 0.55.
                     disabledStyle.Selector = global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.Nesting(null), ":disabled");
-                    var opacitySetter = new global::Avalonia.Styling.Setter();
-                    setter = opacitySetter;
+                    setter = new global::Avalonia.Styling.Setter();
                     context.PushParent(setter);
                     setter.Property = global::Avalonia.Visual.OpacityProperty;
                     setter.Value = 0.55;
@@ -289,16 +274,14 @@ namespace CompiledAvaloniaXaml
                 style.Add(disabledStyle);
                 global::Avalonia.Styling.Style focusStyle;
                 {
-                    var newFocusStyle = new global::Avalonia.Styling.Style();
-                    focusStyle = newFocusStyle;
+                    focusStyle = new global::Avalonia.Styling.Style();
                     context.PushParent(focusStyle);
                     // As in the NumericUpDown style, the template's PART_RootBorder takes the accent
                     // while focus is anywhere within the box (:focus-within): focus sits on its
                     // inner text box, never on the AutoCompleteBox itself.
                     focusStyle.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.Nesting(null), ":focus-within")), typeof(global::Avalonia.Controls.Border)), "PART_RootBorder");
                     {
-                        var borderSetter = new global::Avalonia.Styling.Setter();
-                        setter = borderSetter;
+                        setter = new global::Avalonia.Styling.Setter();
                         context.PushParent(setter);
                         setter.Property = global::Avalonia.Controls.Border.BorderBrushProperty;
                         var resource = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("AccentBorderBrush");
@@ -314,7 +297,7 @@ namespace CompiledAvaloniaXaml
                 style.Add(focusStyle);
                 context.PopParent();
             }
-            target.Add(style);
+            styles.Add(style);
             context.PopParent();
             if ((object?)styles is global::Avalonia.StyledElement styledElement)
                 global::Avalonia.Controls.NameScope.SetNameScope(styledElement, context.AvaloniaNameScope);
