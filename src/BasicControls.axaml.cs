@@ -32,7 +32,7 @@ namespace CompiledAvaloniaXaml {
             // templated TreeView gets a fresh visual tree instead of sharing one instance.
             treeViewStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
-                    (nint)(delegate*<IServiceProvider, object>)&TreeViewControlTemplate.BuildTreeViewTemplate, serviceProvider)
+                    (nint)(delegate*<IServiceProvider, object>)&TreeViewTemplateClosure.BuildTreeViewTemplate, serviceProvider)
             }));
             styles.Add(treeViewStyle);
         }
@@ -63,7 +63,7 @@ namespace CompiledAvaloniaXaml {
             var chevronStyle = new Style { Selector = Selectors.Name(Selectors.OfType(Selectors.Template(Selectors.Nesting(null)), typeof(ToggleButton)), "PART_ExpandCollapseChevron") };
             chevronStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
-                    (nint)(delegate*<IServiceProvider, object>)&TreeViewControlTemplate.BuildExpandChevronTemplate, serviceProvider)
+                    (nint)(delegate*<IServiceProvider, object>)&TreeViewTemplateClosure.BuildExpandChevronTemplate, serviceProvider)
             }));
             treeViewItemStyle.Add(chevronStyle);
             styles.Add(treeViewItemStyle);
@@ -80,7 +80,7 @@ namespace CompiledAvaloniaXaml {
             gridSplitterStyle.Add(new Setter(TemplatedControl.BackgroundProperty, new DynamicResourceExtension("PrimaryBorderBrush")));
             gridSplitterStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
-                    (nint)(delegate*<IServiceProvider, object>)&GridSplitterControlTemplate.BuildGridSplitterTemplate, serviceProvider)
+                    (nint)(delegate*<IServiceProvider, object>)&GridSplitterTemplateClosure.BuildGridSplitterTemplate, serviceProvider)
             }));
 
             // Nesting(null) makes this selector relative to the enclosing GridSplitter style, so
@@ -138,7 +138,7 @@ namespace CompiledAvaloniaXaml {
             }));
             carouselStyle.Add(new Setter(TemplatedControl.TemplateProperty, new ControlTemplate {
                 Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV3<Control>(
-                    (nint)(delegate*<IServiceProvider, object>)&CarouselControlTemplate.BuildCarouselTemplate, serviceProvider)
+                    (nint)(delegate*<IServiceProvider, object>)&CarouselTemplateClosure.BuildCarouselTemplate, serviceProvider)
             }));
             styles.Add(carouselStyle);
         }

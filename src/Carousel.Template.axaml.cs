@@ -14,7 +14,7 @@ namespace CompiledAvaloniaXaml
         /// <summary>
         /// Carousel (style in BasicControls.axaml.cs).
         /// </summary>
-        private static class CarouselControlTemplate
+        private static class CarouselTemplateClosure
         {
             /// <summary>
             /// A rounded frame holding the pages: a scroll viewer without bars (PART_ScrollViewer, which

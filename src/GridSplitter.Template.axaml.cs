@@ -12,7 +12,7 @@ namespace CompiledAvaloniaXaml
         /// <summary>
         /// GridSplitter (style in BasicControls.axaml.cs).
         /// </summary>
-        private static class GridSplitterControlTemplate
+        private static class GridSplitterTemplateClosure
         {
             /// <summary>
             /// One Border painted with the splitter's Background, which the hover and pressed styles change;

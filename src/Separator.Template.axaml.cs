@@ -13,7 +13,7 @@ namespace CompiledAvaloniaXaml
             /// The line: the GridSplitter's one Border, as tall as the Separator (1 by its style),
             /// painted with its Background.
             /// </summary>
-            public static object BuildSeparatorTemplate(IServiceProvider serviceProvider) => GridSplitterControlTemplate.BuildGridSplitterTemplate(serviceProvider);
+            public static object BuildSeparatorTemplate(IServiceProvider serviceProvider) => GridSplitterTemplateClosure.BuildGridSplitterTemplate(serviceProvider);
         }
     }
 }

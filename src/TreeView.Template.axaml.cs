@@ -20,7 +20,7 @@ namespace CompiledAvaloniaXaml
         /// TreeView (style in BasicControls.axaml.cs). Its items keep
         /// FluentTheme's TreeViewItem template, restyled by the theme's TreeViewItem style.
         /// </summary>
-        private static class TreeViewControlTemplate
+        private static class TreeViewTemplateClosure
         {
             /// <summary>
             /// The ListBox's template: a rounded frame holding a scroll viewer and the items (PART_ItemsPresenter).
