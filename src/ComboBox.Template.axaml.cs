@@ -44,17 +44,16 @@ namespace CompiledAvaloniaXaml
                 }
 
                 // The root is recorded on the context before any children are created.
-                context.IntermediateRoot = new DataValidationErrors();
-                object root = context.IntermediateRoot;
+                var root = new DataValidationErrors();
+                context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
-                var validationErrors = (DataValidationErrors)root;
                 // Every PushParent must be matched by a PopParent in reverse nesting order.
                 // Otherwise the context's parent stack no longer mirrors the tree being built.
-                context.PushParent(validationErrors);
+                context.PushParent(root);
 
                 var grid = new Grid();
                 ((ISupportInitialize)grid).BeginInit();
-                validationErrors.Content = grid;
+                root.Content = grid;
                 context.PushParent(grid);
 
                 // Outer frame
