@@ -37,13 +37,13 @@ namespace CompiledAvaloniaXaml
         {
             // The resource URI is the base that the context reports to markup extensions, and it
             // names the source these styles come from.
-            var __context = new XamlIlContext.Context<Avalonia.Styling.Styles>(nameScopeServiceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TabControl.axaml");
-            __context.RootObject = rootInstance;
-            __context.IntermediateRoot = rootInstance;
-            // Every PushParent on __context is matched by a PopParent further down. This one is
+            var context = new XamlIlContext.Context<Avalonia.Styling.Styles>(nameScopeServiceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TabControl.axaml");
+            context.RootObject = rootInstance;
+            context.IntermediateRoot = rootInstance;
+            // Every PushParent on context is matched by a PopParent further down. This one is
             // popped last, just before the name scope is completed, so dynamic resource lookups
             // during the build can walk from the innermost parent up to rootInstance.
-            __context.PushParent(rootInstance);
+            context.PushParent(rootInstance);
 
             var tabControlStyle = new Avalonia.Styling.Style();
             tabControlStyle.Selector = Avalonia.Styling.Selectors.OfType(null, typeof(Avalonia.Controls.TabControl));
@@ -53,7 +53,7 @@ namespace CompiledAvaloniaXaml
             // unset.
             tabControlStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(Avalonia.Media.Colors.Transparent)});
             tabControlStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty, Value = new Avalonia.Markup.Xaml.Templates.ControlTemplate() {
-                    Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Avalonia.Controls.Control>(TabControlTemplateClosure.BuildTabControlTemplate, __context)}});
+                    Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Avalonia.Controls.Control>(TabControlTemplateClosure.BuildTabControlTemplate, context)}});
 
             var leftItemsPanelStyle = new Avalonia.Styling.Style();
             // With the strip on the left, the tab panel is switched to vertical so tabs stack down
@@ -76,7 +76,7 @@ namespace CompiledAvaloniaXaml
             rootInstance.Add(tabControlStyle);
 
             var tabItemStyle = new Avalonia.Styling.Style();
-            __context.PushParent(tabItemStyle);
+            context.PushParent(tabItemStyle);
             tabItemStyle.Selector = Avalonia.Styling.Selectors.OfType(null, typeof(Avalonia.Controls.TabItem));
             tabItemStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.FontSizeProperty, Value = 14.0});
             // Unselected tabs use ExtraLight and selected ones SemiBold, so selection shows in the
@@ -87,19 +87,19 @@ namespace CompiledAvaloniaXaml
             var foregroundSetter = new Avalonia.Styling.Setter();
             // The setter is pushed as parent so the dynamic resource below resolves against it and
             // against the styles above it.
-            __context.PushParent(foregroundSetter);
+            context.PushParent(foregroundSetter);
             foregroundSetter.Property = Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty;
             var foregroundResource = new Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryForegroundBrush");
             // The target property is set only for the ProvideValue call and cleared right after,
             // so a later value is not given this setter's target.
-            __context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
             // A dynamic resource, unlike a static one, re-reads PrimaryForegroundBrush whenever
             // the resource changes, so a theme switch recolours the tab text. The :selected,
             // :pointerover and :pressed styles repeat the same lookup.
-            var foregroundBinding = foregroundResource.ProvideValue(__context);
-            __context.ProvideTargetProperty = null;
+            var foregroundBinding = foregroundResource.ProvideValue(context);
+            context.ProvideTargetProperty = null;
             foregroundSetter.Value = foregroundBinding;
-            __context.PopParent();
+            context.PopParent();
             tabItemStyle.Add(foregroundSetter);
 
             // Padding adds 4 above and 4 below (8 in total). MinHeight 36 still holds when content
@@ -112,17 +112,17 @@ namespace CompiledAvaloniaXaml
             tabItemStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BorderThicknessProperty, Value = new Avalonia.Thickness(0.0, 0.0, 0.0, 0.0)});
 
             var templateSetter = new Avalonia.Styling.Setter();
-            __context.PushParent(templateSetter);
+            context.PushParent(templateSetter);
             templateSetter.Property = Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty;
             var tabItemTemplate = new Avalonia.Markup.Xaml.Templates.ControlTemplate();
-            __context.PushParent(tabItemTemplate);
+            context.PushParent(tabItemTemplate);
             // As with the TabControl template, the TabItem visual tree is built per tab when the
             // template is applied. This is where PART_SelectedPipe and PART_ContentPresenter,
             // which the styles below target, come from.
-            tabItemTemplate.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Avalonia.Controls.Control>(TabControlTemplateClosure.BuildTabItemTemplate, __context);
-            __context.PopParent();
+            tabItemTemplate.Content = XamlIlRuntimeHelpers.DeferredTransformationFactoryV2<Avalonia.Controls.Control>(TabControlTemplateClosure.BuildTabItemTemplate, context);
+            context.PopParent();
             templateSetter.Value = tabItemTemplate;
-            __context.PopParent();
+            context.PopParent();
             tabItemStyle.Add(templateSetter);
 
             var pipeTransitionStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Shapes.Rectangle)), "PART_SelectedPipe")};
@@ -136,20 +136,20 @@ namespace CompiledAvaloniaXaml
             tabItemStyle.Add(pipeTransitionStyle);
 
             var selectedStyle = new Avalonia.Styling.Style();
-            __context.PushParent(selectedStyle);
+            context.PushParent(selectedStyle);
             // ":selected" is a pseudo-class. The nested selector means "a TabItem that is
             // selected".
             selectedStyle.Selector = Avalonia.Styling.Selectors.Class(Avalonia.Styling.Selectors.Nesting(null), ":selected");
             selectedStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(Avalonia.Media.Colors.Transparent)});
             var selectedForegroundSetter = new Avalonia.Styling.Setter();
-            __context.PushParent(selectedForegroundSetter);
+            context.PushParent(selectedForegroundSetter);
             selectedForegroundSetter.Property = Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty;
             var selectedForegroundResource = new Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryForegroundBrush");
-            __context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
-            var selectedForegroundBinding = selectedForegroundResource.ProvideValue(__context);
-            __context.ProvideTargetProperty = null;
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
+            var selectedForegroundBinding = selectedForegroundResource.ProvideValue(context);
+            context.ProvideTargetProperty = null;
             selectedForegroundSetter.Value = selectedForegroundBinding;
-            __context.PopParent();
+            context.PopParent();
             selectedStyle.Add(selectedForegroundSetter);
             selectedStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.FontWeightProperty, Value = Avalonia.Media.FontWeight.SemiBold});
             var selectedPipeStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Shapes.Rectangle)), "PART_SelectedPipe")};
@@ -157,21 +157,21 @@ namespace CompiledAvaloniaXaml
             // the change.
             selectedPipeStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Layout.Layoutable.HeightProperty, Value = 2.0});
             selectedStyle.Add(selectedPipeStyle);
-            __context.PopParent();
+            context.PopParent();
             tabItemStyle.Add(selectedStyle);
 
             var pointerOverStyle = new Avalonia.Styling.Style();
-            __context.PushParent(pointerOverStyle);
+            context.PushParent(pointerOverStyle);
             pointerOverStyle.Selector = Avalonia.Styling.Selectors.Class(Avalonia.Styling.Selectors.Nesting(null), ":pointerover");
             var pointerOverForegroundSetter = new Avalonia.Styling.Setter();
-            __context.PushParent(pointerOverForegroundSetter);
+            context.PushParent(pointerOverForegroundSetter);
             pointerOverForegroundSetter.Property = Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty;
             var pointerOverForegroundResource = new Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryForegroundBrush");
-            __context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
-            var pointerOverForegroundBinding = pointerOverForegroundResource.ProvideValue(__context);
-            __context.ProvideTargetProperty = null;
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
+            var pointerOverForegroundBinding = pointerOverForegroundResource.ProvideValue(context);
+            context.ProvideTargetProperty = null;
             pointerOverForegroundSetter.Value = pointerOverForegroundBinding;
-            __context.PopParent();
+            context.PopParent();
             pointerOverStyle.Add(pointerOverForegroundSetter);
             pointerOverStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty, Value = new Avalonia.Media.Immutable.ImmutableSolidColorBrush(Avalonia.Media.Colors.Transparent)});
             var pointerOverPipeStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Name(Avalonia.Styling.Selectors.OfType(Avalonia.Styling.Selectors.Template(Avalonia.Styling.Selectors.Nesting(null)), typeof(Avalonia.Controls.Shapes.Rectangle)), "PART_SelectedPipe")};
@@ -179,25 +179,25 @@ namespace CompiledAvaloniaXaml
             // animates the bar.
             pointerOverPipeStyle.Add(new Avalonia.Styling.Setter{Property = Avalonia.Layout.Layoutable.HeightProperty, Value = 4.0});
             pointerOverStyle.Add(pointerOverPipeStyle);
-            __context.PopParent();
+            context.PopParent();
             tabItemStyle.Add(pointerOverStyle);
 
             var pressedStyle = new Avalonia.Styling.Style();
-            __context.PushParent(pressedStyle);
+            context.PushParent(pressedStyle);
             // Pressing only re-applies the themed foreground. Background and accent bar keep
             // whatever the other states set.
             pressedStyle.Selector = Avalonia.Styling.Selectors.Class(Avalonia.Styling.Selectors.Nesting(null), ":pressed");
             var pressedForegroundSetter = new Avalonia.Styling.Setter();
-            __context.PushParent(pressedForegroundSetter);
+            context.PushParent(pressedForegroundSetter);
             pressedForegroundSetter.Property = Avalonia.Controls.Primitives.TemplatedControl.ForegroundProperty;
             var pressedForegroundResource = new Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension("PrimaryForegroundBrush");
-            __context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
-            var pressedForegroundBinding = pressedForegroundResource.ProvideValue(__context);
-            __context.ProvideTargetProperty = null;
+            context.ProvideTargetProperty = XamlIlHelpers.SetterValueProperty();
+            var pressedForegroundBinding = pressedForegroundResource.ProvideValue(context);
+            context.ProvideTargetProperty = null;
             pressedForegroundSetter.Value = pressedForegroundBinding;
-            __context.PopParent();
+            context.PopParent();
             pressedStyle.Add(pressedForegroundSetter);
-            __context.PopParent();
+            context.PopParent();
             tabItemStyle.Add(pressedStyle);
 
             var disabledStyle = new Avalonia.Styling.Style(){Selector = Avalonia.Styling.Selectors.Class(Avalonia.Styling.Selectors.Nesting(null), ":disabled")};
@@ -272,12 +272,12 @@ namespace CompiledAvaloniaXaml
 
             // This pops the TabItem style pushed before its setters were built. The next pop
             // matches the rootInstance push at the start.
-            __context.PopParent();
+            context.PopParent();
             rootInstance.Add(tabItemStyle);
-            __context.PopParent();
+            context.PopParent();
             // The name scope is completed only after every style has been added, so name lookups
             // see the finished set.
-            __context.AvaloniaNameScope.Complete();
+            context.AvaloniaNameScope.Complete();
         }
 
         public static Avalonia.Styling.Styles CreateTabControlStyles(global::System.IServiceProvider serviceProvider)
