@@ -19,7 +19,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(style_1);
             // No key is set, so this becomes the default look for every ComboBox that inherits
             // these styles, and local values on an instance still override each setter.
-            style_1.Selector = global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.ComboBox));
+            style_1.Selector = global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.ComboBox));
             var style_1_setter_0 = new global::Avalonia.Styling.Setter();
             style_1_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.PaddingProperty;
             // Padding is uneven on purpose: 12 on the left, 0 on the right, and 5 on top against 7
@@ -137,7 +137,7 @@ namespace CompiledAvaloniaXaml
             var style_2 = new global::Avalonia.Styling.Style();
             // The template selector reaches into the ComboBox's own template, so it only works
             // while the template has a Border named Path_Background.
-            style_2.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.ComboBox)), ":pointerover")), typeof(global::Avalonia.Controls.Border)), "Path_Background");
+            style_2.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.ComboBox)), ":pointerover")), typeof(global::Avalonia.Controls.Border)), "Path_Background");
             var style_2_setter_0 = new global::Avalonia.Styling.Setter();
             style_2_setter_0.Property = global::Avalonia.Visual.OpacityProperty;
             // Opacity 0.3 on hover. The pressed style below is added later and sets 1, so a press
@@ -146,7 +146,7 @@ namespace CompiledAvaloniaXaml
             ((global::Avalonia.Styling.StyleBase)style_2).Add(style_2_setter_0);
             target.Add(style_2);
             var style_3 = new global::Avalonia.Styling.Style();
-            style_3.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.ComboBox)), ":pressed")), typeof(global::Avalonia.Controls.Border)), "Path_Background");
+            style_3.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.ComboBox)), ":pressed")), typeof(global::Avalonia.Controls.Border)), "Path_Background");
             var style_3_setter_0 = new global::Avalonia.Styling.Setter();
             style_3_setter_0.Property = global::Avalonia.Visual.OpacityProperty;
             style_3_setter_0.Value = 1d;
@@ -155,7 +155,7 @@ namespace CompiledAvaloniaXaml
             var style_4 = new global::Avalonia.Styling.Style();
             // The name PATH_Cross differs in case from Path_Background. Name matching is exact, so
             // the template must use this spelling.
-            style_4.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.ComboBox)), ":pressed")), typeof(global::Avalonia.Controls.Border)), "PATH_Cross");
+            style_4.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.ComboBox)), ":pressed")), typeof(global::Avalonia.Controls.Border)), "PATH_Cross");
             var style_4_setter_0 = new global::Avalonia.Styling.Setter();
             style_4_setter_0.Property = global::Avalonia.Layout.Layoutable.MarginProperty;
             // The pressed margin equals the open margin set below, so the arrow keeps its position
@@ -167,7 +167,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(style_5);
             // The :dropdownopen pseudo-class is set by the ComboBox while its popup is open, so
             // the arrow stays rotated only for that time.
-            style_5.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.ComboBox)), ":dropdownopen")), typeof(global::Avalonia.Controls.Border)), "PATH_Cross");
+            style_5.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Template(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.ComboBox)), ":dropdownopen")), typeof(global::Avalonia.Controls.Border)), "PATH_Cross");
             var style_5_setter_0 = new global::Avalonia.Styling.Setter();
             context.PushParent(style_5_setter_0);
             var style_5_setter_0_value = new global::Avalonia.Media.TransformConverter();
@@ -219,7 +219,7 @@ namespace CompiledAvaloniaXaml
             var style_1 = new global::Avalonia.Styling.Style();
             context.PushParent(style_1);
             // :horizontal, as FluentTheme's own Slider template has it, so that this template wins over Fluent's.
-            style_1.Selector = global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider)), ":horizontal");
+            style_1.Selector = global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.Slider)), ":horizontal");
             var style_1_setter_0 = new global::Avalonia.Styling.Setter();
             context.PushParent(style_1_setter_0);
             style_1_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty;
@@ -239,7 +239,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(style_2);
             // Sliders with the "Number" class match both this selector and the plain Slider one.
             // This style is added later, so its template replaces the default one for them.
-            style_2.Selector = global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider)), "Number");
+            style_2.Selector = global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.Slider)), "Number");
             var style_2_setter_0 = new global::Avalonia.Styling.Setter();
             context.PushParent(style_2_setter_0);
             style_2_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.TemplateProperty;
@@ -257,7 +257,7 @@ namespace CompiledAvaloniaXaml
             // The descendant selector reaches the thumb border inside any slider template,
             // including the "Number" variant, so both templates share this transition only while
             // their border keeps this name and type.
-            style_3.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider))), typeof(global::Avalonia.Controls.Border)), "PART_Thumb_Border");
+            style_3.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.Slider))), typeof(global::Avalonia.Controls.Border)), "PART_Thumb_Border");
             var style_3_setter_0 = new global::Avalonia.Styling.Setter();
             var style_3_setter_0_value = new global::Avalonia.Animation.Transitions();
             style_3_setter_0.Property = global::Avalonia.Animation.Animatable.TransitionsProperty;
@@ -281,7 +281,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(style_4);
             // Only the decrease side of the track gets the disabled brush, so the filled part
             // greys out while the increase side keeps the template's own look.
-            style_4.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider)), ":disabled")), typeof(global::Avalonia.Controls.Border)), "PART_DecreaseButton_Border");
+            style_4.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.Slider)), ":disabled")), typeof(global::Avalonia.Controls.Border)), "PART_DecreaseButton_Border");
             var style_4_setter_0 = new global::Avalonia.Styling.Setter();
             context.PushParent(style_4_setter_0);
             var style_4_setter_0_value = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension();
@@ -298,7 +298,7 @@ namespace CompiledAvaloniaXaml
             context.PushParent(style_5);
             // The name PART_Thumb_Border must match a Border in the slider templates, or the
             // disabled colours, hover and press thickness and transition silently match nothing.
-            style_5.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider)), ":disabled")), typeof(global::Avalonia.Controls.Border)), "PART_Thumb_Border");
+            style_5.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.Slider)), ":disabled")), typeof(global::Avalonia.Controls.Border)), "PART_Thumb_Border");
             var style_5_setter_0 = new global::Avalonia.Styling.Setter();
             context.PushParent(style_5_setter_0);
             var style_5_setter_0_value = new global::Avalonia.Markup.Xaml.MarkupExtensions.DynamicResourceExtension();
@@ -325,14 +325,14 @@ namespace CompiledAvaloniaXaml
             // Pressing usually also means pointer-over. Style 7 is added after this one, so its
             // 6-unit border wins while both match. Swapping the two would leave the thumb at 3
             // during a press.
-            style_6.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider)), ":pointerover")), typeof(global::Avalonia.Controls.Border)), "PART_Thumb_Border");
+            style_6.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.Slider)), ":pointerover")), typeof(global::Avalonia.Controls.Border)), "PART_Thumb_Border");
             var style_6_setter_0 = new global::Avalonia.Styling.Setter();
             style_6_setter_0.Property = global::Avalonia.Controls.Border.BorderThicknessProperty;
             style_6_setter_0.Value = new global::Avalonia.Thickness(3, 3, 3, 3);
             ((global::Avalonia.Styling.StyleBase)style_6).Add(style_6_setter_0);
             target.Add(style_6);
             var style_7 = new global::Avalonia.Styling.Style();
-            style_7.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider)), ":pressed")), typeof(global::Avalonia.Controls.Border)), "PART_Thumb_Border");
+            style_7.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.Class(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.Slider)), ":pressed")), typeof(global::Avalonia.Controls.Border)), "PART_Thumb_Border");
             var style_7_setter_0 = new global::Avalonia.Styling.Setter();
             style_7_setter_0.Property = global::Avalonia.Controls.Border.BorderThicknessProperty;
             style_7_setter_0.Value = new global::Avalonia.Thickness(6, 6, 6, 6);
@@ -341,7 +341,7 @@ namespace CompiledAvaloniaXaml
             var style_8 = new global::Avalonia.Styling.Style();
             context.PushParent(style_8);
             // Only inside a Slider: a ButtonSpinner's repeat buttons bear the same name.
-            style_8.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider))), typeof(global::Avalonia.Controls.RepeatButton)), "PART_DecreaseButton");
+            style_8.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.Slider))), typeof(global::Avalonia.Controls.RepeatButton)), "PART_DecreaseButton");
             var style_8_setter_0 = new global::Avalonia.Styling.Setter();
             style_8_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty;
             // This brush value is fixed at load time, not resolved through a resource, so theme
@@ -363,7 +363,7 @@ namespace CompiledAvaloniaXaml
             var style_9 = new global::Avalonia.Styling.Style();
             context.PushParent(style_9);
             // Like the decrease button, only inside a Slider.
-            style_9.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.OfType((global::Avalonia.Styling.Selector?)null, typeof(global::Avalonia.Controls.Slider))), typeof(global::Avalonia.Controls.RepeatButton)), "PART_IncreaseButton");
+            style_9.Selector = global::Avalonia.Styling.Selectors.Name(global::Avalonia.Styling.Selectors.OfType(global::Avalonia.Styling.Selectors.Descendant(global::Avalonia.Styling.Selectors.OfType(null, typeof(global::Avalonia.Controls.Slider))), typeof(global::Avalonia.Controls.RepeatButton)), "PART_IncreaseButton");
             var style_9_setter_0 = new global::Avalonia.Styling.Setter();
             style_9_setter_0.Property = global::Avalonia.Controls.Primitives.TemplatedControl.BackgroundProperty;
             style_9_setter_0.Value = new global::Avalonia.Media.Immutable.ImmutableSolidColorBrush(global::Avalonia.Media.Colors.Transparent);
