@@ -28,15 +28,13 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
                 context.PushParent(root);
-                root.Name = "PART_LayoutRoot";
-                context.AvaloniaNameScope.Register("PART_LayoutRoot", root);
+                Name(context, root, "PART_LayoutRoot");
 
                 var rootBorder = new Border();
                 ((ISupportInitialize)rootBorder).BeginInit();
                 root.Children.Add(rootBorder);
                 context.PushParent(rootBorder);
-                rootBorder.Name = "PART_RootBorder";
-                context.AvaloniaNameScope.Register("PART_RootBorder", rootBorder);
+                Name(context, rootBorder, "PART_RootBorder");
                 BindFrame(rootBorder);
 
                 // The root border is the frame: the text box draws none and no fill.
@@ -44,8 +42,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)textBox).BeginInit();
                 rootBorder.Child = textBox;
                 context.PushParent(textBox);
-                textBox.Name = "PART_TextBox";
-                context.AvaloniaNameScope.Register("PART_TextBox", textBox);
+                Name(context, textBox, "PART_TextBox");
                 textBox.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
@@ -69,8 +66,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)popup).BeginInit();
                 root.Children.Add(popup);
                 context.PushParent(popup);
-                popup.Name = "PART_Popup";
-                context.AvaloniaNameScope.Register("PART_Popup", popup);
+                Name(context, popup, "PART_Popup");
                 popup.SetValue(Popup.WindowManagerAddShadowHintProperty, false, BindingPriority.Template);
                 popup.SetValue(Popup.IsLightDismissEnabledProperty, true, BindingPriority.Template);
                 popup.SetValue(Popup.PlacementTargetProperty, rootBorder, BindingPriority.Template);
@@ -86,8 +82,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)suggestions).BeginInit();
                 popup.Child = suggestions;
                 context.PushParent(suggestions);
-                suggestions.Name = "PART_SuggestionsContainer";
-                context.AvaloniaNameScope.Register("PART_SuggestionsContainer", suggestions);
+                Name(context, suggestions, "PART_SuggestionsContainer");
                 BindResource(context, suggestions, Border.BackgroundProperty, "PrimaryBackgroundBrush");
                 BindResource(context, suggestions, Border.BorderBrushProperty, "PrimaryBorderBrush");
                 suggestions.SetValue(Border.BorderThicknessProperty, new Thickness(1), BindingPriority.Template);
@@ -99,8 +94,7 @@ namespace CompiledAvaloniaXaml
                 var list = new ListBox();
                 ((ISupportInitialize)list).BeginInit();
                 suggestions.Child = list;
-                list.Name = "PART_SelectingItemsControl";
-                context.AvaloniaNameScope.Register("PART_SelectingItemsControl", list);
+                Name(context, list, "PART_SelectingItemsControl");
                 list.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 list.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 list.SetValue(ScrollViewer.IsScrollChainingEnabledProperty, false, BindingPriority.Template);

@@ -54,15 +54,13 @@ public partial class ControlStyleLoader
 
             var root = new Border();
             context.IntermediateRoot = root;
-            root.Name = "PART_Border";
-            context.AvaloniaNameScope.Register("PART_Border", root);
+            Name(context, root, "PART_Border");
             BindFrame(root);
             root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
 
             var presenter = new ContentPresenter();
             root.Child = presenter;
-            presenter.Name = "PART_ContentPresenter";
-            context.AvaloniaNameScope.Register("PART_ContentPresenter", presenter);
+            Name(context, presenter, "PART_ContentPresenter");
             BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
             BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
             BindTemplate(presenter, ContentPresenter.PaddingProperty, TemplatedControl.PaddingProperty);

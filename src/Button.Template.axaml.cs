@@ -34,13 +34,6 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)element).EndInit();
             }
 
-            // Names the part in the template's own scope, where OnApplyTemplate and the styles find it.
-            public static void Name(XamlIlContext.Context<Styles> context, StyledElement element, string name)
-            {
-                element.Name = name;
-                context.AvaloniaNameScope.Register(name, element);
-            }
-
             public static void Value<T>(AvaloniaObject target, StyledProperty<T> property, T value) =>
                 target.SetValue(property, value, BindingPriority.Template);
 

@@ -116,16 +116,14 @@ namespace CompiledAvaloniaXaml
                 var root = new Border();
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
-                root.Name = "DayBackground";
-                context.AvaloniaNameScope.Register("DayBackground", root);
+                Name(context, root, "DayBackground");
                 BindTemplate(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
                 BindTemplate(root, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
 
                 var presenter = new ContentPresenter();
                 ((ISupportInitialize)presenter).BeginInit();
                 root.Child = presenter;
-                presenter.Name = "DayPresenter";
-                context.AvaloniaNameScope.Register("DayPresenter", presenter);
+                Name(context, presenter, "DayPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
                 BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
                 BindTemplate(presenter, Layoutable.HorizontalAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);

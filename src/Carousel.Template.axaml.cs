@@ -35,8 +35,7 @@ namespace CompiledAvaloniaXaml
                 var scrollViewer = new ScrollViewer();
                 ((ISupportInitialize)scrollViewer).BeginInit();
                 frame.Child = scrollViewer;
-                scrollViewer.Name = "PART_ScrollViewer";
-                context.AvaloniaNameScope.Register("PART_ScrollViewer", scrollViewer);
+                Name(context, scrollViewer, "PART_ScrollViewer");
                 scrollViewer.SetValue(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Hidden, BindingPriority.Template);
                 scrollViewer.SetValue(ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollBarVisibility.Hidden, BindingPriority.Template);
                 scrollViewer.SetValue(ScrollViewer.BringIntoViewOnFocusChangeProperty, false, BindingPriority.Template);
@@ -44,8 +43,7 @@ namespace CompiledAvaloniaXaml
                 var itemsPresenter = new ItemsPresenter();
                 ((ISupportInitialize)itemsPresenter).BeginInit();
                 scrollViewer.Content = itemsPresenter;
-                itemsPresenter.Name = "PART_ItemsPresenter";
-                context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
+                Name(context, itemsPresenter, "PART_ItemsPresenter");
                 BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
                 BindTemplate(itemsPresenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 ((ISupportInitialize)itemsPresenter).EndInit();

@@ -199,7 +199,7 @@ namespace CompiledAvaloniaXaml
 
                 var frame = ButtonParts.Begin(context, new Border());
                 box.Children.Add(frame);
-                ButtonParts.Name(context, frame, "Path_BackgroundBorder");
+                Name(context, frame, "Path_BackgroundBorder");
                 ButtonParts.Value(frame, Border.BorderThicknessProperty, new Thickness(1));
                 ButtonParts.Value(frame, Border.CornerRadiusProperty, new CornerRadius(5));
                 ButtonParts.Value(frame, Visual.ClipToBoundsProperty, true);
@@ -208,7 +208,7 @@ namespace CompiledAvaloniaXaml
 
                 var layer = ButtonParts.Begin(context, new Border());
                 frame.Child = layer;
-                ButtonParts.Name(context, layer, "Path_Background");
+                Name(context, layer, "Path_Background");
                 BindResource(context, layer, Border.BackgroundProperty, "PrimaryBackgroundOverBrush");
                 ButtonParts.Value(layer, Visual.OpacityProperty, 0d);
                 ButtonParts.End(context, layer);
@@ -216,7 +216,7 @@ namespace CompiledAvaloniaXaml
 
                 var check = ButtonParts.Begin(context, new global::MivoTix.Avalonia.Styling.Controls.QuaraNixControls.FontIcon());
                 box.Children.Add(check);
-                ButtonParts.Name(context, check, "Path_Check");
+                Name(context, check, "Path_Check");
                 // U+2713, a check mark that system fonts also draw where no icon font is installed.
                 ButtonParts.Value(check, global::MivoTix.Avalonia.Styling.Controls.QuaraNixControls.FontIcon.GlyphProperty, "\u2713");
                 ButtonParts.Value(check, TemplatedControl.FontSizeProperty, 12d);

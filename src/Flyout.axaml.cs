@@ -111,8 +111,7 @@ namespace CompiledAvaloniaXaml
                 var presenter = new ContentPresenter();
                 ((ISupportInitialize)presenter).BeginInit();
                 scrollViewer.Content = presenter;
-                presenter.Name = "PART_ContentPresenter";
-                context.AvaloniaNameScope.Register("PART_ContentPresenter", presenter);
+                Name(context, presenter, "PART_ContentPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
                 BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
                 BindTemplate(presenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
@@ -147,8 +146,7 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
                 context.PushParent(root);
-                root.Name = "LayoutRoot";
-                context.AvaloniaNameScope.Register("LayoutRoot", root);
+                Name(context, root, "LayoutRoot");
                 BindFrame(root);
                 root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
                 return root;

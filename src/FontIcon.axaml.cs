@@ -40,7 +40,7 @@ namespace CompiledAvaloniaXaml
                 var text = new TextBlock();
                 context.IntermediateRoot = text;
                 ButtonParts.Begin(context, text);
-                ButtonParts.Name(context, text, "PART_Glyph");
+                Name(context, text, "PART_Glyph");
                 BindTemplate(text, TextBlock.TextProperty, FontIcon.GlyphProperty);
                 BindTemplate(text, TextBlock.ForegroundProperty, TemplatedControl.ForegroundProperty);
                 BindTemplate(text, TextBlock.FontSizeProperty, TemplatedControl.FontSizeProperty);

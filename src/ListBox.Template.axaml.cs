@@ -29,8 +29,7 @@ namespace CompiledAvaloniaXaml
                 var frame = new Border();
                 ((ISupportInitialize)frame).BeginInit();
                 context.IntermediateRoot = frame;
-                frame.Name = "border";
-                context.AvaloniaNameScope.Register("border", frame);
+                Name(context, frame, "border");
                 BindFrame(frame);
                 // Clipping keeps the items inside the rounded corners.
                 frame.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
@@ -41,8 +40,7 @@ namespace CompiledAvaloniaXaml
             {
                 var itemsPresenter = new ItemsPresenter();
                 ((ISupportInitialize)itemsPresenter).BeginInit();
-                itemsPresenter.Name = "PART_ItemsPresenter";
-                context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
+                Name(context, itemsPresenter, "PART_ItemsPresenter");
                 BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
                 BindTemplate(itemsPresenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 ((ISupportInitialize)itemsPresenter).EndInit();
@@ -62,8 +60,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)scrollViewer).BeginInit();
                 frame.Child = scrollViewer;
                 // ListBox looks its scroller up by this name (keyboard paging, ScrollIntoView).
-                scrollViewer.Name = "PART_ScrollViewer";
-                context.AvaloniaNameScope.Register("PART_ScrollViewer", scrollViewer);
+                Name(context, scrollViewer, "PART_ScrollViewer");
                 // The ListBox style sets these as attached values on the ListBox: pass them on.
                 BindTemplate(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
                 BindTemplate(scrollViewer, ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollViewer.VerticalScrollBarVisibilityProperty);
@@ -105,8 +102,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)background).BeginInit();
                 grid.Children.Add(background);
                 context.PushParent(background);
-                background.Name = "PART_Background";
-                context.AvaloniaNameScope.Register("PART_Background", background);
+                Name(context, background, "PART_Background");
                 background.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
                 background.SetValue(Animatable.TransitionsProperty, new Transitions
                 {
@@ -128,8 +124,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)indicator).BeginInit();
                 grid.Children.Add(indicator);
                 context.PushParent(indicator);
-                indicator.Name = "SelectionIndicator";
-                context.AvaloniaNameScope.Register("SelectionIndicator", indicator);
+                Name(context, indicator, "SelectionIndicator");
                 indicator.SetValue(Layoutable.WidthProperty, 3d, BindingPriority.Template);
                 indicator.SetValue(Layoutable.HeightProperty, 16d, BindingPriority.Template);
                 indicator.SetValue(Rectangle.RadiusXProperty, 1.5, BindingPriority.Template);
@@ -156,8 +151,7 @@ namespace CompiledAvaloniaXaml
                 var contentPresenter = new ContentPresenter();
                 ((ISupportInitialize)contentPresenter).BeginInit();
                 grid.Children.Add(contentPresenter);
-                contentPresenter.Name = "ContentPresenter";
-                context.AvaloniaNameScope.Register("ContentPresenter", contentPresenter);
+                Name(context, contentPresenter, "ContentPresenter");
                 BindTemplate(contentPresenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
                 BindTemplate(contentPresenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
                 BindTemplate(contentPresenter, ContentPresenter.PaddingProperty, TemplatedControl.PaddingProperty);
@@ -221,8 +215,7 @@ namespace CompiledAvaloniaXaml
                     var layer = new Border();
                     ((ISupportInitialize)layer).BeginInit();
                     root.Children.Add(layer);
-                    layer.Name = name;
-                    context.AvaloniaNameScope.Register(name, layer);
+                    Name(context, layer, name);
                     BindTemplate(layer, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
                     layer.SetValue(Visual.OpacityProperty, opacity, BindingPriority.Template);
                     layer.SetValue(Animatable.TransitionsProperty, new Transitions
@@ -248,8 +241,7 @@ namespace CompiledAvaloniaXaml
                 var contentPresenter = new ContentPresenter();
                 ((ISupportInitialize)contentPresenter).BeginInit();
                 root.Children.Add(contentPresenter);
-                contentPresenter.Name = "ContentPresenter";
-                context.AvaloniaNameScope.Register("ContentPresenter", contentPresenter);
+                Name(context, contentPresenter, "ContentPresenter");
                 BindTemplate(contentPresenter, ContentPresenter.BackgroundProperty, TemplatedControl.BackgroundProperty);
                 BindTemplate(contentPresenter, ContentPresenter.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
                 BindTemplate(contentPresenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);

@@ -41,8 +41,7 @@ namespace CompiledAvaloniaXaml
                 var itemsPresenter = new ItemsPresenter();
                 ((ISupportInitialize)itemsPresenter).BeginInit();
                 root.Child = itemsPresenter;
-                itemsPresenter.Name = "PART_ItemsPresenter";
-                context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
+                Name(context, itemsPresenter, "PART_ItemsPresenter");
                 BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
                 itemsPresenter.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
                 itemsPresenter.SetValue(KeyboardNavigation.TabNavigationProperty, KeyboardNavigationMode.Continue, BindingPriority.Template);
@@ -68,8 +67,7 @@ namespace CompiledAvaloniaXaml
                 var header = new Border();
                 ((ISupportInitialize)header).BeginInit();
                 root.Children.Add(header);
-                header.Name = "PART_Header";
-                context.AvaloniaNameScope.Register("PART_Header", header);
+                Name(context, header, "PART_Header");
                 BindItemFrame(header);
                 header.Child = CreateHeaderPresenter(context);
                 ((ISupportInitialize)header).EndInit();
@@ -108,8 +106,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)row).BeginInit();
                 root.Children.Add(row);
                 context.PushParent(row);
-                row.Name = "PART_Root";
-                context.AvaloniaNameScope.Register("PART_Root", row);
+                Name(context, row, "PART_Root");
                 BindItemFrame(row);
 
                 var grid = new Grid();
@@ -126,8 +123,7 @@ namespace CompiledAvaloniaXaml
                 var icon = new ContentPresenter();
                 ((ISupportInitialize)icon).BeginInit();
                 grid.Children.Add(icon);
-                icon.Name = "PART_IconPresenter";
-                context.AvaloniaNameScope.Register("PART_IconPresenter", icon);
+                Name(context, icon, "PART_IconPresenter");
                 BindTemplate(icon, ContentPresenter.ContentProperty, MenuItem.IconProperty);
                 icon.Bind(Visual.IsVisibleProperty, new TemplateBinding(MenuItem.IconProperty) { Converter = ObjectConverters.IsNotNull }.ProvideValue());
                 icon.SetValue(Layoutable.WidthProperty, 16d, BindingPriority.Template);
@@ -144,8 +140,7 @@ namespace CompiledAvaloniaXaml
                 grid.Children.Add(gesture);
                 context.PushParent(gesture);
                 Grid.SetColumn(gesture, 2);
-                gesture.Name = "PART_InputGestureText";
-                context.AvaloniaNameScope.Register("PART_InputGestureText", gesture);
+                Name(context, gesture, "PART_InputGestureText");
                 gesture.Bind(TextBlock.TextProperty, new TemplateBinding(MenuItem.InputGestureProperty) { Converter = new PlatformKeyGestureConverter() }.ProvideValue());
                 gesture.SetValue(Layoutable.MarginProperty, new Thickness(24, 0, 0, 0), BindingPriority.Template);
                 gesture.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Right, BindingPriority.Template);
@@ -158,8 +153,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)chevron).BeginInit();
                 grid.Children.Add(chevron);
                 Grid.SetColumn(chevron, 3);
-                chevron.Name = "PART_ChevronPath";
-                context.AvaloniaNameScope.Register("PART_ChevronPath", chevron);
+                Name(context, chevron, "PART_ChevronPath");
                 chevron.SetValue(Path.DataProperty, StreamGeometry.Parse("M 0,0 L 4,4 L 0,8"), BindingPriority.Template);
                 BindTemplate(chevron, Shape.StrokeProperty, TemplatedControl.ForegroundProperty);
                 chevron.SetValue(Shape.StrokeThicknessProperty, 1.5d, BindingPriority.Template);
@@ -195,8 +189,7 @@ namespace CompiledAvaloniaXaml
             {
                 var presenter = new ContentPresenter();
                 ((ISupportInitialize)presenter).BeginInit();
-                presenter.Name = "PART_HeaderPresenter";
-                context.AvaloniaNameScope.Register("PART_HeaderPresenter", presenter);
+                Name(context, presenter, "PART_HeaderPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, HeaderedSelectingItemsControl.HeaderProperty);
                 BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, HeaderedSelectingItemsControl.HeaderTemplateProperty);
                 presenter.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
@@ -211,8 +204,7 @@ namespace CompiledAvaloniaXaml
             {
                 var popup = new Popup();
                 ((ISupportInitialize)popup).BeginInit();
-                popup.Name = "PART_Popup";
-                context.AvaloniaNameScope.Register("PART_Popup", popup);
+                Name(context, popup, "PART_Popup");
                 popup.SetValue(Popup.PlacementProperty, placement, BindingPriority.Template);
                 popup.SetValue(Popup.IsLightDismissEnabledProperty, lightDismiss, BindingPriority.Template);
                 popup.SetValue(Popup.WindowManagerAddShadowHintProperty, false, BindingPriority.Template);
@@ -253,8 +245,7 @@ namespace CompiledAvaloniaXaml
             var itemsPresenter = new ItemsPresenter();
             ((ISupportInitialize)itemsPresenter).BeginInit();
             scrollViewer.Content = itemsPresenter;
-            itemsPresenter.Name = "PART_ItemsPresenter";
-            context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
+            Name(context, itemsPresenter, "PART_ItemsPresenter");
             BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
             itemsPresenter.SetValue(Grid.IsSharedSizeScopeProperty, true, BindingPriority.Template);
             itemsPresenter.SetValue(KeyboardNavigation.TabNavigationProperty, KeyboardNavigationMode.Continue, BindingPriority.Template);

@@ -32,8 +32,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)rootBorder).BeginInit();
                 root.Content = rootBorder;
                 context.PushParent(rootBorder);
-                rootBorder.Name = "PART_RootBorder";
-                context.AvaloniaNameScope.Register("PART_RootBorder", rootBorder);
+                Name(context, rootBorder, "PART_RootBorder");
                 BindFrame(rootBorder);
                 BindTemplate(rootBorder, Layoutable.MinHeightProperty, Layoutable.MinHeightProperty);
 
@@ -42,8 +41,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)spinner).BeginInit();
                 rootBorder.Child = spinner;
                 context.PushParent(spinner);
-                spinner.Name = "PART_Spinner";
-                context.AvaloniaNameScope.Register("PART_Spinner", spinner);
+                Name(context, spinner, "PART_Spinner");
                 spinner.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 spinner.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 spinner.SetValue(TemplatedControl.PaddingProperty, new Thickness(0), BindingPriority.Template);
@@ -60,8 +58,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)textBox).BeginInit();
                 spinner.Content = textBox;
                 context.PushParent(textBox);
-                textBox.Name = "PART_TextBox";
-                context.AvaloniaNameScope.Register("PART_TextBox", textBox);
+                Name(context, textBox, "PART_TextBox");
                 textBox.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);

@@ -184,8 +184,7 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
                 context.PushParent(root);
-                root.Name = "ProgressBarRoot";
-                context.AvaloniaNameScope.Register("ProgressBarRoot", root);
+                Name(context, root, "ProgressBarRoot");
                 BindFrame(root);
                 root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
 
@@ -219,8 +218,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)layoutTransform).BeginInit();
                 panel.Children.Add(layoutTransform);
                 context.PushParent(layoutTransform);
-                layoutTransform.Name = "PART_LayoutTransformControl";
-                context.AvaloniaNameScope.Register("PART_LayoutTransformControl", layoutTransform);
+                Name(context, layoutTransform, "PART_LayoutTransformControl");
                 layoutTransform.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center, BindingPriority.Template);
                 layoutTransform.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
                 BindTemplate(layoutTransform, Visual.IsVisibleProperty, ProgressBar.ShowProgressTextProperty);
@@ -255,8 +253,7 @@ namespace CompiledAvaloniaXaml
             {
                 var statePanel = new Panel();
                 ((ISupportInitialize)statePanel).BeginInit();
-                statePanel.Name = name;
-                context.AvaloniaNameScope.Register(name, statePanel);
+                Name(context, statePanel, name);
                 statePanel.SetValue(Visual.OpacityProperty, opacity, BindingPriority.Template);
                 var transitions = new Transitions { new DoubleTransition { Property = Visual.OpacityProperty, Duration = TimeSpan.FromMilliseconds(197) } };
                 statePanel.SetValue(Animatable.TransitionsProperty, transitions, BindingPriority.Template);
@@ -268,8 +265,7 @@ namespace CompiledAvaloniaXaml
             {
                 var indicator = new Border();
                 ((ISupportInitialize)indicator).BeginInit();
-                indicator.Name = name;
-                context.AvaloniaNameScope.Register(name, indicator);
+                Name(context, indicator, name);
                 BindTemplate(indicator, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 BindTemplate(indicator, Border.BackgroundProperty, TemplatedControl.ForegroundProperty);
                 BindTemplate(indicator, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);

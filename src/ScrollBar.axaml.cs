@@ -224,7 +224,7 @@ namespace CompiledAvaloniaXaml
                 var presenter = new ContentPresenter();
                 context.IntermediateRoot = presenter;
                 ButtonParts.Begin(context, presenter);
-                ButtonParts.Name(context, presenter, "PART_ContentPresenter");
+                Name(context, presenter, "PART_ContentPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
                 ButtonParts.Value(presenter, ContentPresenter.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent));
                 ButtonParts.Value(presenter, ContentPresenter.CornerRadiusProperty, new CornerRadius(3));
@@ -269,7 +269,7 @@ namespace CompiledAvaloniaXaml
 
                 var trackRect = ButtonParts.Begin(context, new Rectangle());
                 grid.Children.Add(trackRect);
-                ButtonParts.Name(context, trackRect, "TrackRect");
+                Name(context, trackRect, "TrackRect");
                 trackRect.SetValue(vertical ? Grid.RowSpanProperty : Grid.ColumnSpanProperty, 3, BindingPriority.Template);
                 ButtonParts.Value(trackRect, Rectangle.RadiusXProperty, 3d);
                 ButtonParts.Value(trackRect, Rectangle.RadiusYProperty, 3d);
@@ -281,7 +281,7 @@ namespace CompiledAvaloniaXaml
                 {
                     var button = ButtonParts.Begin(context, new RepeatButton());
                     grid.Children.Add(button);
-                    ButtonParts.Name(context, button, name);
+                    Name(context, button, name);
                     button.Classes.Add("scrollbar-line");
                     Place(button, index);
                     ButtonParts.Value(button, InputElement.FocusableProperty, false);
@@ -302,7 +302,7 @@ namespace CompiledAvaloniaXaml
                 RepeatButton PageButton(string name)
                 {
                     var button = ButtonParts.Begin(context, new RepeatButton());
-                    ButtonParts.Name(context, button, name);
+                    Name(context, button, name);
                     button.Classes.Add("scrollbar-page");
                     ButtonParts.Value(button, InputElement.FocusableProperty, false);
                     ButtonParts.End(context, button);

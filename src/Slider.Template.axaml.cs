@@ -33,8 +33,7 @@ namespace CompiledAvaloniaXaml
                 var track = new Track();
                 ((ISupportInitialize)track).BeginInit();
                 context.PushParent(track);
-                track.Name = "PART_Track";
-                context.AvaloniaNameScope.Register("PART_Track", track);
+                Name(context, track, "PART_Track");
                 BindTemplate(track, Track.MinimumProperty, RangeBase.MinimumProperty);
                 BindTemplate(track, Track.MaximumProperty, RangeBase.MaximumProperty);
                 BindTemplate(track, Track.ValueProperty, RangeBase.ValueProperty, BindingMode.TwoWay);
@@ -46,8 +45,7 @@ namespace CompiledAvaloniaXaml
                 {
                     var button = new RepeatButton();
                     ((ISupportInitialize)button).BeginInit();
-                    button.Name = name;
-                    context.AvaloniaNameScope.Register(name, button);
+                    Name(context, button, name);
                     button.SetValue(InputElement.FocusableProperty, false, BindingPriority.Template);
                     button.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
                     button.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
@@ -62,8 +60,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)thumb).BeginInit();
                 track.Thumb = thumb;
                 context.PushParent(thumb);
-                thumb.Name = "thumb";
-                context.AvaloniaNameScope.Register("thumb", thumb);
+                Name(context, thumb, "thumb");
                 thumb.SetValue(Layoutable.WidthProperty, 20d, BindingPriority.Template);
                 thumb.SetValue(Layoutable.HeightProperty, 20d, BindingPriority.Template);
                 var thumbTemplate = new ControlTemplate();
@@ -116,8 +113,7 @@ namespace CompiledAvaloniaXaml
                 context.IntermediateRoot = border;
                 ((ISupportInitialize)border).BeginInit();
                 context.PushParent(border);
-                border.Name = "PART_Thumb_Border";
-                context.AvaloniaNameScope.Register("PART_Thumb_Border", border);
+                Name(context, border, "PART_Thumb_Border");
                 border.SetValue(Border.CornerRadiusProperty, new CornerRadius(10), BindingPriority.Template);
                 border.SetValue(Border.BorderThicknessProperty, new Thickness(5), BindingPriority.Template);
                 BindResource(context, border, Border.BackgroundProperty, "AccentBackgroundBrush");
@@ -152,8 +148,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)number).BeginInit();
                 grid.Children.Add(number);
                 context.PushParent(number);
-                number.Name = "PART_ValueText";
-                context.AvaloniaNameScope.Register("PART_ValueText", number);
+                Name(context, number, "PART_ValueText");
                 number.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
                 number.SetValue(Layoutable.MinWidthProperty, 36d, BindingPriority.Template);
                 number.SetValue(Layoutable.MarginProperty, new Thickness(8, 0, 0, 0), BindingPriority.Template);
@@ -189,8 +184,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)bar).BeginInit();
                 grid.Children.Add(bar);
                 context.PushParent(bar);
-                bar.Name = barName;
-                context.AvaloniaNameScope.Register(barName, bar);
+                Name(context, bar, barName);
                 bar.SetValue(Layoutable.HeightProperty, 4d, BindingPriority.Template);
                 bar.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
                 bar.SetValue(Border.CornerRadiusProperty, new CornerRadius(2), BindingPriority.Template);

@@ -42,8 +42,7 @@ namespace CompiledAvaloniaXaml
                 var itemsPresenter = new ItemsPresenter();
                 ((ISupportInitialize)itemsPresenter).BeginInit();
                 dock.Children.Add(itemsPresenter);
-                itemsPresenter.Name = "PART_ItemsPresenter";
-                context.AvaloniaNameScope.Register("PART_ItemsPresenter", itemsPresenter);
+                Name(context, itemsPresenter, "PART_ItemsPresenter");
                 BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
                 BindTemplate(itemsPresenter, DockPanel.DockProperty, TabControl.TabStripPlacementProperty);
                 ((ISupportInitialize)itemsPresenter).EndInit();
@@ -52,8 +51,7 @@ namespace CompiledAvaloniaXaml
                 var contentHost = new ContentPresenter();
                 ((ISupportInitialize)contentHost).BeginInit();
                 dock.Children.Add(contentHost);
-                contentHost.Name = "PART_SelectedContentHost";
-                context.AvaloniaNameScope.Register("PART_SelectedContentHost", contentHost);
+                Name(context, contentHost, "PART_SelectedContentHost");
                 BindTemplate(contentHost, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 BindTemplate(contentHost, ContentPresenter.HorizontalContentAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
                 BindTemplate(contentHost, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
@@ -90,8 +88,7 @@ namespace CompiledAvaloniaXaml
                 var header = new ContentPresenter();
                 ((ISupportInitialize)header).BeginInit();
                 panel.Children.Add(header);
-                header.Name = "PART_ContentPresenter";
-                context.AvaloniaNameScope.Register("PART_ContentPresenter", header);
+                Name(context, header, "PART_ContentPresenter");
                 BindTemplate(header, ContentPresenter.ContentProperty, HeaderedContentControl.HeaderProperty);
                 BindTemplate(header, ContentPresenter.ContentTemplateProperty, HeaderedContentControl.HeaderTemplateProperty);
                 BindTemplate(header, Layoutable.HorizontalAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
@@ -103,8 +100,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)pipe).BeginInit();
                 panel.Children.Add(pipe);
                 context.PushParent(pipe);
-                pipe.Name = "PART_SelectedPipe";
-                context.AvaloniaNameScope.Register("PART_SelectedPipe", pipe);
+                Name(context, pipe, "PART_SelectedPipe");
                 pipe.SetValue(Rectangle.RadiusXProperty, 1.5, BindingPriority.Template);
                 pipe.SetValue(Rectangle.RadiusYProperty, 1.5, BindingPriority.Template);
                 BindResource(context, pipe, Shape.FillProperty, "AccentBackgroundBrush");

@@ -41,8 +41,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)frame).BeginInit();
                 panel.Children.Add(frame);
                 context.PushParent(frame);
-                frame.Name = "Path_BackgroundBorder";
-                context.AvaloniaNameScope.Register("Path_BackgroundBorder", frame);
+                Name(context, frame, "Path_BackgroundBorder");
                 BindTemplate(frame, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
                 BindTemplate(frame, Border.BorderThicknessProperty, TemplatedControl.BorderThicknessProperty);
                 BindTemplate(frame, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
@@ -54,8 +53,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)fill).BeginInit();
                 frame.Child = fill;
                 context.PushParent(fill);
-                fill.Name = "Path_Background";
-                context.AvaloniaNameScope.Register("Path_Background", fill);
+                Name(context, fill, "Path_Background");
                 BindTemplate(fill, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
                 BindResource(context, fill, Border.BackgroundProperty, "TextControlBackgroundFocused");
                 fill.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
@@ -82,8 +80,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)scrollViewer).BeginInit();
                 grid.Children.Add(scrollViewer);
                 context.PushParent(scrollViewer);
-                scrollViewer.Name = "PART_ScrollViewer";
-                context.AvaloniaNameScope.Register("PART_ScrollViewer", scrollViewer);
+                Name(context, scrollViewer, "PART_ScrollViewer");
                 scrollViewer.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
                 BindTemplate(scrollViewer, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 BindTemplate(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
@@ -102,8 +99,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)watermark).BeginInit();
                 textPanel.Children.Add(watermark);
                 context.PushParent(watermark);
-                watermark.Name = "PART_Watermark";
-                context.AvaloniaNameScope.Register("PART_Watermark", watermark);
+                Name(context, watermark, "PART_Watermark");
                 BindTemplate(watermark, TextBlock.TextProperty, TextBox.WatermarkProperty);
                 BindTemplate(watermark, TextBlock.TextAlignmentProperty, TextBox.TextAlignmentProperty);
                 BindTemplate(watermark, TextBlock.TextWrappingProperty, TextBox.TextWrappingProperty);
@@ -118,8 +114,7 @@ namespace CompiledAvaloniaXaml
                 var presenter = new TextPresenter();
                 ((ISupportInitialize)presenter).BeginInit();
                 textPanel.Children.Add(presenter);
-                presenter.Name = "PART_TextPresenter";
-                context.AvaloniaNameScope.Register("PART_TextPresenter", presenter);
+                Name(context, presenter, "PART_TextPresenter");
                 BindTemplate(presenter, TextPresenter.TextProperty, TextBox.TextProperty, BindingMode.TwoWay);
                 BindTemplate(presenter, TextPresenter.CaretBlinkIntervalProperty, TextBox.CaretBlinkIntervalProperty);
                 BindTemplate(presenter, TextPresenter.CaretIndexProperty, TextBox.CaretIndexProperty);

@@ -219,7 +219,7 @@ namespace CompiledAvaloniaXaml
                 var head = new Border();
                 context.IntermediateRoot = head;
                 ButtonParts.Begin(context, head);
-                ButtonParts.Name(context, head, "HeadButton");
+                Name(context, head, "HeadButton");
                 BindFrame(head);
                 var presenter = ButtonParts.Presenter(context, padding: false);
                 ButtonParts.Value(presenter, ContentPresenter.HorizontalContentAlignmentProperty, HorizontalAlignment.Stretch);

@@ -190,7 +190,7 @@ public partial class ControlStyleLoader
 
             var track = ButtonParts.Begin(context, new Border());
             row.Children.Add(track);
-            ButtonParts.Name(context, track, "Path_Background");
+            Name(context, track, "Path_Background");
             ButtonParts.Value(track, Layoutable.WidthProperty, 44d);
             ButtonParts.Value(track, Layoutable.HeightProperty, 24d);
             ButtonParts.Value(track, Border.CornerRadiusProperty, new CornerRadius(12));
@@ -200,7 +200,7 @@ public partial class ControlStyleLoader
 
             var canvas = ButtonParts.Begin(context, new Canvas());
             track.Child = canvas;
-            ButtonParts.Name(context, canvas, "PART_SwitchKnob");
+            Name(context, canvas, "PART_SwitchKnob");
             ButtonParts.Value(canvas, Layoutable.WidthProperty, 20d);
             ButtonParts.Value(canvas, Layoutable.HeightProperty, 20d);
             ButtonParts.Value(canvas, Layoutable.MarginProperty, new Thickness(1));
@@ -208,7 +208,7 @@ public partial class ControlStyleLoader
 
             var moving = ButtonParts.Begin(context, new Grid());
             canvas.Children.Add(moving);
-            ButtonParts.Name(context, moving, "PART_MovingKnobs");
+            Name(context, moving, "PART_MovingKnobs");
             ButtonParts.Value(moving, Layoutable.WidthProperty, 20d);
             ButtonParts.Value(moving, Layoutable.HeightProperty, 20d);
             // Transparent, not null: the knob takes the pointer for dragging.
@@ -216,11 +216,11 @@ public partial class ControlStyleLoader
 
             var knob = ButtonParts.Begin(context, new Border());
             moving.Children.Add(knob);
-            ButtonParts.Name(context, knob, "PART_Knob");
+            Name(context, knob, "PART_Knob");
 
             var disc = ButtonParts.Begin(context, new Border());
             knob.Child = disc;
-            ButtonParts.Name(context, disc, "PART_Knob_Net");
+            Name(context, disc, "PART_Knob_Net");
             // Centred at 10 as the state styles keep it: 12 wide from 4, 20 from 0, 22 from -1.
             ButtonParts.Value(disc, Layoutable.WidthProperty, 12d);
             ButtonParts.Value(disc, Layoutable.HeightProperty, 12d);
@@ -240,7 +240,7 @@ public partial class ControlStyleLoader
                 var presenter = new ContentPresenter();
                 ((ISupportInitialize)presenter).BeginInit();
                 row.Children.Add(presenter);
-                ButtonParts.Name(context, presenter, name);
+                Name(context, presenter, name);
                 presenter.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
                 ButtonParts.Value(presenter, Layoutable.MarginProperty, new Thickness(10, 0, 0, 0));
                 ButtonParts.Value(presenter, Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center);

@@ -22,8 +22,7 @@ namespace CompiledAvaloniaXaml
                 var root = new Border();
                 context.IntermediateRoot = root;
                 ((ISupportInitialize)root).BeginInit();
-                root.Name = "PART_LayoutRoot";
-                context.AvaloniaNameScope.Register("PART_LayoutRoot", root);
+                Name(context, root, "PART_LayoutRoot");
                 BindFrame(root);
                 BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
 
@@ -31,8 +30,7 @@ namespace CompiledAvaloniaXaml
                 var presenter = new ContentPresenter();
                 ((ISupportInitialize)presenter).BeginInit();
                 root.Child = presenter;
-                presenter.Name = "PART_ContentPresenter";
-                context.AvaloniaNameScope.Register("PART_ContentPresenter", presenter);
+                Name(context, presenter, "PART_ContentPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
                 BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
                 BindTemplate(presenter, Layoutable.MaxWidthProperty, Layoutable.MaxWidthProperty);

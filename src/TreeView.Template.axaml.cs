@@ -45,8 +45,7 @@ namespace CompiledAvaloniaXaml
                 ((ISupportInitialize)chevron).BeginInit();
                 hitArea.Child = chevron;
                 context.PushParent(chevron);
-                chevron.Name = "Chevron";
-                context.AvaloniaNameScope.Register("Chevron", chevron);
+                Name(context, chevron, "Chevron");
                 chevron.SetValue(Path.DataProperty, Geometry.Parse("M 0,0 L 4,4 L 0,8"), BindingPriority.Template);
                 chevron.SetValue(Shape.StrokeThicknessProperty, 1.5, BindingPriority.Template);
                 chevron.SetValue(Shape.StrokeLineCapProperty, PenLineCap.Round, BindingPriority.Template);

@@ -175,6 +175,13 @@ namespace CompiledAvaloniaXaml
             return context;
         }
 
+        // Names the part in the template's own scope, where OnApplyTemplate and the styles find it.
+        private static void Name(XamlIlContext.Context<Styles> context, StyledElement element, string name)
+        {
+            element.Name = name;
+            context.AvaloniaNameScope.Register(name, element);
+        }
+
         // A theme brush in a template: a dynamic resource, so it follows the variant and the accent colour.
         private static void BindResource(XamlIlContext.Context<Styles> context, AvaloniaObject target, AvaloniaProperty property, string key)
         {
