@@ -38,17 +38,8 @@ namespace CompiledAvaloniaXaml
                 BindFrame(rootBorder);
 
                 // The root border is the frame: the text box draws none and no fill.
-                var textBox = new TextBox();
-                ((ISupportInitialize)textBox).BeginInit();
+                var textBox = BeginFramelessTextBox(context);
                 rootBorder.Child = textBox;
-                context.PushParent(textBox);
-                Name(context, textBox, "PART_TextBox");
-                textBox.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
-                textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
-                textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
-                // Sized by its text, not by the TextBox style's height, so that the box stays 32 high.
-                textBox.SetValue(Layoutable.HeightProperty, double.NaN, BindingPriority.Template);
-                textBox.SetValue(Layoutable.MinHeightProperty, 0d, BindingPriority.Template);
                 BindTemplate(textBox, TextBox.WatermarkProperty, AutoCompleteBox.WatermarkProperty);
                 BindTemplate(textBox, TemplatedControl.ForegroundProperty, TemplatedControl.ForegroundProperty);
                 BindTemplate(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);

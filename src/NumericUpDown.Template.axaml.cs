@@ -54,17 +54,8 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(spinner, ButtonSpinner.ShowButtonSpinnerProperty, NumericUpDown.ShowButtonSpinnerProperty);
                 BindTemplate(spinner, ButtonSpinner.ButtonSpinnerLocationProperty, NumericUpDown.ButtonSpinnerLocationProperty);
 
-                var textBox = new TextBox();
-                ((ISupportInitialize)textBox).BeginInit();
+                var textBox = BeginFramelessTextBox(context);
                 spinner.Content = textBox;
-                context.PushParent(textBox);
-                Name(context, textBox, "PART_TextBox");
-                textBox.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
-                textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
-                textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
-                // Sized by its text, not by the TextBox style's height, so that the box stays 32 high.
-                textBox.SetValue(Layoutable.HeightProperty, double.NaN, BindingPriority.Template);
-                textBox.SetValue(Layoutable.MinHeightProperty, 0d, BindingPriority.Template);
                 textBox.SetValue(TextBox.AcceptsReturnProperty, false, BindingPriority.Template);
                 textBox.SetValue(TextBox.TextWrappingProperty, TextWrapping.NoWrap, BindingPriority.Template);
                 BindTemplate(textBox, TemplatedControl.PaddingProperty, TemplatedControl.PaddingProperty);

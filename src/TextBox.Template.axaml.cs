@@ -9,12 +9,33 @@ using Avalonia.Input;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Media;
+using Avalonia.Media.Immutable;
 using Avalonia.Styling;
 
 namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
     {
+        /// <summary>
+        /// PART_TextBox of a framed input (NumericUpDown, AutoCompleteBox): the input's border is the
+        /// frame, so the text box draws none and no fill. Begun and pushed: the caller binds it, pops
+        /// it and ends it.
+        /// </summary>
+        private static TextBox BeginFramelessTextBox(XamlIlContext.Context<Styles> context)
+        {
+            var textBox = new TextBox();
+            ((ISupportInitialize)textBox).BeginInit();
+            context.PushParent(textBox);
+            Name(context, textBox, "PART_TextBox");
+            textBox.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
+            textBox.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
+            textBox.SetValue(Layoutable.MinWidthProperty, 0d, BindingPriority.Template);
+            // Sized by its text, not by the TextBox style's height, so that the box stays 32 high.
+            textBox.SetValue(Layoutable.HeightProperty, double.NaN, BindingPriority.Template);
+            textBox.SetValue(Layoutable.MinHeightProperty, 0d, BindingPriority.Template);
+            return textBox;
+        }
+
         private static class TextBoxTemplateClosure
         {
             /// <summary>
