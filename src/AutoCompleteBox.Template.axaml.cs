@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
@@ -26,12 +25,12 @@ namespace CompiledAvaloniaXaml
 
                 var root = new Grid();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
                 Name(context, root, "PART_LayoutRoot");
 
                 var rootBorder = new Border();
-                ((ISupportInitialize)rootBorder).BeginInit();
+                rootBorder.BeginInit();
                 root.Children.Add(rootBorder);
                 context.PushParent(rootBorder);
                 Name(context, rootBorder, "PART_RootBorder");
@@ -49,12 +48,12 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(textBox, TextBox.InnerLeftContentProperty, AutoCompleteBox.InnerLeftContentProperty);
                 BindTemplate(textBox, TextBox.InnerRightContentProperty, AutoCompleteBox.InnerRightContentProperty);
                 context.PopParent();
-                ((ISupportInitialize)textBox).EndInit();
+                textBox.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)rootBorder).EndInit();
+                rootBorder.EndInit();
 
                 var popup = new Popup();
-                ((ISupportInitialize)popup).BeginInit();
+                popup.BeginInit();
                 root.Children.Add(popup);
                 context.PushParent(popup);
                 Name(context, popup, "PART_Popup");
@@ -70,7 +69,7 @@ namespace CompiledAvaloniaXaml
                 popup.Bind(Layoutable.MinWidthProperty, popupMinWidthBinding);
 
                 var suggestions = new Border();
-                ((ISupportInitialize)suggestions).BeginInit();
+                suggestions.BeginInit();
                 popup.Child = suggestions;
                 context.PushParent(suggestions);
                 Name(context, suggestions, "PART_SuggestionsContainer");
@@ -83,21 +82,21 @@ namespace CompiledAvaloniaXaml
                 suggestions.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
 
                 var list = new ListBox();
-                ((ISupportInitialize)list).BeginInit();
+                list.BeginInit();
                 suggestions.Child = list;
                 Name(context, list, "PART_SelectingItemsControl");
                 list.SetValue(TemplatedControl.BorderThicknessProperty, new Thickness(0), BindingPriority.Template);
                 list.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
                 list.SetValue(ScrollViewer.IsScrollChainingEnabledProperty, false, BindingPriority.Template);
                 BindTemplate(list, ItemsControl.ItemTemplateProperty, AutoCompleteBox.ItemTemplateProperty);
-                ((ISupportInitialize)list).EndInit();
+                list.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)suggestions).EndInit();
+                suggestions.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)popup).EndInit();
+                popup.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
@@ -23,7 +22,7 @@ namespace CompiledAvaloniaXaml
         {
             public static T Begin<T>(XamlIlContext.Context<Styles> context, T element) where T : StyledElement
             {
-                ((ISupportInitialize)element).BeginInit();
+                element.BeginInit();
                 context.PushParent(element);
                 return element;
             }
@@ -31,7 +30,7 @@ namespace CompiledAvaloniaXaml
             public static void End(XamlIlContext.Context<Styles> context, StyledElement element)
             {
                 context.PopParent();
-                ((ISupportInitialize)element).EndInit();
+                element.EndInit();
             }
 
             public static void Value<T>(AvaloniaObject target, StyledProperty<T> property, T value) =>
@@ -45,7 +44,7 @@ namespace CompiledAvaloniaXaml
             public static ContentPresenter Presenter(XamlIlContext.Context<Styles> context, bool padding = true)
             {
                 var presenter = new ContentPresenter();
-                ((ISupportInitialize)presenter).BeginInit();
+                presenter.BeginInit();
                 Name(context, presenter, "PART_ContentPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
                 BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
@@ -61,7 +60,7 @@ namespace CompiledAvaloniaXaml
                     BindTemplate(presenter, ContentPresenter.PaddingProperty, TemplatedControl.PaddingProperty);
                 }
                 presenter.Styles.Add(ForegroundFromPresenter());
-                ((ISupportInitialize)presenter).EndInit();
+                presenter.EndInit();
                 return presenter;
             }
 

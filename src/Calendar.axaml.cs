@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
@@ -115,13 +114,13 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 Name(context, root, "DayBackground");
                 BindTemplate(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
                 BindTemplate(root, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
 
                 var presenter = new ContentPresenter();
-                ((ISupportInitialize)presenter).BeginInit();
+                presenter.BeginInit();
                 root.Child = presenter;
                 Name(context, presenter, "DayPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
@@ -129,9 +128,9 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(presenter, Layoutable.HorizontalAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
                 BindTemplate(presenter, Layoutable.VerticalAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
                 BindTemplate(presenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
-                ((ISupportInitialize)presenter).EndInit();
+                presenter.EndInit();
 
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
@@ -25,7 +24,7 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
                 var frame = new Border();
-                ((ISupportInitialize)frame).BeginInit();
+                frame.BeginInit();
                 context.IntermediateRoot = frame;
                 context.PushParent(frame);
                 BindFrame(frame);
@@ -33,7 +32,7 @@ namespace CompiledAvaloniaXaml
                 frame.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
 
                 var scrollViewer = new ScrollViewer();
-                ((ISupportInitialize)scrollViewer).BeginInit();
+                scrollViewer.BeginInit();
                 frame.Child = scrollViewer;
                 Name(context, scrollViewer, "PART_ScrollViewer");
                 scrollViewer.SetValue(ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollBarVisibility.Hidden, BindingPriority.Template);
@@ -41,16 +40,16 @@ namespace CompiledAvaloniaXaml
                 scrollViewer.SetValue(ScrollViewer.BringIntoViewOnFocusChangeProperty, false, BindingPriority.Template);
 
                 var itemsPresenter = new ItemsPresenter();
-                ((ISupportInitialize)itemsPresenter).BeginInit();
+                itemsPresenter.BeginInit();
                 scrollViewer.Content = itemsPresenter;
                 Name(context, itemsPresenter, "PART_ItemsPresenter");
                 BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
                 BindTemplate(itemsPresenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
-                ((ISupportInitialize)itemsPresenter).EndInit();
-                ((ISupportInitialize)scrollViewer).EndInit();
+                itemsPresenter.EndInit();
+                scrollViewer.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)frame).EndInit();
+                frame.EndInit();
                 return frame;
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using Avalonia.Data;
@@ -19,7 +18,7 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
                 BindFrame(root);
                 BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
@@ -29,7 +28,7 @@ namespace CompiledAvaloniaXaml
                 root.SetValue(Layoutable.MinWidthProperty, 120d, BindingPriority.Template);
                 root.Child = CreateMenuItemsScroller(context);
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
         }

@@ -17,7 +17,6 @@ using Avalonia.Media;
 using Avalonia.Animation;
 using Avalonia.Animation.Easings;
 using Avalonia.Controls.Presenters;
-using System.ComponentModel;
 namespace CompiledAvaloniaXaml
 {
     public partial class ControlStyleLoader
@@ -102,14 +101,14 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = CreateFlyoutCard(context);
                 var scrollViewer = new ScrollViewer();
-                ((ISupportInitialize)scrollViewer).BeginInit();
+                scrollViewer.BeginInit();
                 root.Child = scrollViewer;
                 BindTemplate(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
                 BindTemplate(scrollViewer, ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollViewer.VerticalScrollBarVisibilityProperty);
 
                 // PART_ContentPresenter: the name ContentControl takes its presenter by.
                 var presenter = new ContentPresenter();
-                ((ISupportInitialize)presenter).BeginInit();
+                presenter.BeginInit();
                 scrollViewer.Content = presenter;
                 Name(context, presenter, "PART_ContentPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
@@ -117,11 +116,11 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(presenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 BindTemplate(presenter, Layoutable.HorizontalAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
                 BindTemplate(presenter, Layoutable.VerticalAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
-                ((ISupportInitialize)presenter).EndInit();
-                ((ISupportInitialize)scrollViewer).EndInit();
+                presenter.EndInit();
+                scrollViewer.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -135,7 +134,7 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
                 root.Child = CreateMenuItemsScroller(context);
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -144,7 +143,7 @@ namespace CompiledAvaloniaXaml
             {
                 var root = new Border();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
                 Name(context, root, "LayoutRoot");
                 BindFrame(root);

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
@@ -22,10 +21,10 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
                 var border = new Border();
-                ((ISupportInitialize)border).BeginInit();
+                border.BeginInit();
                 context.IntermediateRoot = border;
                 BindFrame(border);
-                ((ISupportInitialize)border).EndInit();
+                border.EndInit();
                 return border;
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Animation;
 using Avalonia.Animation.Easings;
@@ -27,7 +26,7 @@ namespace CompiledAvaloniaXaml
             private static Border BuildFrame(XamlIlContext.Context<Styles> context)
             {
                 var frame = new Border();
-                ((ISupportInitialize)frame).BeginInit();
+                frame.BeginInit();
                 context.IntermediateRoot = frame;
                 Name(context, frame, "border");
                 BindFrame(frame);
@@ -39,11 +38,11 @@ namespace CompiledAvaloniaXaml
             private static ItemsPresenter BuildItemsPresenter(XamlIlContext.Context<Styles> context)
             {
                 var itemsPresenter = new ItemsPresenter();
-                ((ISupportInitialize)itemsPresenter).BeginInit();
+                itemsPresenter.BeginInit();
                 Name(context, itemsPresenter, "PART_ItemsPresenter");
                 BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
                 BindTemplate(itemsPresenter, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
-                ((ISupportInitialize)itemsPresenter).EndInit();
+                itemsPresenter.EndInit();
                 return itemsPresenter;
             }
 
@@ -57,7 +56,7 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(frame);
 
                 var scrollViewer = new ScrollViewer();
-                ((ISupportInitialize)scrollViewer).BeginInit();
+                scrollViewer.BeginInit();
                 frame.Child = scrollViewer;
                 // ListBox looks its scroller up by this name (keyboard paging, ScrollIntoView).
                 Name(context, scrollViewer, "PART_ScrollViewer");
@@ -72,10 +71,10 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(scrollViewer, ScrollViewer.HorizontalSnapPointsTypeProperty, ScrollViewer.HorizontalSnapPointsTypeProperty);
                 BindTemplate(scrollViewer, ScrollViewer.VerticalSnapPointsTypeProperty, ScrollViewer.VerticalSnapPointsTypeProperty);
                 scrollViewer.Content = BuildItemsPresenter(context);
-                ((ISupportInitialize)scrollViewer).EndInit();
+                scrollViewer.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)frame).EndInit();
+                frame.EndInit();
                 return frame;
             }
 
@@ -87,19 +86,19 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.IntermediateRoot = root;
                 context.PushParent(root);
                 BindFrame(root);
 
                 var grid = new Grid();
-                ((ISupportInitialize)grid).BeginInit();
+                grid.BeginInit();
                 root.Child = grid;
                 context.PushParent(grid);
 
                 // Hover and selection layer
                 var background = new Grid();
-                ((ISupportInitialize)background).BeginInit();
+                background.BeginInit();
                 grid.Children.Add(background);
                 context.PushParent(background);
                 Name(context, background, "PART_Background");
@@ -109,19 +108,19 @@ namespace CompiledAvaloniaXaml
                     new DoubleTransition { Property = Visual.OpacityProperty, Duration = TimeSpan.FromMilliseconds(120) }
                 }, BindingPriority.Template);
                 var backgroundFill = new Border();
-                ((ISupportInitialize)backgroundFill).BeginInit();
+                backgroundFill.BeginInit();
                 background.Children.Add(backgroundFill);
                 context.PushParent(backgroundFill);
                 BindTemplate(backgroundFill, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
                 BindResource(context, backgroundFill, Border.BackgroundProperty, "PrimaryBackgroundOverBrush");
                 context.PopParent();
-                ((ISupportInitialize)backgroundFill).EndInit();
+                backgroundFill.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)background).EndInit();
+                background.EndInit();
 
                 // Selection indicator: hidden until hovered or selected; the state styles scale it.
                 var indicator = new Rectangle();
-                ((ISupportInitialize)indicator).BeginInit();
+                indicator.BeginInit();
                 grid.Children.Add(indicator);
                 context.PushParent(indicator);
                 Name(context, indicator, "SelectionIndicator");
@@ -145,11 +144,11 @@ namespace CompiledAvaloniaXaml
                     }
                 }, BindingPriority.Template);
                 context.PopParent();
-                ((ISupportInitialize)indicator).EndInit();
+                indicator.EndInit();
 
                 // Content. Not named PART_ContentPresenter: FluentTheme's ListBoxItem states would paint it.
                 var contentPresenter = new ContentPresenter();
-                ((ISupportInitialize)contentPresenter).BeginInit();
+                contentPresenter.BeginInit();
                 grid.Children.Add(contentPresenter);
                 Name(context, contentPresenter, "ContentPresenter");
                 BindTemplate(contentPresenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
@@ -157,12 +156,12 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(contentPresenter, ContentPresenter.PaddingProperty, TemplatedControl.PaddingProperty);
                 BindTemplate(contentPresenter, ContentPresenter.HorizontalContentAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
                 BindTemplate(contentPresenter, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
-                ((ISupportInitialize)contentPresenter).EndInit();
+                contentPresenter.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)grid).EndInit();
+                grid.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -173,10 +172,10 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
                 var panel = new UniformGrid();
-                ((ISupportInitialize)panel).BeginInit();
+                panel.BeginInit();
                 context.IntermediateRoot = panel;
                 panel.SetValue(UniformGrid.RowsProperty, 1, BindingPriority.Template);
-                ((ISupportInitialize)panel).EndInit();
+                panel.EndInit();
                 return panel;
             }
 
@@ -193,7 +192,7 @@ namespace CompiledAvaloniaXaml
                 // A 2 px inset between the frame and the segments.
                 itemsPresenter.SetValue(Layoutable.MarginProperty, new Thickness(2), BindingPriority.Template);
                 context.PopParent();
-                ((ISupportInitialize)frame).EndInit();
+                frame.EndInit();
                 return frame;
             }
 
@@ -206,14 +205,14 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Grid();
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.IntermediateRoot = root;
                 context.PushParent(root);
 
                 Border Layer(string name, double opacity)
                 {
                     var layer = new Border();
-                    ((ISupportInitialize)layer).BeginInit();
+                    layer.BeginInit();
                     root.Children.Add(layer);
                     Name(context, layer, name);
                     BindTemplate(layer, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
@@ -229,17 +228,17 @@ namespace CompiledAvaloniaXaml
                 context.PushParent(background);
                 BindResource(context, background, Border.BackgroundProperty, "PrimaryBackgroundBrush");
                 context.PopParent();
-                ((ISupportInitialize)background).EndInit();
+                background.EndInit();
 
                 var outline = Layer("PART_Border", 0d);
                 context.PushParent(outline);
                 BindResource(context, outline, Border.BorderBrushProperty, "PrimaryBorderBrush");
                 outline.SetValue(Border.BorderThicknessProperty, new Thickness(1), BindingPriority.Template);
                 context.PopParent();
-                ((ISupportInitialize)outline).EndInit();
+                outline.EndInit();
 
                 var contentPresenter = new ContentPresenter();
-                ((ISupportInitialize)contentPresenter).BeginInit();
+                contentPresenter.BeginInit();
                 root.Children.Add(contentPresenter);
                 Name(context, contentPresenter, "ContentPresenter");
                 BindTemplate(contentPresenter, ContentPresenter.BackgroundProperty, TemplatedControl.BackgroundProperty);
@@ -250,7 +249,7 @@ namespace CompiledAvaloniaXaml
                 // Segments centre their label.
                 contentPresenter.SetValue(ContentPresenter.HorizontalContentAlignmentProperty, HorizontalAlignment.Center, BindingPriority.Template);
                 BindTemplate(contentPresenter, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
-                ((ISupportInitialize)contentPresenter).EndInit();
+                contentPresenter.EndInit();
 
                 // Accent strip: 3 px tall, its width set by the state styles (8 hover, 20 selected...).
                 var strip = Layer("PART_SelectedBorder", 0d);
@@ -268,10 +267,10 @@ namespace CompiledAvaloniaXaml
                     new DoubleTransition { Property = Layoutable.WidthProperty, Duration = TimeSpan.FromMilliseconds(250), Easing = new ExponentialEaseOut() }
                 }, BindingPriority.Template);
                 context.PopParent();
-                ((ISupportInitialize)strip).EndInit();
+                strip.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
         }

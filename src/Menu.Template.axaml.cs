@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Converters;
@@ -32,23 +31,23 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
                 BindFrame(root);
                 BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
                 root.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
 
                 var itemsPresenter = new ItemsPresenter();
-                ((ISupportInitialize)itemsPresenter).BeginInit();
+                itemsPresenter.BeginInit();
                 root.Child = itemsPresenter;
                 Name(context, itemsPresenter, "PART_ItemsPresenter");
                 BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
                 itemsPresenter.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
                 itemsPresenter.SetValue(KeyboardNavigation.TabNavigationProperty, KeyboardNavigationMode.Continue, BindingPriority.Template);
-                ((ISupportInitialize)itemsPresenter).EndInit();
+                itemsPresenter.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -61,16 +60,16 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new Panel();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
 
                 var header = new Border();
-                ((ISupportInitialize)header).BeginInit();
+                header.BeginInit();
                 root.Children.Add(header);
                 Name(context, header, "PART_Header");
                 BindItemFrame(header);
                 header.Child = CreateHeaderPresenter(context);
-                ((ISupportInitialize)header).EndInit();
+                header.EndInit();
 
                 var popup = CreateSubMenuPopup(context, PlacementMode.BottomEdgeAlignedLeft, true);
                 popup.SetValue(Popup.VerticalOffsetProperty, 4d, BindingPriority.Template);
@@ -86,7 +85,7 @@ namespace CompiledAvaloniaXaml
                 root.Children.Add(popup);
 
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -99,18 +98,18 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new Panel();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
 
                 var row = new Border();
-                ((ISupportInitialize)row).BeginInit();
+                row.BeginInit();
                 root.Children.Add(row);
                 context.PushParent(row);
                 Name(context, row, "PART_Root");
                 BindItemFrame(row);
 
                 var grid = new Grid();
-                ((ISupportInitialize)grid).BeginInit();
+                grid.BeginInit();
                 row.Child = grid;
                 context.PushParent(grid);
                 // Shared groups line the icons, gestures and chevrons up across the items of
@@ -121,7 +120,7 @@ namespace CompiledAvaloniaXaml
                 grid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto) { SharedSizeGroup = "MenuItemChevron" });
 
                 var icon = new ContentPresenter();
-                ((ISupportInitialize)icon).BeginInit();
+                icon.BeginInit();
                 grid.Children.Add(icon);
                 Name(context, icon, "PART_IconPresenter");
                 BindTemplate(icon, ContentPresenter.ContentProperty, MenuItem.IconProperty);
@@ -129,14 +128,14 @@ namespace CompiledAvaloniaXaml
                 icon.SetValue(Layoutable.WidthProperty, 16d, BindingPriority.Template);
                 icon.SetValue(Layoutable.HeightProperty, 16d, BindingPriority.Template);
                 icon.SetValue(Layoutable.MarginProperty, new Thickness(0, 0, 10, 0), BindingPriority.Template);
-                ((ISupportInitialize)icon).EndInit();
+                icon.EndInit();
 
                 var headerPresenter = CreateHeaderPresenter(context);
                 Grid.SetColumn(headerPresenter, 1);
                 grid.Children.Add(headerPresenter);
 
                 var gesture = new TextBlock();
-                ((ISupportInitialize)gesture).BeginInit();
+                gesture.BeginInit();
                 grid.Children.Add(gesture);
                 context.PushParent(gesture);
                 Grid.SetColumn(gesture, 2);
@@ -147,10 +146,10 @@ namespace CompiledAvaloniaXaml
                 gesture.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
                 BindResource(context, gesture, TextBlock.ForegroundProperty, "PrimaryForegroundSecondaryBrush");
                 context.PopParent();
-                ((ISupportInitialize)gesture).EndInit();
+                gesture.EndInit();
 
                 var chevron = new Path();
-                ((ISupportInitialize)chevron).BeginInit();
+                chevron.BeginInit();
                 grid.Children.Add(chevron);
                 Grid.SetColumn(chevron, 3);
                 Name(context, chevron, "PART_ChevronPath");
@@ -160,19 +159,19 @@ namespace CompiledAvaloniaXaml
                 chevron.SetValue(Layoutable.MarginProperty, new Thickness(12, 0, 0, 0), BindingPriority.Template);
                 chevron.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
                 chevron.Bind(Visual.IsVisibleProperty, new TemplateBinding(ItemsControl.ItemCountProperty) { Converter = HasItems }.ProvideValue());
-                ((ISupportInitialize)chevron).EndInit();
+                chevron.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)grid).EndInit();
+                grid.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)row).EndInit();
+                row.EndInit();
 
                 var popup = CreateSubMenuPopup(context, PlacementMode.RightEdgeAlignedTop, false);
                 popup.SetValue(Popup.HorizontalOffsetProperty, 4d, BindingPriority.Template);
                 root.Children.Add(popup);
 
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -188,14 +187,14 @@ namespace CompiledAvaloniaXaml
             private static ContentPresenter CreateHeaderPresenter(XamlIlContext.Context<Styles> context)
             {
                 var presenter = new ContentPresenter();
-                ((ISupportInitialize)presenter).BeginInit();
+                presenter.BeginInit();
                 Name(context, presenter, "PART_HeaderPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, HeaderedSelectingItemsControl.HeaderProperty);
                 BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, HeaderedSelectingItemsControl.HeaderTemplateProperty);
                 presenter.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
                 presenter.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
                 presenter.SetValue(ContentPresenter.RecognizesAccessKeyProperty, true, BindingPriority.Template);
-                ((ISupportInitialize)presenter).EndInit();
+                presenter.EndInit();
                 return presenter;
             }
 
@@ -203,14 +202,14 @@ namespace CompiledAvaloniaXaml
             private static Popup CreateSubMenuPopup(XamlIlContext.Context<Styles> context, PlacementMode placement, bool lightDismiss)
             {
                 var popup = new Popup();
-                ((ISupportInitialize)popup).BeginInit();
+                popup.BeginInit();
                 Name(context, popup, "PART_Popup");
                 popup.SetValue(Popup.PlacementProperty, placement, BindingPriority.Template);
                 popup.SetValue(Popup.IsLightDismissEnabledProperty, lightDismiss, BindingPriority.Template);
                 popup.SetValue(Popup.WindowManagerAddShadowHintProperty, false, BindingPriority.Template);
                 BindTemplate(popup, Popup.IsOpenProperty, MenuItem.IsSubMenuOpenProperty, BindingMode.TwoWay);
                 popup.Child = CreateItemsCard(context);
-                ((ISupportInitialize)popup).EndInit();
+                popup.EndInit();
                 return popup;
             }
 
@@ -218,7 +217,7 @@ namespace CompiledAvaloniaXaml
             private static Border CreateItemsCard(XamlIlContext.Context<Styles> context)
             {
                 var card = new Border();
-                ((ISupportInitialize)card).BeginInit();
+                card.BeginInit();
                 context.PushParent(card);
                 BindResource(context, card, Border.BackgroundProperty, "BackgroundTertiaryBrush");
                 BindResource(context, card, Border.BorderBrushProperty, "PrimaryBorderBrush");
@@ -228,7 +227,7 @@ namespace CompiledAvaloniaXaml
                 card.SetValue(Layoutable.MinWidthProperty, 120d, BindingPriority.Template);
                 card.Child = CreateMenuItemsScroller(context);
                 context.PopParent();
-                ((ISupportInitialize)card).EndInit();
+                card.EndInit();
                 return card;
             }
         }
@@ -238,19 +237,19 @@ namespace CompiledAvaloniaXaml
         private static ScrollViewer CreateMenuItemsScroller(XamlIlContext.Context<Styles> context)
         {
             var scrollViewer = new ScrollViewer();
-            ((ISupportInitialize)scrollViewer).BeginInit();
+            scrollViewer.BeginInit();
             BindTemplate(scrollViewer, ScrollViewer.HorizontalScrollBarVisibilityProperty, ScrollViewer.HorizontalScrollBarVisibilityProperty);
             BindTemplate(scrollViewer, ScrollViewer.VerticalScrollBarVisibilityProperty, ScrollViewer.VerticalScrollBarVisibilityProperty);
 
             var itemsPresenter = new ItemsPresenter();
-            ((ISupportInitialize)itemsPresenter).BeginInit();
+            itemsPresenter.BeginInit();
             scrollViewer.Content = itemsPresenter;
             Name(context, itemsPresenter, "PART_ItemsPresenter");
             BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
             itemsPresenter.SetValue(Grid.IsSharedSizeScopeProperty, true, BindingPriority.Template);
             itemsPresenter.SetValue(KeyboardNavigation.TabNavigationProperty, KeyboardNavigationMode.Continue, BindingPriority.Template);
-            ((ISupportInitialize)itemsPresenter).EndInit();
-            ((ISupportInitialize)scrollViewer).EndInit();
+            itemsPresenter.EndInit();
+            scrollViewer.EndInit();
             return scrollViewer;
         }    }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
@@ -25,11 +24,11 @@ namespace CompiledAvaloniaXaml
 
                 var root = new DataValidationErrors();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
 
                 var rootBorder = new Border();
-                ((ISupportInitialize)rootBorder).BeginInit();
+                rootBorder.BeginInit();
                 root.Content = rootBorder;
                 context.PushParent(rootBorder);
                 Name(context, rootBorder, "PART_RootBorder");
@@ -38,7 +37,7 @@ namespace CompiledAvaloniaXaml
 
                 // The spinner draws no frame of its own: the root border is the frame.
                 var spinner = new ButtonSpinner();
-                ((ISupportInitialize)spinner).BeginInit();
+                spinner.BeginInit();
                 rootBorder.Child = spinner;
                 context.PushParent(spinner);
                 Name(context, spinner, "PART_Spinner");
@@ -68,14 +67,14 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(textBox, TextBox.InnerLeftContentProperty, NumericUpDown.InnerLeftContentProperty);
                 BindTemplate(textBox, TextBox.InnerRightContentProperty, NumericUpDown.InnerRightContentProperty);
                 context.PopParent();
-                ((ISupportInitialize)textBox).EndInit();
+                textBox.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)spinner).EndInit();
+                spinner.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)rootBorder).EndInit();
+                rootBorder.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
         }

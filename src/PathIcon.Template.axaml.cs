@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using Avalonia.Controls.Shapes;
@@ -21,25 +20,25 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 BindTemplate(root, Border.BackgroundProperty, TemplatedControl.BackgroundProperty);
 
                 var viewbox = new Viewbox();
-                ((ISupportInitialize)viewbox).BeginInit();
+                viewbox.BeginInit();
                 root.Child = viewbox;
                 BindTemplate(viewbox, Layoutable.WidthProperty, Layoutable.WidthProperty);
                 BindTemplate(viewbox, Layoutable.HeightProperty, Layoutable.HeightProperty);
 
                 var path = new Path();
-                ((ISupportInitialize)path).BeginInit();
+                path.BeginInit();
                 viewbox.Child = path;
                 BindTemplate(path, Shape.FillProperty, TemplatedControl.ForegroundProperty);
                 BindTemplate(path, Path.DataProperty, PathIcon.DataProperty);
                 path.SetValue(Shape.StretchProperty, Stretch.Uniform, BindingPriority.Template);
-                ((ISupportInitialize)path).EndInit();
-                ((ISupportInitialize)viewbox).EndInit();
+                path.EndInit();
+                viewbox.EndInit();
 
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Animation;
 using Avalonia.Controls;
@@ -182,40 +181,40 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
                 Name(context, root, "ProgressBarRoot");
                 BindFrame(root);
                 root.SetValue(Visual.ClipToBoundsProperty, true, BindingPriority.Template);
 
                 var panel = new Panel();
-                ((ISupportInitialize)panel).BeginInit();
+                panel.BeginInit();
                 root.Child = panel;
                 context.PushParent(panel);
 
                 // The track: a faint layer of the theme's border brush under the indicators.
                 var track = new Border();
-                ((ISupportInitialize)track).BeginInit();
+                track.BeginInit();
                 panel.Children.Add(track);
                 context.PushParent(track);
                 BindTemplate(track, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
                 BindResource(context, track, Border.BackgroundProperty, "PrimaryBorderBrush");
                 context.PopParent();
-                ((ISupportInitialize)track).EndInit();
+                track.EndInit();
 
                 var determinateRoot = CreateStatePanel(context, "DeterminateRoot", 1d);
                 panel.Children.Add(determinateRoot);
                 determinateRoot.Children.Add(CreateIndicator(context, "PART_Indicator"));
-                ((ISupportInitialize)determinateRoot).EndInit();
+                determinateRoot.EndInit();
 
                 var indeterminateRoot = CreateStatePanel(context, "IndeterminateRoot", 0d);
                 panel.Children.Add(indeterminateRoot);
                 indeterminateRoot.Children.Add(CreateIndicator(context, "IndeterminateProgressBarIndicator"));
                 indeterminateRoot.Children.Add(CreateIndicator(context, "IndeterminateProgressBarIndicator2"));
-                ((ISupportInitialize)indeterminateRoot).EndInit();
+                indeterminateRoot.EndInit();
 
                 var layoutTransform = new LayoutTransformControl();
-                ((ISupportInitialize)layoutTransform).BeginInit();
+                layoutTransform.BeginInit();
                 panel.Children.Add(layoutTransform);
                 context.PushParent(layoutTransform);
                 Name(context, layoutTransform, "PART_LayoutTransformControl");
@@ -224,7 +223,7 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(layoutTransform, Visual.IsVisibleProperty, ProgressBar.ShowProgressTextProperty);
 
                 var text = new TextBlock();
-                ((ISupportInitialize)text).BeginInit();
+                text.BeginInit();
                 layoutTransform.Child = text;
                 context.PushParent(text);
                 BindResource(context, text, TextBlock.ForegroundProperty, "PrimaryForegroundBrush");
@@ -237,14 +236,14 @@ namespace CompiledAvaloniaXaml
                 textValue.Bindings.Add(new TemplateBinding(RangeBase.MaximumProperty).ProvideValue());
                 text.Bind(TextBlock.TextProperty, textValue);
                 context.PopParent();
-                ((ISupportInitialize)text).EndInit();
+                text.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)layoutTransform).EndInit();
+                layoutTransform.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)panel).EndInit();
+                panel.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -252,7 +251,7 @@ namespace CompiledAvaloniaXaml
             private static Panel CreateStatePanel(XamlIlContext.Context<Styles> context, string name, double opacity)
             {
                 var statePanel = new Panel();
-                ((ISupportInitialize)statePanel).BeginInit();
+                statePanel.BeginInit();
                 Name(context, statePanel, name);
                 statePanel.SetValue(Visual.OpacityProperty, opacity, BindingPriority.Template);
                 var transitions = new Transitions { new DoubleTransition { Property = Visual.OpacityProperty, Duration = TimeSpan.FromMilliseconds(197) } };
@@ -264,12 +263,12 @@ namespace CompiledAvaloniaXaml
             private static Border CreateIndicator(XamlIlContext.Context<Styles> context, string name)
             {
                 var indicator = new Border();
-                ((ISupportInitialize)indicator).BeginInit();
+                indicator.BeginInit();
                 Name(context, indicator, name);
                 BindTemplate(indicator, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 BindTemplate(indicator, Border.BackgroundProperty, TemplatedControl.ForegroundProperty);
                 BindTemplate(indicator, Border.CornerRadiusProperty, TemplatedControl.CornerRadiusProperty);
-                ((ISupportInitialize)indicator).EndInit();
+                indicator.EndInit();
                 return indicator;
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Globalization;
 using Avalonia;
 using Avalonia.Controls;
@@ -31,7 +30,7 @@ namespace CompiledAvaloniaXaml
             private static unsafe Track BuildTrack(XamlIlContext.Context<Styles> context)
             {
                 var track = new Track();
-                ((ISupportInitialize)track).BeginInit();
+                track.BeginInit();
                 context.PushParent(track);
                 Name(context, track, "PART_Track");
                 BindTemplate(track, Track.MinimumProperty, RangeBase.MinimumProperty);
@@ -44,12 +43,12 @@ namespace CompiledAvaloniaXaml
                 RepeatButton TrackButton(string name)
                 {
                     var button = new RepeatButton();
-                    ((ISupportInitialize)button).BeginInit();
+                    button.BeginInit();
                     Name(context, button, name);
                     button.SetValue(InputElement.FocusableProperty, false, BindingPriority.Template);
                     button.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch, BindingPriority.Template);
                     button.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch, BindingPriority.Template);
-                    ((ISupportInitialize)button).EndInit();
+                    button.EndInit();
                     return button;
                 }
 
@@ -57,7 +56,7 @@ namespace CompiledAvaloniaXaml
                 track.IncreaseButton = TrackButton("PART_IncreaseButton");
 
                 var thumb = new Thumb();
-                ((ISupportInitialize)thumb).BeginInit();
+                thumb.BeginInit();
                 track.Thumb = thumb;
                 context.PushParent(thumb);
                 Name(context, thumb, "thumb");
@@ -69,10 +68,10 @@ namespace CompiledAvaloniaXaml
                 context.PopParent();
                 thumb.SetValue(TemplatedControl.TemplateProperty, thumbTemplate, BindingPriority.Template);
                 context.PopParent();
-                ((ISupportInitialize)thumb).EndInit();
+                thumb.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)track).EndInit();
+                track.EndInit();
                 return track;
             }
 
@@ -84,21 +83,21 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new DataValidationErrors();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
 
                 var grid = new Grid();
-                ((ISupportInitialize)grid).BeginInit();
+                grid.BeginInit();
                 root.Content = grid;
                 context.PushParent(grid);
                 grid.SetValue(Layoutable.MinHeightProperty, 32d, BindingPriority.Template);
                 BindTemplate(grid, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
                 grid.Children.Add(BuildTrack(context));
                 context.PopParent();
-                ((ISupportInitialize)grid).EndInit();
+                grid.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -111,7 +110,7 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var border = new Border();
                 context.IntermediateRoot = border;
-                ((ISupportInitialize)border).BeginInit();
+                border.BeginInit();
                 context.PushParent(border);
                 Name(context, border, "PART_Thumb_Border");
                 border.SetValue(Border.CornerRadiusProperty, new CornerRadius(10), BindingPriority.Template);
@@ -120,7 +119,7 @@ namespace CompiledAvaloniaXaml
                 BindResource(context, border, Border.BorderBrushProperty, "PrimaryBackgroundBrush");
                 border.SetValue(Border.BoxShadowProperty, BoxShadows.Parse("0 0 0 1 #40000000"), BindingPriority.Template);
                 context.PopParent();
-                ((ISupportInitialize)border).EndInit();
+                border.EndInit();
                 return border;
             }
 
@@ -132,11 +131,11 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new DataValidationErrors();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
 
                 var grid = new Grid();
-                ((ISupportInitialize)grid).BeginInit();
+                grid.BeginInit();
                 root.Content = grid;
                 context.PushParent(grid);
                 grid.ColumnDefinitions = ColumnDefinitions.Parse("*,Auto");
@@ -145,7 +144,7 @@ namespace CompiledAvaloniaXaml
                 grid.Children.Add(BuildTrack(context));
 
                 var number = new TextBlock();
-                ((ISupportInitialize)number).BeginInit();
+                number.BeginInit();
                 grid.Children.Add(number);
                 context.PushParent(number);
                 Name(context, number, "PART_ValueText");
@@ -157,12 +156,12 @@ namespace CompiledAvaloniaXaml
                 number.Bind(TextBlock.TextProperty, new TemplateBinding(RangeBase.ValueProperty) { Converter = s_wholeNumber }.ProvideValue());
                 BindResource(context, number, TextBlock.ForegroundProperty, "PrimaryForegroundBrush");
                 context.PopParent();
-                ((ISupportInitialize)number).EndInit();
+                number.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)grid).EndInit();
+                grid.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -175,13 +174,13 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var grid = new Grid();
                 context.IntermediateRoot = grid;
-                ((ISupportInitialize)grid).BeginInit();
+                grid.BeginInit();
                 context.PushParent(grid);
                 // A literal, not the button's Background: FluentTheme's Slider states set that one.
                 grid.SetValue(Panel.BackgroundProperty, Brushes.Transparent, BindingPriority.Template);
 
                 var bar = new Border();
-                ((ISupportInitialize)bar).BeginInit();
+                bar.BeginInit();
                 grid.Children.Add(bar);
                 context.PushParent(bar);
                 Name(context, bar, barName);
@@ -190,10 +189,10 @@ namespace CompiledAvaloniaXaml
                 bar.SetValue(Border.CornerRadiusProperty, new CornerRadius(2), BindingPriority.Template);
                 BindResource(context, bar, Border.BackgroundProperty, barBrush);
                 context.PopParent();
-                ((ISupportInitialize)bar).EndInit();
+                bar.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)grid).EndInit();
+                grid.EndInit();
                 return grid;
             }
 

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
@@ -25,7 +24,7 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.IntermediateRoot = root;
                 context.PushParent(root);
                 BindFrame(root);
@@ -33,23 +32,23 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(root, Layoutable.VerticalAlignmentProperty, Layoutable.VerticalAlignmentProperty);
 
                 var dock = new DockPanel();
-                ((ISupportInitialize)dock).BeginInit();
+                dock.BeginInit();
                 root.Child = dock;
                 context.PushParent(dock);
 
                 // Tab strip: docked Top, Bottom, Left or Right as TabStripPlacement says; the style turns
                 // its WrapPanel vertical on the Left and Right sides.
                 var itemsPresenter = new ItemsPresenter();
-                ((ISupportInitialize)itemsPresenter).BeginInit();
+                itemsPresenter.BeginInit();
                 dock.Children.Add(itemsPresenter);
                 Name(context, itemsPresenter, "PART_ItemsPresenter");
                 BindTemplate(itemsPresenter, ItemsPresenter.ItemsPanelProperty, ItemsControl.ItemsPanelProperty);
                 BindTemplate(itemsPresenter, DockPanel.DockProperty, TabControl.TabStripPlacementProperty);
-                ((ISupportInitialize)itemsPresenter).EndInit();
+                itemsPresenter.EndInit();
 
                 // Selected content: the last child fills what the strip leaves.
                 var contentHost = new ContentPresenter();
-                ((ISupportInitialize)contentHost).BeginInit();
+                contentHost.BeginInit();
                 dock.Children.Add(contentHost);
                 Name(context, contentHost, "PART_SelectedContentHost");
                 BindTemplate(contentHost, Layoutable.MarginProperty, TemplatedControl.PaddingProperty);
@@ -57,12 +56,12 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(contentHost, ContentPresenter.VerticalContentAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
                 BindTemplate(contentHost, ContentPresenter.ContentProperty, TabControl.SelectedContentProperty);
                 BindTemplate(contentHost, ContentPresenter.ContentTemplateProperty, TabControl.SelectedContentTemplateProperty);
-                ((ISupportInitialize)contentHost).EndInit();
+                contentHost.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)dock).EndInit();
+                dock.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
 
@@ -74,19 +73,19 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.IntermediateRoot = root;
                 context.PushParent(root);
                 BindFrame(root);
                 BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
 
                 var panel = new Panel();
-                ((ISupportInitialize)panel).BeginInit();
+                panel.BeginInit();
                 root.Child = panel;
                 context.PushParent(panel);
 
                 var header = new ContentPresenter();
-                ((ISupportInitialize)header).BeginInit();
+                header.BeginInit();
                 panel.Children.Add(header);
                 Name(context, header, "PART_ContentPresenter");
                 BindTemplate(header, ContentPresenter.ContentProperty, HeaderedContentControl.HeaderProperty);
@@ -94,10 +93,10 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(header, Layoutable.HorizontalAlignmentProperty, ContentControl.HorizontalContentAlignmentProperty);
                 BindTemplate(header, Layoutable.VerticalAlignmentProperty, ContentControl.VerticalContentAlignmentProperty);
                 header.SetValue(ContentPresenter.RecognizesAccessKeyProperty, true, BindingPriority.Template);
-                ((ISupportInitialize)header).EndInit();
+                header.EndInit();
 
                 var pipe = new Rectangle();
-                ((ISupportInitialize)pipe).BeginInit();
+                pipe.BeginInit();
                 panel.Children.Add(pipe);
                 context.PushParent(pipe);
                 Name(context, pipe, "PART_SelectedPipe");
@@ -106,12 +105,12 @@ namespace CompiledAvaloniaXaml
                 BindResource(context, pipe, Shape.FillProperty, "AccentBackgroundBrush");
                 BindTemplate(pipe, Visual.IsVisibleProperty, TabItem.IsSelectedProperty);
                 context.PopParent();
-                ((ISupportInitialize)pipe).EndInit();
+                pipe.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)panel).EndInit();
+                panel.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
         }

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
@@ -24,7 +23,7 @@ namespace CompiledAvaloniaXaml
         private static TextBox BeginFramelessTextBox(XamlIlContext.Context<Styles> context)
         {
             var textBox = new TextBox();
-            ((ISupportInitialize)textBox).BeginInit();
+            textBox.BeginInit();
             context.PushParent(textBox);
             Name(context, textBox, "PART_TextBox");
             textBox.SetValue(TemplatedControl.BackgroundProperty, new ImmutableSolidColorBrush(Colors.Transparent), BindingPriority.Template);
@@ -49,17 +48,17 @@ namespace CompiledAvaloniaXaml
 
                 var root = new DataValidationErrors();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 context.PushParent(root);
 
                 var panel = new Panel();
-                ((ISupportInitialize)panel).BeginInit();
+                panel.BeginInit();
                 root.Content = panel;
                 context.PushParent(panel);
 
                 // Frame: the focus style turns its bottom edge to 3 in the accent brush.
                 var frame = new Border();
-                ((ISupportInitialize)frame).BeginInit();
+                frame.BeginInit();
                 panel.Children.Add(frame);
                 context.PushParent(frame);
                 Name(context, frame, "Path_BackgroundBorder");
@@ -71,7 +70,7 @@ namespace CompiledAvaloniaXaml
                 // Fill shown at 0.30 under the pointer and fully while focused; its key is the one
                 // that a host (the editable ComboBox) overrides with a transparent brush.
                 var fill = new Border();
-                ((ISupportInitialize)fill).BeginInit();
+                fill.BeginInit();
                 frame.Child = fill;
                 context.PushParent(fill);
                 Name(context, fill, "Path_Background");
@@ -79,26 +78,26 @@ namespace CompiledAvaloniaXaml
                 BindResource(context, fill, Border.BackgroundProperty, "TextControlBackgroundFocused");
                 fill.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
                 context.PopParent();
-                ((ISupportInitialize)fill).EndInit();
+                fill.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)frame).EndInit();
+                frame.EndInit();
 
                 var grid = new Grid();
-                ((ISupportInitialize)grid).BeginInit();
+                grid.BeginInit();
                 panel.Children.Add(grid);
                 context.PushParent(grid);
                 grid.ColumnDefinitions = ColumnDefinitions.Parse("Auto,*,Auto");
                 BindTemplate(grid, Layoutable.MarginProperty, TemplatedControl.BorderThicknessProperty);
 
                 var leftContent = new ContentPresenter();
-                ((ISupportInitialize)leftContent).BeginInit();
+                leftContent.BeginInit();
                 grid.Children.Add(leftContent);
                 BindTemplate(leftContent, ContentPresenter.ContentProperty, TextBox.InnerLeftContentProperty);
                 BindTemplate(leftContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
-                ((ISupportInitialize)leftContent).EndInit();
+                leftContent.EndInit();
 
                 var scrollViewer = new ScrollViewer();
-                ((ISupportInitialize)scrollViewer).BeginInit();
+                scrollViewer.BeginInit();
                 grid.Children.Add(scrollViewer);
                 context.PushParent(scrollViewer);
                 Name(context, scrollViewer, "PART_ScrollViewer");
@@ -111,13 +110,13 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(scrollViewer, ScrollViewer.BringIntoViewOnFocusChangeProperty, ScrollViewer.BringIntoViewOnFocusChangeProperty);
 
                 var textPanel = new Panel();
-                ((ISupportInitialize)textPanel).BeginInit();
+                textPanel.BeginInit();
                 scrollViewer.Content = textPanel;
                 context.PushParent(textPanel);
 
                 // Hidden by default; the TextBox style's :empty state raises its opacity to 1.
                 var watermark = new TextBlock();
-                ((ISupportInitialize)watermark).BeginInit();
+                watermark.BeginInit();
                 textPanel.Children.Add(watermark);
                 context.PushParent(watermark);
                 Name(context, watermark, "PART_Watermark");
@@ -130,10 +129,10 @@ namespace CompiledAvaloniaXaml
                 watermark.SetValue(Visual.OpacityProperty, 0d, BindingPriority.Template);
                 watermark.SetValue(InputElement.IsHitTestVisibleProperty, false, BindingPriority.Template);
                 context.PopParent();
-                ((ISupportInitialize)watermark).EndInit();
+                watermark.EndInit();
 
                 var presenter = new TextPresenter();
-                ((ISupportInitialize)presenter).BeginInit();
+                presenter.BeginInit();
                 textPanel.Children.Add(presenter);
                 Name(context, presenter, "PART_TextPresenter");
                 BindTemplate(presenter, TextPresenter.TextProperty, TextBox.TextProperty, BindingMode.TwoWay);
@@ -152,27 +151,27 @@ namespace CompiledAvaloniaXaml
                 BindTemplate(presenter, TextPresenter.CaretBrushProperty, TextBox.CaretBrushProperty);
                 BindTemplate(presenter, Layoutable.HorizontalAlignmentProperty, TextBox.HorizontalContentAlignmentProperty);
                 BindTemplate(presenter, Layoutable.VerticalAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
-                ((ISupportInitialize)presenter).EndInit();
+                presenter.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)textPanel).EndInit();
+                textPanel.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)scrollViewer).EndInit();
+                scrollViewer.EndInit();
 
                 var rightContent = new ContentPresenter();
-                ((ISupportInitialize)rightContent).BeginInit();
+                rightContent.BeginInit();
                 grid.Children.Add(rightContent);
                 rightContent.SetValue(Grid.ColumnProperty, 2, BindingPriority.Template);
                 BindTemplate(rightContent, ContentPresenter.ContentProperty, TextBox.InnerRightContentProperty);
                 BindTemplate(rightContent, ContentPresenter.VerticalContentAlignmentProperty, TextBox.VerticalContentAlignmentProperty);
-                ((ISupportInitialize)rightContent).EndInit();
+                rightContent.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)grid).EndInit();
+                grid.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)panel).EndInit();
+                panel.EndInit();
                 context.PopParent();
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
         }

@@ -12,7 +12,6 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Media;
 using Avalonia.Media.Immutable;
-using System.ComponentModel;
 using Avalonia.Styling;
 
 namespace CompiledAvaloniaXaml;
@@ -238,7 +237,7 @@ public partial class ControlStyleLoader
             ContentPresenter StateContent(string name, AvaloniaProperty content, AvaloniaProperty template, IValueConverter visible)
             {
                 var presenter = new ContentPresenter();
-                ((ISupportInitialize)presenter).BeginInit();
+                presenter.BeginInit();
                 row.Children.Add(presenter);
                 Name(context, presenter, name);
                 presenter.SetValue(Grid.ColumnProperty, 1, BindingPriority.Template);
@@ -249,7 +248,7 @@ public partial class ControlStyleLoader
                 ButtonParts.ControlForeground(presenter);
                 presenter.Bind(Visual.IsVisibleProperty, new TemplateBinding(ToggleButton.IsCheckedProperty) { Converter = visible }.ProvideValue());
                 presenter.Styles.Add(ButtonParts.ForegroundFromPresenter());
-                ((ISupportInitialize)presenter).EndInit();
+                presenter.EndInit();
                 return presenter;
             }
 

@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
 using Avalonia.Controls.Primitives;
@@ -21,23 +20,23 @@ namespace CompiledAvaloniaXaml
                 var context = CreateContext(serviceProvider);
                 var root = new Border();
                 context.IntermediateRoot = root;
-                ((ISupportInitialize)root).BeginInit();
+                root.BeginInit();
                 Name(context, root, "PART_LayoutRoot");
                 BindFrame(root);
                 BindTemplate(root, Decorator.PaddingProperty, TemplatedControl.PaddingProperty);
 
                 // PART_ContentPresenter: the name ContentControl takes its presenter by.
                 var presenter = new ContentPresenter();
-                ((ISupportInitialize)presenter).BeginInit();
+                presenter.BeginInit();
                 root.Child = presenter;
                 Name(context, presenter, "PART_ContentPresenter");
                 BindTemplate(presenter, ContentPresenter.ContentProperty, ContentControl.ContentProperty);
                 BindTemplate(presenter, ContentPresenter.ContentTemplateProperty, ContentControl.ContentTemplateProperty);
                 BindTemplate(presenter, Layoutable.MaxWidthProperty, Layoutable.MaxWidthProperty);
                 presenter.SetValue(TextBlock.TextWrappingProperty, TextWrapping.Wrap, BindingPriority.Template);
-                ((ISupportInitialize)presenter).EndInit();
+                presenter.EndInit();
 
-                ((ISupportInitialize)root).EndInit();
+                root.EndInit();
                 return root;
             }
         }

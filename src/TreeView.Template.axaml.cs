@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Presenters;
@@ -35,14 +34,14 @@ namespace CompiledAvaloniaXaml
             {
                 var context = CreateContext(serviceProvider);
                 var hitArea = new Border();
-                ((ISupportInitialize)hitArea).BeginInit();
+                hitArea.BeginInit();
                 context.IntermediateRoot = hitArea;
                 context.PushParent(hitArea);
                 // Transparent, so the whole square takes the click.
                 hitArea.SetValue(Border.BackgroundProperty, Brushes.Transparent, BindingPriority.Template);
 
                 var chevron = new Path();
-                ((ISupportInitialize)chevron).BeginInit();
+                chevron.BeginInit();
                 hitArea.Child = chevron;
                 context.PushParent(chevron);
                 Name(context, chevron, "Chevron");
@@ -62,10 +61,10 @@ namespace CompiledAvaloniaXaml
                     new TransformOperationsTransition { Property = Visual.RenderTransformProperty, Duration = TimeSpan.FromMilliseconds(150) }
                 }, BindingPriority.Template);
                 context.PopParent();
-                ((ISupportInitialize)chevron).EndInit();
+                chevron.EndInit();
 
                 context.PopParent();
-                ((ISupportInitialize)hitArea).EndInit();
+                hitArea.EndInit();
                 return hitArea;
             }
         }
