@@ -18,9 +18,7 @@ namespace CompiledAvaloniaXaml
     {
         public static unsafe void PopulateButtonStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Button.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Button.axaml", styles);
             context.PushParent(styles);
             // 1,800,000 ticks of 100 ns each is 180 ms. Every transition in every variant shares
             // this one duration.

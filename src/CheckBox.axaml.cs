@@ -24,9 +24,7 @@ namespace CompiledAvaloniaXaml
         {
             // The context carries the service provider and the resource URI. Its parent stack must
             // be balanced, since every PushParent below is matched by a PopParent.
-            XamlIlContext.Context<global::Avalonia.Styling.Styles> context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/CheckBox.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/CheckBox.axaml", styles);
             context.PushParent(styles);
 
             // Each setter is pushed as the current parent while its DynamicResourceExtension

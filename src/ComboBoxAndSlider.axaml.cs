@@ -8,9 +8,7 @@ namespace CompiledAvaloniaXaml
             // The resources singleton and the avares URI give the context its base for relative
             // references and resource lookup. Renaming the .axaml file without updating this
             // string breaks those references.
-            var context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ComboBox.axaml");
-            context.RootObject = target;
-            context.IntermediateRoot = target;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ComboBox.axaml", target);
             // Each PushParent must be matched by a PopParent in the same order. The parent stack
             // is what markup extensions and converters inspect to find their target.
             context.PushParent(target);
@@ -211,9 +209,7 @@ namespace CompiledAvaloniaXaml
         {
             // Same setup as the combo box loader, but bound to the slider's resources and source
             // path.
-            var context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Slider.axaml");
-            context.RootObject = target;
-            context.IntermediateRoot = target;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Slider.axaml", target);
             context.PushParent(target);
 
             var style_1 = new global::Avalonia.Styling.Style();

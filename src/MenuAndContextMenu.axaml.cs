@@ -16,9 +16,7 @@ namespace CompiledAvaloniaXaml {
         {
             // The URI is the base for resolving relative resource references made while these
             // styles are built.
-            var context = new global::XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Menu.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/Menu.axaml", styles);
             // Every later push is paired with a pop, so the stack returns to this root before the
             // name scope is set.
             context.PushParent(styles);
@@ -149,9 +147,7 @@ namespace CompiledAvaloniaXaml {
 
         public static unsafe void PopulateContextMenuStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = new global::XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ContextMenu.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ContextMenu.axaml", styles);
             context.PushParent(styles);
 
             var contextMenuStyle = new Style();

@@ -18,9 +18,7 @@ namespace CompiledAvaloniaXaml
             // they are placed and where to look up resources. Every PushParent below has a
             // matching PopParent before the finished object is added to its own parent. An
             // unbalanced stack would give later lookups the wrong parent.
-            XamlIlContext.Context<global::Avalonia.Styling.Styles> context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/NumericUpDown.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/NumericUpDown.axaml", styles);
             global::Avalonia.Styling.Style style;
             context.PushParent(styles);
             {
@@ -179,9 +177,7 @@ namespace CompiledAvaloniaXaml
         /// </summary>
         public static unsafe void PopulateAutoCompleteBoxStyles(global::System.IServiceProvider serviceProvider, global::Avalonia.Styling.Styles? styles)
         {
-            XamlIlContext.Context<global::Avalonia.Styling.Styles> context = new XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/AutoCompleteBox.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/AutoCompleteBox.axaml", styles);
             global::Avalonia.Styling.Style style;
             context.PushParent(styles);
             {

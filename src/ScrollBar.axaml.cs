@@ -27,9 +27,7 @@ namespace CompiledAvaloniaXaml
         {
             // The context carries the resource URI and the runtime services that dynamic resource
             // lookups and deferred templates resolve against.
-            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ScrollBar.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ScrollBar.axaml", styles);
             // The root stays on the parent stack for the whole method and is popped only at the
             // end.
             context.PushParent(styles);

@@ -37,9 +37,7 @@ namespace CompiledAvaloniaXaml
         {
             // The resource URI is the base that the context reports to markup extensions, and it
             // names the source these styles come from.
-            var context = new XamlIlContext.Context<Avalonia.Styling.Styles>(nameScopeServiceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TabControl.axaml");
-            context.RootObject = rootInstance;
-            context.IntermediateRoot = rootInstance;
+            var context = CreateBasicControlContext(nameScopeServiceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TabControl.axaml", rootInstance);
             // Every PushParent on context is matched by a PopParent further down. This one is
             // popped last, just before the name scope is completed, so dynamic resource lookups
             // during the build can walk from the innermost parent up to rootInstance.

@@ -20,11 +20,7 @@ namespace CompiledAvaloniaXaml
         /// </summary>
         public unsafe static void PopulateTextBoxStyles(global::System.IServiceProvider serviceProvider, Avalonia.Styling.Styles styles)
         {
-            var context = new XamlIlContext.Context<Avalonia.Styling.Styles>(serviceProvider, new object[]{
-                        SharedServices.Singleton,
-                    }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TextBox.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TextBox.axaml", styles);
 
             // Resolves the key as a dynamic resource, so the brush follows theme changes at run
             // time instead of being copied once.

@@ -19,9 +19,7 @@ namespace CompiledAvaloniaXaml
         {
             // The scope singleton and the resource URI identify this style file for resource
             // lookup and diagnostics. The URI must match the asset path.
-            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ToggleButton.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ToggleButton.axaml", styles);
             // Every PushParent must be matched by a PopParent. This outer push is popped at the
             // end, after the Expander style has been added.
             context.PushParent(styles);
@@ -169,9 +167,7 @@ namespace CompiledAvaloniaXaml
 
         public static void BuildTextBlockStyles(IServiceProvider serviceProvider, Styles styles)
         {
-            var context = new XamlIlContext.Context<Styles>(serviceProvider, new object[] { SharedServices.Singleton }, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TextBlock.axaml");
-            context.RootObject = styles;
-            context.IntermediateRoot = styles;
+            var context = CreateBasicControlContext(serviceProvider, SharedServices.Singleton, "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/TextBlock.axaml", styles);
             context.PushParent(styles);
 
             var textBlockStyle = new Style();
