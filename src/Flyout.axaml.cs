@@ -1,4 +1,3 @@
-#pragma warning disable CS0105
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Data;

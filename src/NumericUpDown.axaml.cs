@@ -1,4 +1,4 @@
-#pragma warning disable 1591, 419, 169
+#pragma warning disable 1591
 
 namespace CompiledAvaloniaXaml
 {
