@@ -22,7 +22,6 @@ namespace MivoTix.Avalonia.Tests;
 
 public class ButtonsTests
 {
-
     // Runs the dispatcher (timers, the theme's 180 ms transitions) for a while.
     private static void Wait(int milliseconds)
     {

@@ -73,7 +73,7 @@ public class MenusTests
 
         var row = Part<Border>(recent, "PART_Root");
         var top = TopLevel.GetTopLevel(row)!;
-        top.MouseMove(row.TranslatePoint(new Point(row.Bounds.Width / 2, row.Bounds.Height / 2), top)!.Value);
+        top.MouseMove(Center(row, top));
         Dispatcher.UIThread.RunJobs();
         Assert.True(recent.IsSubMenuOpen);
         Assert.Equal(Theme("AccentSubtleBrush"), ColorOf(row.Background));
@@ -90,7 +90,7 @@ public class MenusTests
         Click(target, MouseButton.Right);
         Assert.True(menu.IsOpen);
         var card = (Border)menu.GetVisualChildren().Single();
-        Assert.Equal(Theme("BackgroundTertiaryBrush"), ((ISolidColorBrush)card.Background!).Color);
+        Assert.Equal(Theme("BackgroundTertiaryBrush"), ColorOf(card.Background));
         Assert.Contains(menu.GetVisualDescendants().OfType<MenuItem>(), x => (string?)x.Header == "Copy");
     }
 
@@ -113,7 +113,7 @@ public class MenusTests
         Assert.True(menuButton.Flyout!.IsOpen);
         Assert.True(item.IsEffectivelyVisible && item.Bounds.Width > 0);
         var menuPresenter = item.FindLogicalAncestorOfType<MenuFlyoutPresenter>()!;
-        Assert.Equal(Theme("BackgroundTertiaryBrush"), ((ISolidColorBrush)Part<Border>(menuPresenter, "LayoutRoot").Background!).Color);
+        Assert.Equal(Theme("BackgroundTertiaryBrush"), ColorOf(Part<Border>(menuPresenter, "LayoutRoot").Background));
     }
 
     [AvaloniaFact]
@@ -125,7 +125,7 @@ public class MenusTests
         ToolTip.SetShowDelay(target, 0);
         var window = Show(target);
 
-        window.MouseMove(target.TranslatePoint(new Point(50, 25), window)!.Value);
+        window.MouseMove(Center(target, window));
         Dispatcher.UIThread.RunJobs();
         Assert.True(ToolTip.GetIsOpen(target));
         Assert.Equal("Tip text", Part<ContentPresenter>(tip, "PART_ContentPresenter").GetVisualDescendants().OfType<TextBlock>().Single().Text);
@@ -140,7 +140,7 @@ public class MenusTests
 
         var path = icon.GetVisualDescendants().OfType<Path>().Single();
         Assert.Same(data, path.Data);
-        Assert.Equal(Theme("PrimaryForegroundBrush"), ((ISolidColorBrush)path.Fill!).Color);
+        Assert.Equal(Theme("PrimaryForegroundBrush"), ColorOf(path.Fill));
         Assert.True(path.Bounds.Width > 0);
     }
 
@@ -153,7 +153,7 @@ public class MenusTests
 
         var indicator = Part<Border>(horizontal, "PART_Indicator");
         Assert.Equal(50, indicator.Bounds.Width, 1);
-        Assert.Equal(Theme("AccentBackgroundBrush"), ((ISolidColorBrush)indicator.Background!).Color);
+        Assert.Equal(Theme("AccentBackgroundBrush"), ColorOf(indicator.Background));
         Assert.Equal(150, Part<Border>(vertical, "PART_Indicator").Bounds.Height, 1);
     }
 
@@ -194,7 +194,7 @@ public class MenusTests
         Assert.True(day.Bounds.Width >= 32);
         Click(day);
         Assert.Equal(new DateTime(2024, 5, 15), calendar.SelectedDate);
-        Assert.Equal(Theme("AccentBackgroundBrush"), ((ISolidColorBrush)Part<Border>(day, "DayBackground").Background!).Color);
+        Assert.Equal(Theme("AccentBackgroundBrush"), ColorOf(Part<Border>(day, "DayBackground").Background));
     }
 
     [AvaloniaFact]
@@ -203,7 +203,7 @@ public class MenusTests
         var picker = new DatePicker();
         Show(picker);
         var button = Part<Button>(picker, "PART_FlyoutButton");
-        Assert.Equal(Theme("PrimaryBackgroundBrush"), ((ISolidColorBrush)button.Background!).Color);
+        Assert.Equal(Theme("PrimaryBackgroundBrush"), ColorOf(button.Background));
 
         Click(button);
         var presenter = Part<DatePickerPresenter>(picker, "PART_PickerPresenter");
@@ -220,7 +220,7 @@ public class MenusTests
         var picker = new TimePicker();
         Show(picker);
         var button = Part<Button>(picker, "PART_FlyoutButton");
-        Assert.Equal(Theme("PrimaryBorderBrush"), ((ISolidColorBrush)button.BorderBrush!).Color);
+        Assert.Equal(Theme("PrimaryBorderBrush"), ColorOf(button.BorderBrush));
 
         Click(button);
         var presenter = Part<TimePickerPresenter>(picker, "PART_PickerPresenter");
@@ -234,10 +234,10 @@ public class MenusTests
     {
         var picker = new CalendarDatePicker { DisplayDate = new DateTime(2024, 5, 1) };
         Show(picker);
-        Assert.Equal(Theme("PrimaryBackgroundBrush"), ((ISolidColorBrush)picker.Background!).Color);
+        Assert.Equal(Theme("PrimaryBackgroundBrush"), ColorOf(picker.Background));
 
         var button = Part<Button>(picker, "PART_Button");
-        Assert.Equal(Theme("PrimaryForegroundSecondaryBrush"), ((ISolidColorBrush)button.Foreground!).Color);
+        Assert.Equal(Theme("PrimaryForegroundSecondaryBrush"), ColorOf(button.Foreground));
         Click(button);
         Assert.True(picker.IsDropDownOpen);
         var day = Part<Calendar>(picker, "PART_Calendar").GetVisualDescendants().OfType<CalendarDayButton>()

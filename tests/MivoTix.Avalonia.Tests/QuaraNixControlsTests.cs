@@ -22,7 +22,6 @@ namespace MivoTix.Avalonia.Tests;
 
 public class QuaraNixControlsTests
 {
-
     private static bool Shown(Visual v) => v.IsEffectivelyVisible && v.GetVisualRoot() != null;
 
     [AvaloniaFact]
@@ -31,8 +30,8 @@ public class QuaraNixControlsTests
         var body = new TextBlock { Text = "Body" };
         var expander = new SettingExpander { Header = "Header", Glyph = "\uE713", Content = body, VerticalAlignment = global::Avalonia.Layout.VerticalAlignment.Top };
         var window = Show(expander);
-        var header = expander.GetTemplateChildren().OfType<ToggleButton>().Single(b => b.Name == "HeardBtn");
-        var point = header.TranslatePoint(new Point(header.Bounds.Width / 2, header.Bounds.Height / 2), window)!.Value;
+        var header = Part<ToggleButton>(expander, "HeardBtn");
+        var point = Center(header, window);
         Assert.False(Shown(body));
 
         window.MouseDown(point, MouseButton.Left);
@@ -77,12 +76,12 @@ public class QuaraNixControlsTests
         var text = new TextBlock { Text = "Inside" };
         var card = new BorderCard { Content = text };
         Show(card);
-        var presenter = card.GetTemplateChildren().OfType<ContentPresenter>().Single(p => p.Name == "PART_ContentPresenter");
+        var presenter = Part<ContentPresenter>(card, "PART_ContentPresenter");
         var border = card.GetTemplateChildren().OfType<Border>().Single();
         Assert.Same(text, presenter.Child);
         Assert.Same(border, presenter.GetVisualParent());
-        Assert.Equal(Color.Parse("#2B2B2B"), ((ISolidColorBrush)border.Background!).Color);
-        Assert.Equal(Color.Parse("#404040"), ((ISolidColorBrush)border.BorderBrush!).Color);
+        Assert.Equal(Color.Parse("#2B2B2B"), ColorOf(border.Background));
+        Assert.Equal(Color.Parse("#404040"), ColorOf(border.BorderBrush));
         Assert.Equal(new CornerRadius(6), border.CornerRadius);
     }
 }

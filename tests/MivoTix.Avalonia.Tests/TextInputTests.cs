@@ -19,7 +19,6 @@ namespace MivoTix.Avalonia.Tests;
 
 public class TextInputTests
 {
-
     private static T Part<T>(TemplatedControl control, string name) where T : Control =>
         control.GetVisualDescendants().OfType<T>().First(c => c.Name == name);
 
