@@ -21,6 +21,10 @@ namespace CompiledAvaloniaXaml
         /// </summary>
         private static class TreeViewTemplateClosure
         {
+            // Turns the chevron from pointing right to pointing down while the item is expanded.
+            private static readonly IValueConverter ExpandedRotation =
+                new FuncValueConverter<bool?, ITransform>(isChecked => TransformOperations.Parse(isChecked == true ? "rotate(90deg)" : "rotate(0deg)"));
+
             /// <summary>
             /// The ListBox's template: a rounded frame holding a scroll viewer and the items (PART_ItemsPresenter).
             /// </summary>
@@ -52,10 +56,7 @@ namespace CompiledAvaloniaXaml
                 chevron.SetValue(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Center, BindingPriority.Template);
                 chevron.SetValue(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Center, BindingPriority.Template);
                 BindResource(context, chevron, Shape.StrokeProperty, "PrimaryForegroundBrush");
-                chevron.Bind(Visual.RenderTransformProperty, new TemplateBinding(ToggleButton.IsCheckedProperty)
-                {
-                    Converter = new FuncValueConverter<bool?, ITransform>(isChecked => TransformOperations.Parse(isChecked == true ? "rotate(90deg)" : "rotate(0deg)"))
-                }.ProvideValue());
+                chevron.Bind(Visual.RenderTransformProperty, new TemplateBinding(ToggleButton.IsCheckedProperty) { Converter = ExpandedRotation }.ProvideValue());
                 chevron.SetValue(Animatable.TransitionsProperty, new Transitions
                 {
                     new TransformOperationsTransition { Property = Visual.RenderTransformProperty, Duration = TimeSpan.FromMilliseconds(150) }
