@@ -251,5 +251,6 @@ namespace CompiledAvaloniaXaml
             itemsPresenter.EndInit();
             scrollViewer.EndInit();
             return scrollViewer;
-        }    }
+        }
+    }
 }
