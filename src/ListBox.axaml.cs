@@ -15,7 +15,7 @@ namespace CompiledAvaloniaXaml {
             // shared services are what markup extensions see through this context.
             global::XamlIlContext.Context<global::Avalonia.Styling.Styles> context =
                 new global::XamlIlContext.Context<global::Avalonia.Styling.Styles>(serviceProvider,
-                    new object[] { (object)(SharedServices.Singleton) },
+                    new object[] { SharedServices.Singleton },
                     "avares://MivoTix.Avalonia/Styling/Controls/BasicControls/ListBox.axaml");
             context.RootObject = root;
             context.IntermediateRoot = root;

@@ -155,7 +155,7 @@ namespace CompiledAvaloniaXaml
             styles.Add(focusBackgroundStyle);
 
             context.PopParent();
-            if (((object)styles) is StyledElement element)
+            if ((object)styles is StyledElement element)
             {
                 NameScope.SetNameScope(element, context.AvaloniaNameScope);
             }
